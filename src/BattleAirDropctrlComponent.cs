@@ -1,0 +1,9 @@
+using Entitas;
+
+/// <summary>
+/// Tag marking the airdrop controller entity.
+/// </summary>
+[Game]
+public class BattleAirDropctrlComponent : IComponent
+{
+}

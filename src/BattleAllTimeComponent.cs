@@ -1,0 +1,10 @@
+using Entitas;
+
+/// <summary>
+/// Holds the battle's total time.
+/// </summary>
+[Game]
+public class BattleAllTimeComponent : IComponent
+{
+	public float allTime;
+}

@@ -1,0 +1,4 @@
+using Entitas;
+
+[GameAttribute]
+public class ChargingSkillComponent : IComponent {}

@@ -1,0 +1,9 @@
+using Entitas.CodeGeneration;
+using Entitas;
+
+/// <summary>
+/// Empty class with no members.
+/// </summary>
+public class EnumType {
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so attaching it changes nothing at runtime.
+/// </summary>
+public class GravityController : MonoBehaviour {
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class GuidanceSettingDate  {
+
+    public static Vector3 cameraPos
+    {
+        get
+        {
+            // Integer division: any width greater than height gives at least 1 but never passes
+            // the > 1 test unless width is at least twice the height; e.g. 1920x1080 gives 1 and
+            // falls to the last case.
+            if (Screen.width / Screen.height > 1)
+            {
+                return new Vector3(0f, 14f, -19f);
+            }
+            else if (Screen.width == Screen.height)
+            {
+                return new Vector3(0f, 18f, -20f);
+            }
+            return new Vector3(0f, 20, -20f);
+        }
+    }
+    public static Vector3 expPos = new Vector3(1.71f, 0f, -11.73f);
+	public static Vector3 tankPos = new Vector3(-9.28f , 0, -12f);
+	public static Vector3 tankAIPos = new Vector3(9.56f, 0, -12);
+
+}

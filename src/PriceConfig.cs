@@ -1,0 +1,7 @@
+/// <summary>
+/// Empty class holding no prices or members.
+/// </summary>
+public class PriceConfig   {
+
+    
+}

@@ -1,0 +1,3 @@
+using Entitas;
+[InputAttribute, Entitas.CodeGeneration.Attributes.Unique]
+public class SkillButtonComponent : IComponent {}

@@ -1,0 +1,5 @@
+using Entitas;
+[GameAttribute]
+public class SkillPutDownComponent : IComponent {
+    public SkillPutDownType skillPutDowntype;
+}

@@ -1,0 +1,5 @@
+using Entitas;
+using UnityEngine;
+
+[GameAttribute]
+public class XuliFireEffectComponent : IComponent {}

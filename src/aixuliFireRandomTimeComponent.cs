@@ -1,0 +1,5 @@
+using Entitas;
+[GameAttribute]
+public class aixuliFireRandomTimeComponent : IComponent {
+    public int value;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// OnEnable is empty, so enabling this object triggers nothing here.
+/// </summary>
+public class levelUprade : MonoBehaviour {
+
+    void OnEnable () {
+
+    }
+}

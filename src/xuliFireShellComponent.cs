@@ -1,0 +1,7 @@
+using Entitas;
+using UnityEngine;
+[GameAttribute]
+public class xuliFireShellComponent : IComponent {
+	public int count;
+	public int nowValue;
+}
