@@ -19,7 +19,7 @@ public class AixuliFireSystem : ReactiveSystem<InputEntity> {
 		foreach (var entity in entities) {
 			foreach (var tank in tanks.GetEntities ()) {
 				if (entity.inputID.id == tank.iD.ID && tank.skillType.skill == SkillTypeEnum.xuliFire && tank.skillPutDown.skillPutDowntype == SkillPutDownType.Down) {
-					xuliFireConfig = MyInfoData.getXuliFireConfigure (entity.level.level);
+					xuliFireConfig = MyInfoData.getXuliFireConfigure (entity.level.Level);
 					// Random frames between 2x and 4x the configured time; e.g. time 1 at 30 FPS
 					// gives 60 to 119, since the upper bound is exclusive.
 					time = Random.Range ((int)(FPSCtrl.FPS * float.Parse (xuliFireConfig.time)) * 2, (int)(FPSCtrl.FPS * float.Parse (xuliFireConfig.time)) * 4);

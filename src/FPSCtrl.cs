@@ -5,6 +5,7 @@ using UnityEngine;
 /// </summary>
 public class FPSCtrl : MonoBehaviour {
     public static int FPS = 30;
+    public static bool isFPS = false; // set once Start has applied the frame rate; frame-counting coroutines wait for it
 
     /// <summary>
     /// -1 is the marker for "not worked out yet".
@@ -31,6 +32,7 @@ public class FPSCtrl : MonoBehaviour {
 	void Start () {
 
         Application.targetFrameRate = FPS;
+        isFPS = true;
 	}
 	
 	// Update is called once per frame

@@ -35,7 +35,7 @@ public class ForceShootInputSystem : IInitializeSystem , IExecuteSystem{
             {
                 if(tankEntity.iD.ID == skillEntity.inputID.id)
                 {
-                    var xuliFireConfig = MyInfoData.getXuliFireConfigure(skillEntity.level.level);
+                    var xuliFireConfig = MyInfoData.getXuliFireConfigure(skillEntity.level.Level);
                     UpdateKey(skillEntity,tankEntity,KeyCode.J,xuliFireConfig);
                     // inputCount holds the charge level set on release: 0 means no shot, 1 to 3
                     // the number of shells fired over the following frames.

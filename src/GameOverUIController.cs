@@ -537,7 +537,7 @@ public class GameOverUIController :MonoBehaviour
             IAP_Ad.IsFirstDiedNewuser = true;
             ES2.Save(true, IAP_Ad.IsFirstDiedNewuserKey);
         }
-        if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.EndLess)
+        if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.Endless)
         {
             AnalyzeLogic.LogEvent("SettlementScreen", "click", "Settlement_EndLess_time");
         }
@@ -573,7 +573,7 @@ public class GameOverUIController :MonoBehaviour
         {
             GlobalPersistanceData.AddCoin(gemCount);
         }
-        if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.EndLess)
+        if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.Endless)
         {
             if (GameCtrl.instance.canRevice)
             {
@@ -775,7 +775,7 @@ public class GameOverUIController :MonoBehaviour
     void initUI(int killCount, int level = 1, int task = 0)
     {
         isShowBoxAd = false;
-        if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.EndLess && !MainMenuUICtrl.isThirdModle)
+        if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.Endless && !MainMenuUICtrl.isThirdModle)
         {
             MyLog.DebugLog(string.Format("killCount:{0}  {1},level:{2}  {3},task:{4} {5},canRevice:{6},Value:{7},reviveTimes{8}  {9}", killCount, AdMgr.Bigrevivekill, level, AdMgr.Bigrevivelevel, task, AdMgr.Bigrevivetask, GameCtrl.instance.canRevice, IAP_Ad.IsVideoADPlayable.Value, reviveTimes, AdMgr.reviveCount), MyLog.LogColor.blue);
             // A big revive is offered only after a good enough run, while revives remain and a
@@ -1070,7 +1070,7 @@ public class GameOverUIController :MonoBehaviour
     {
         if (!Singleton<GameAnalysticCtrl>.Instance.isRevive)
         {
-            if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.EndLess)
+            if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.Endless)
             {
                 Singleton<GameAnalysticCtrl>.Instance.GA_EndlseeTime(killCount);
             }
@@ -1081,7 +1081,7 @@ public class GameOverUIController :MonoBehaviour
         }
         else
         {
-            if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.EndLess)
+            if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.Endless)
             {
                 Singleton<GameAnalysticCtrl>.Instance.GA_EndlessTimeRevive(killCount);
             }
@@ -1210,10 +1210,10 @@ public class GameOverUIController :MonoBehaviour
         _demoPlayPath = tempPath;
 
 
-        // In modes other than EndLess and HighLevel this array stays empty, and indexing it below
+        // In modes other than Endless and HighLevel this array stays empty, and indexing it below
         // throws.
         string[] rewardPer = new string[] { };
-        if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.EndLess)
+        if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.Endless)
         {
             rewardPer = new string[] { "UI/shop/coinCard5", "UI/shop/expCard5", "gameover/gift", demoPlayPath };
         }else if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.HighLevel)

@@ -57,6 +57,8 @@ public class GlobalPersistanceData:MonoBehaviour
 		Endless,
 		HighLevel,
 		MidLevel,
+		Normal,
+		GuidancePlayer,
 	}
 	public static GameMode CurrentGameMode = GameMode.Endless;
 	////////////游戏局数//////////////

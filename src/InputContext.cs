@@ -8,11 +8,11 @@ using Entitas.CodeGeneration.Attributes;
 public sealed class InputContext : Entitas.Context<InputEntity> {
 
     /// <summary>
-    /// The literal 36 must equal InputComponentsLookup.TotalComponents and the length of its name
+    /// The literal 33 must equal InputComponentsLookup.TotalComponents and the length of its name
     /// and type arrays. Unlike GameContext, this count is hard-coded, so adding an Input component
     /// means updating it too.
     /// </summary>
-    public InputContext() : base(36, 0, new Entitas.ContextInfo("Input", InputComponentsLookup.componentNames, InputComponentsLookup.componentTypes), (entity) => { return new Entitas.SafeAERC(entity); })
+    public InputContext() : base(33, 0, new Entitas.ContextInfo("Input", InputComponentsLookup.componentNames, InputComponentsLookup.componentTypes), (entity) => { return new Entitas.SafeAERC(entity); })
     {
     }
 

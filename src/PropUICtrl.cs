@@ -236,7 +236,7 @@ public class PropUICtrl : MonoBehaviour
 		MonoSingleton<AudioController>.Instance.SoundPlay(AudioName.second,GlobalPersistanceData.Instance.SFXVolume);
 		yield return waitFor1;
 
-		GameEvent.evtGameOver(GameOverOperationType.revive);
+		GameEvent.evtGameOver.Invoke(GameOverOperationType.revive);
 		hide1();
 	}
 

@@ -283,7 +283,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
                 LocalMoney.instance.SetLocalMoneyDic(BuyTokenUICtrl.buyShowInfoList[i].goodId, s1 + " " + stringPrice, stringPrice, s1);
             }
         }
-        GameEvent.eventLocalMoneySuccess();
+        GameEvent.eventLocalMoneySuccess.Invoke();
     }
 
     //初始化失败

@@ -39,17 +39,17 @@ public class SkillInputSystem : IInitializeSystem , IExecuteSystem{
                 {
                    if(skillEntity.isInputSpeedUpSkill)
                     {
-                        var speedUpConfig = MyInfoData.getSpeedUpConfigure(skillEntity.level.level);
+                        var speedUpConfig = MyInfoData.getSpeedUpConfigure(skillEntity.level.Level);
                         SpeedUp(skillEntity,tankEntity,speedUpConfig);
                     }
                     if(skillEntity.isInputChargeSkill)
                     {
-                        var chargeConfig = MyInfoData.getChargeConfigure(skillEntity.level.level);
+                        var chargeConfig = MyInfoData.getChargeConfigure(skillEntity.level.Level);
                         Leap(skillEntity,tankEntity,chargeConfig);
                     }
                     if(skillEntity.isInputShieldSkill)
                     {
-                        var shieldConfig = MyInfoData.getShieldConfigure(skillEntity.level.level);
+                        var shieldConfig = MyInfoData.getShieldConfigure(skillEntity.level.Level);
                         Shield(skillEntity,tankEntity,shieldConfig);
                     }
                 }

@@ -279,7 +279,7 @@ public class SkillUpgradeUICtrl : MonoBehaviour
         Instance.GetComponent<CanvasGroup>().blocksRaycasts = true;
 
         FlowAnalytics.Instance.GA_EVENT_GAME_FLOW("q");
-        GameEvent.evtUpSkillShow(true);
+        GameEvent.evtUpSkillShow.Invoke(true);
         AndroidBack.instance.PushBackStack(Instance.GetComponent<CanvasGroup>());
     }
     /// <summary>
@@ -293,7 +293,7 @@ public class SkillUpgradeUICtrl : MonoBehaviour
         });
         Instance.GetComponent<CanvasGroup>().interactable = false;
         Instance.GetComponent<CanvasGroup>().blocksRaycasts = false;
-        GameEvent.evtUpSkillShow(false);
+        GameEvent.evtUpSkillShow.Invoke(false);
     }
     /// <summary>
     /// Shows the selected skill's description group and its next-level price. The price shown is 0

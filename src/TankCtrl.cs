@@ -730,7 +730,7 @@ public class TankCtrl : MonoBehaviour
                                 {
                                     if (!AudioController.isMute)
                                     {
-                                        var time = float.Parse(MyInfoData.getXuliFireConfigure(e.level.level).time);
+                                        var time = float.Parse(MyInfoData.getXuliFireConfigure(e.level.Level).time);
                                         MasterAudio.PlaySound3DAtVector3AndForget("xuliFire", transform.position, GlobalPersistanceData.Instance.SFXVolume, 1 / time);
                                     }
                                 }
@@ -1106,7 +1106,7 @@ public class TankCtrl : MonoBehaviour
             return;
         }
         var go = PoolManager.Pools["p"].Spawn(Resources.Load<GameObject>(PathManager.invincible)).gameObject;
-        go.SetParent(entity.gameObject.gameObject.transform);
+        UpdateParticalPosition.SetParent(go, entity.gameObject.gameObject.transform);
         go.transform.position = entity.position.position;
 
         isCreat = true;      
@@ -1875,7 +1875,7 @@ public class TankCtrl : MonoBehaviour
             {
                 // The pooled effect is returned to the pool after 1 second.
                 var go = PoolManager.Pools["p"].Spawn(Resources.Load<GameObject>(PathManager.fullBlood)).gameObject;
-                go.SetParent(entity.gameObject.gameObject.transform);
+                UpdateParticalPosition.SetParent(go, entity.gameObject.gameObject.transform);
                 PoolManager.Pools["p"].Despawn(go.transform, 1);
             }
         }

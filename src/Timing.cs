@@ -63,12 +63,12 @@ public class Timing : MonoBehaviour {
         TestCtrl.instance.ai攻击 = true;
         TestCtrl.instance.ai移动 = true;
         // AI is re-enabled before the End event so listeners see a running match.
-        GameEvent.eventTimming(TimingState.End);
+        GameEvent.eventTimming.Invoke(TimingState.End);
 
 
         if (GlobalPersistanceData.isGuidance)
         {
-            GameEvent.evtGameGuidance(GuidanceState.OnGuidFinish);
+            GameEvent.evtGameGuidance.Invoke(GuidanceState.OnGuidFinish);
             FindObjectOfType<ChartCtrl>().SetIsShowCrown(true);
             yield return new WaitForSeconds(3f);
             MyLog.DebugLog("设置为false", MyLog.LogColor.blue);

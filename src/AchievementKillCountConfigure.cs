@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// One level of the total-kills achievement; the table is read by index.
+/// </summary>
+[Serializable]
+public class AchievementKillCountConfigure
+{
+	public string Target;
+	public string Award_Coin;
+	public string Award_Diamond;
+	public string Award_TankID;
+}

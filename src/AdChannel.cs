@@ -1,0 +1,8 @@
+/// <summary>
+/// Ad network in use.
+/// </summary>
+public enum AdChannel
+{
+	upltv,
+	admob
+}

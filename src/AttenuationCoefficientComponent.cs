@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class AttenuationCoefficientComponent : IComponent {
+    public float attenuationCoefficient;
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Award flown to its counter.
+/// </summary>
+public enum AwardTypeEnum
+{
+	none,
+	Coin,
+	Diamond,
+	TankSkin
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of reward buffer.
+/// </summary>
+public enum BufferType
+{
+	coin,
+	gem,
+	exp
+}

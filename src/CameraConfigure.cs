@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Camera distance range.
+/// </summary>
+[Serializable]
+public class CameraConfigure
+{
+	public string minValue;
+	public string maxValue;
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// How a tank is paid for.
+/// </summary>
+public enum CostType
+{
+	none,
+	Coin,
+	Gem,
+	WatchVideo
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class CritComponent : IComponent {
+    public float crit;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Missile level.
+/// </summary>
+public enum DaoDanLevel
+{
+	level1,
+	level2
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Where a finished ad was watched from, for analytics.
+/// </summary>
+public enum FInish_AD_SourceType
+{
+	Dam_Freevideowatch
+}

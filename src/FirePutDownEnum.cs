@@ -1,0 +1,9 @@
+/// <summary>
+/// Fire button state.
+/// </summary>
+public enum FirePutDownEnum
+{
+	none,
+	Down,
+	Up
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of object a TankInfo marks.
+/// </summary>
+public enum GameObjectTypeEnum
+{
+	tank,
+	barrel
+}

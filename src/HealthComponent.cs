@@ -1,0 +1,9 @@
+using Entitas;
+
+/// <summary>
+/// Full health.
+/// </summary>
+[Game]
+public class HealthComponent : IComponent {
+    public float Health;
+}

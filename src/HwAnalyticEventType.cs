@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of analytics event.
+/// </summary>
+public enum HwAnalyticEventType
+{
+	basic
+}

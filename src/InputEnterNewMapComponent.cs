@@ -1,0 +1,6 @@
+using Entitas;
+
+[Input]
+public class InputEnterNewMapComponent : IComponent {
+    public bool value;
+}

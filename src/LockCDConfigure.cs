@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Lock cooldown, keyed by ID.
+/// </summary>
+[Serializable]
+public class LockCDConfigure
+{
+	public string ID;
+	public string lockCD;
+}

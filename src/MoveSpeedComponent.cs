@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class MoveSpeedComponent : IComponent {
+    public float speed;
+}

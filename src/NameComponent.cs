@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class NameComponent : IComponent {
+    public string name;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class OutputCountComponent : IComponent {
+    public int count;
+}

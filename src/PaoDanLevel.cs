@@ -1,0 +1,8 @@
+/// <summary>
+/// Cannon level.
+/// </summary>
+public enum PaoDanLevel
+{
+	level1,
+	level2
+}

@@ -1,0 +1,7 @@
+using Entitas;
+using UnityEngine;
+
+[Game]
+public class PositionComponent : IComponent {
+    public Vector3 position;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class PropValueComponent : IComponent {
+    public float value;
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Reload time, keyed by ID.
+/// </summary>
+[Serializable]
+public class ReLoadConfigure
+{
+	public string ID;
+	public string time;
+}

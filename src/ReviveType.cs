@@ -1,0 +1,9 @@
+/// <summary>
+/// Revive by video, saved with ES2.
+/// </summary>
+public enum ReviveType
+{
+	none,
+	normal,
+	clickNotDone
+}

@@ -1,0 +1,7 @@
+using Entitas;
+using UnityEngine;
+
+[Game]
+public class RotationComponent : IComponent {
+    public Quaternion rotation;
+}

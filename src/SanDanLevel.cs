@@ -1,0 +1,8 @@
+/// <summary>
+/// Shotgun level.
+/// </summary>
+public enum SanDanLevel
+{
+	level1,
+	level2
+}

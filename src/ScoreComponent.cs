@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class ScoreComponent : IComponent {
+    public int score;
+}

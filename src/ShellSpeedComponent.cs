@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class ShellSpeedComponent : IComponent {
+    public float shellSpeed;
+}

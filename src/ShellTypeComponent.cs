@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class ShellTypeComponent : IComponent {
+    public ShellTypeEnum shelltype;
+}

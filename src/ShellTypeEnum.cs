@@ -1,0 +1,10 @@
+/// <summary>
+/// Shell kinds: PaoDan cannon, DaoDan missile, SanDan shotgun.
+/// </summary>
+public enum ShellTypeEnum
+{
+	none,
+	PaoDan,
+	DaoDan,
+	SanDan
+}

@@ -1,0 +1,8 @@
+using Entitas;
+
+/// <summary>
+/// No code of the game reads or writes it; it keeps its lookup slot.
+/// </summary>
+[Game]
+public class ShellUpShootRangeComponent : IComponent {
+}

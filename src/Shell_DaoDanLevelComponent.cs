@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class Shell_DaoDanLevelComponent : IComponent {
+    public DaoDanLevel level;
+}

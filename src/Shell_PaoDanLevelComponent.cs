@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class Shell_PaoDanLevelComponent : IComponent {
+    public PaoDanLevel level;
+}

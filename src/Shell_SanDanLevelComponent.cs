@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class Shell_SanDanLevelComponent : IComponent {
+    public SanDanLevel level;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class ShootRangeComponent : IComponent {
+    public float shootRange;
+}

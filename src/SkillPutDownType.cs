@@ -1,0 +1,9 @@
+/// <summary>
+/// Skill button state.
+/// </summary>
+public enum SkillPutDownType
+{
+	None,
+	Down,
+	Up
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Active skill on the skill button.
+/// </summary>
+public enum SkillTypeEnum
+{
+	none,
+	xuliFire,
+	Shield,
+	SpeedUp,
+	Charge
+}

@@ -1,0 +1,10 @@
+using Entitas;
+
+/// <summary>
+/// A tank standing in spikeweed: damage and count.
+/// </summary>
+[Game]
+public class SpikeweedComponent : IComponent {
+    public float hurt;
+    public int count;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class TankCanFireComponent : IComponent {
+    public bool canFire;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class TankDontMoveComponent : IComponent {
+    public bool value;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class TankLockAreaComponent : IComponent {
+    public float area;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class TankLockTimerComponent : IComponent {
+    public float timer;
+}

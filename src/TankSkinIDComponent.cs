@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class TankSkinIDComponent : IComponent {
+    public string tankSkinID;
+}

@@ -1,0 +1,11 @@
+using Entitas;
+using UnityEngine;
+
+/// <summary>
+/// Where a shell starts and where it aims.
+/// </summary>
+[Game]
+public class TargetPosComponent : IComponent {
+    public Vector3 start;
+    public Vector3 end;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Match timer state.
+/// </summary>
+public enum TimingState
+{
+	Start,
+	End
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Why a tank's health changes.
+/// </summary>
+public enum UpdateHealthType
+{
+	attackByBattleGas,
+	mine,
+	upLeveltoFull,
+	upLevelAddHealth
+}

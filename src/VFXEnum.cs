@@ -1,0 +1,10 @@
+/// <summary>
+/// Effect quality, saved with ES2.
+/// </summary>
+public enum VFXEnum
+{
+	high,
+	medium,
+	low,
+	none
+}

@@ -1,0 +1,134 @@
+// Stand-in for the Unity engine: Input, fed by the host's key commands (no touches, no real devices).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Input
+    {
+        static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_ReleaseAfterFrame = new HashSet<KeyCode>();
+        static Vector3 s_MousePosition;
+
+        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
+        public static bool GetKey(string name) { return GetKey(Parse(name)); }
+        public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
+        public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
+
+        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+
+        public static Vector3 mousePosition { get { return s_MousePosition; } }
+        public static int touchCount { get { return 0; } }
+        public static bool anyKey { get { return s_Held.Count > 0; } }
+        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
+        public static bool multiTouchEnabled { get; set; }
+
+        public static float GetAxis(string axisName) { return 0f; }
+
+        static KeyCode Parse(string name)
+        {
+            KeyCode k;
+            if (Enum.TryParse(name, true, out k)) return k;
+            return KeyCode.None;
+        }
+
+        // ---- stand-in only: driven by the host
+
+        /// <summary>Presses the key for the next frame: down and held during it, released (up) on the frame after.</summary>
+        public static void PressKey(KeyCode key)
+        {
+            HoldKey(key);
+            s_ReleaseAfterFrame.Add(key);
+        }
+
+        /// <summary>Holds the key down from the next frame on.</summary>
+        public static void HoldKey(KeyCode key)
+        {
+            if (s_Held.Add(key)) s_Down.Add(key);
+        }
+
+        /// <summary>Releases a held key: up on the next frame.</summary>
+        public static void ReleaseKey(KeyCode key)
+        {
+            if (s_Held.Remove(key)) s_Up.Add(key);
+        }
+
+        public static void SetMousePosition(Vector3 position) { s_MousePosition = position; }
+
+        internal static void EndFrame()
+        {
+            s_Down.Clear();
+            s_Up.Clear();
+            foreach (KeyCode k in s_ReleaseAfterFrame)
+                if (s_Held.Remove(k)) s_Up.Add(k);
+            s_ReleaseAfterFrame.Clear();
+        }
+
+        internal static void ResetState()
+        {
+            s_Held.Clear();
+            s_Down.Clear();
+            s_Up.Clear();
+            s_ReleaseAfterFrame.Clear();
+            s_MousePosition = Vector3.zero;
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Clear = 12,
+        Return = 13,
+        Pause = 19,
+        Escape = 27,
+        Space = 32,
+        Exclaim = 33,
+        Quote = 39,
+        Comma = 44,
+        Minus = 45,
+        Period = 46,
+        Slash = 47,
+        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
+        Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
+        Colon = 58,
+        Semicolon = 59,
+        Equals = 61,
+        Question = 63,
+        LeftBracket = 91,
+        Backslash = 92,
+        RightBracket = 93,
+        BackQuote = 96,
+        A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
+        N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
+        Delete = 127,
+        Keypad0 = 256, Keypad1 = 257, Keypad2 = 258, Keypad3 = 259, Keypad4 = 260,
+        Keypad5 = 261, Keypad6 = 262, Keypad7 = 263, Keypad8 = 264, Keypad9 = 265,
+        KeypadEnter = 271,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276,
+        Insert = 277,
+        Home = 278,
+        End = 279,
+        PageUp = 280,
+        PageDown = 281,
+        F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287, F7 = 288, F8 = 289, F9 = 290, F10 = 291, F11 = 292, F12 = 293,
+        RightShift = 303,
+        LeftShift = 304,
+        RightControl = 305,
+        LeftControl = 306,
+        RightAlt = 307,
+        LeftAlt = 308,
+        Menu = 319,
+        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325, Mouse3 = 326, Mouse4 = 327, Mouse5 = 328, Mouse6 = 329
+    }
+}

@@ -1,0 +1,182 @@
+// Stand-in for the Unity engine: UnityEngine.Object (names, ids, null-equality of destroyed objects, Destroy, Instantiate, Find).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int s_NextId;
+        int m_InstanceID = ++s_NextId;
+        internal string m_Name = "";
+        internal bool m_Destroyed;
+
+        public string name
+        {
+            get
+            {
+                Component c = this as Component;
+                if (c != null && c.m_GameObject != null) return c.m_GameObject.m_Name;
+                return m_Name;
+            }
+            set
+            {
+                Component c = this as Component;
+                if (c != null && c.m_GameObject != null) { c.m_GameObject.m_Name = value; return; }
+                m_Name = value;
+            }
+        }
+
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID() { return m_InstanceID; }
+
+        internal void NewInstanceID() { m_InstanceID = ++s_NextId; }
+
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        public override int GetHashCode() { return m_InstanceID; }
+
+        public override bool Equals(object other)
+        {
+            Object o = other as Object;
+            if (o == null && other != null) return false;
+            return Compare(this, o);
+        }
+
+        static bool IsNullOrDestroyed(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
+
+        static bool Compare(Object a, Object b)
+        {
+            bool an = IsNullOrDestroyed(a), bn = IsNullOrDestroyed(b);
+            if (an && bn) return true;
+            if (an || bn) return false;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator ==(Object a, Object b) { return Compare(a, b); }
+        public static bool operator !=(Object a, Object b) { return !Compare(a, b); }
+        public static implicit operator bool(Object exists) { return !IsNullOrDestroyed(exists); }
+
+        // ---- destroy
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNullOrDestroyed(obj)) return;
+            PlayerLoopRunner.ScheduleDestroy(obj, t);
+        }
+
+        [Obsolete("use Object.Destroy instead.")]
+        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+
+        [Obsolete("use Object.Destroy instead.")]
+        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            if (IsNullOrDestroyed(obj)) return;
+            PlayerLoopRunner.DestroyNow(obj);
+        }
+
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            if (IsNullOrDestroyed(target)) return;
+            GameObject go = target as GameObject;
+            if (go == null && target is Component) go = ((Component)target).gameObject;
+            if (go == null) return;
+            go.transform.root.gameObject.m_Kept = true;
+        }
+
+        // ---- instantiate
+
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, false, Vector3.zero, Quaternion.identity); }
+        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        {
+            return Cloner.Clone(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
+        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Cloner.Clone(original, null, true, true, position, rotation);
+        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            return Cloner.Clone(original, parent, true, true, position, rotation);
+        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent, false); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Instantiate((Object)original, parent, worldPositionStays);
+        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation);
+        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation, parent);
+        }
+
+        // ---- find
+
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (Object o in PlayerLoopRunner.FindLive(type, true)) return o;
+            return null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> list = new List<T>();
+            foreach (Object o in PlayerLoopRunner.FindLive(typeof(T), false)) list.Add((T)o);
+            return list.ToArray();
+        }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            return new List<Object>(PlayerLoopRunner.FindLive(type, false)).ToArray();
+        }
+    }
+
+    [Flags]
+    public enum HideFlags
+    {
+        None = 0,
+        HideInHierarchy = 1,
+        HideInInspector = 2,
+        DontSaveInEditor = 4,
+        NotEditable = 8,
+        DontSaveInBuild = 16,
+        DontUnloadUnusedAsset = 32,
+        DontSave = 52,
+        HideAndDontSave = 61
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
+    }
+
+    /// <summary>A text file under Resources.</summary>
+    public class TextAsset : Object
+    {
+        string m_Text;
+        byte[] m_Bytes;
+
+        public TextAsset() { m_Text = ""; m_Bytes = new byte[0]; }
+        public TextAsset(string text) { m_Text = text ?? ""; m_Bytes = System.Text.Encoding.UTF8.GetBytes(m_Text); }
+        internal TextAsset(byte[] bytes) { m_Bytes = bytes; m_Text = System.Text.Encoding.UTF8.GetString(bytes); }
+
+        public string text { get { return m_Text; } }
+        public byte[] bytes { get { return m_Bytes; } }
+        public override string ToString() { return m_Text; }
+    }
+}
