@@ -127,7 +127,7 @@ namespace Host
             {
                 foreach (FieldInfo f in t.GetFields(Flags))
                 {
-                    if (f.IsLiteral || f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && f.GetCustomAttributes(typeof(SerializeField), true).Length == 0) continue;
                     object v = f.GetValue(target);
                     object filled = Fill(v, f.FieldType, owner, prefix + f.Name, t.Name + "." + f.Name, depth);
@@ -168,7 +168,7 @@ namespace Host
                     for (int i = list.Count; i < n; i++) list.Add(FillElement(null, et, owner, name + i, key, depth));
                 return list;
             }
-            if (depth < 3 && type.IsClass && type.IsSerializable && !type.IsGenericType && !typeof(Delegate).IsAssignableFrom(type)
+            if (depth < 3 && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !type.IsGenericType && !typeof(Delegate).IsAssignableFrom(type)
                 && type.Assembly != typeof(GameObject).Assembly && type.Assembly != typeof(object).Assembly
                 && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {

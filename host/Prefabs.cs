@@ -33,8 +33,8 @@ namespace Host
                     }
                 case "rewardPanel":
                     {
-                        // RewardManager.CreatReward: bk (Button), bk/rewardTxt, bk/Share, bar with three RewardItem slots
-                        GameObject root = Host.Build.UiRoot("rewardPanel", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UnityEngine.CanvasGroup");
+                        // RewardManager.CreatReward: bk (Button), bk/rewardTxt, bk/Share, bar with three RewardItem slots; Fit sets the CanvasScaler
+                        GameObject root = Host.Build.UiRoot("rewardPanel", "UnityEngine.Canvas", "UnityEngine.UI.CanvasScaler", "UnityEngine.UI.GraphicRaycaster", "UnityEngine.CanvasGroup");
                         Host.Build.Child(root, "bk", "UnityEngine.UI.Image", "UnityEngine.UI.Button");
                         Host.Build.Child(root, "bk/rewardTxt", "UnityEngine.UI.Text");
                         Host.Build.Child(root, "bk/Share", "UnityEngine.UI.Image", "UnityEngine.UI.Button");
@@ -45,7 +45,8 @@ namespace Host
                     {
                         GameObject root = Host.Build.UiRoot("Timming", "UnityEngine.Canvas");
                         GameObject t = Host.Build.Child(root, "Timing", "UnityEngine.UI.Image", "Timing");
-                        Host.Build.Child(t, "GO");
+                        // Timing.Start writes text 122 into the Texts under GO
+                        Host.Build.Child(t, "GO/Text", "UnityEngine.UI.Text");
                         return root;
                     }
                 case "GameOverUI":
@@ -56,6 +57,37 @@ namespace Host
                         Host.Build.Child(root, "revive/deadShow/Image", "UnityEngine.UI.Image");
                         return root;
                     }
+                case "坦克升级系统":
+                    {
+                        // TankUpgradePage (a TTUIPage): the backdrop Image, child 0 the panel it scales, the parts it finds by name
+                        GameObject root = Host.Build.UiRoot(path, "UnityEngine.UI.Image", "UnityEngine.CanvasGroup");
+                        GameObject panel = Host.Build.Child(root, "panel");
+                        foreach (string b in new string[] { "closeBt", "leftBt", "rightBt", "reduceTime", "getBt", "upgradeBt" })
+                            Host.Build.Child(panel, b, "UnityEngine.UI.Image", "UnityEngine.UI.Button");
+                        foreach (string i in new string[] { "tankImg", "timingImg", "timingAdImg", "skillIcon" })
+                            Host.Build.Child(panel, i, "UnityEngine.UI.Image");
+                        foreach (string t in new string[] { "describ", "timmingTxt", "adRewardCoinTxt", "adTimingTxt", "levelTxt", "reduceTimeBtText", "updateBtText", "successTip", "skillTipText" })
+                            Host.Build.Child(panel, t, "UnityEngine.UI.Text");
+                        // seven stat bars: attack, hp, attack speed, crit, range, move speed, offline reward
+                        for (int i = 0; i < 7; i++)
+                        {
+                            Host.Build.Child(panel, "gridBar/grid" + i + "/propertyTxt", "UnityEngine.UI.Text");
+                            Host.Build.Child(panel, "gridBar/grid" + i + "/percentTxt", "UnityEngine.UI.Text");
+                            Host.Build.Child(panel, "gridBar/grid" + i + "/gridImg", "UnityEngine.UI.Image");
+                        }
+                        return root;
+                    }
+                case "UI/shadow":
+                    {
+                        // UITweenTool.UpdateShadow: the backdrop under the top panel, a Button with a CanvasGroup
+                        return Host.Build.UiRoot("shadow", "UnityEngine.UI.Image", "UnityEngine.UI.Button", "UnityEngine.CanvasGroup");
+                    }
+                case "timeOver":
+                    // GameOverUIController.initUI fades the prop mode's time-over banner in by its CanvasGroup
+                    return Host.Build.UiRoot("timeOver", "UnityEngine.Canvas", "UnityEngine.CanvasGroup");
+                case "BattleNo1":
+                    // GameOverUIController.setMessage plays the top-3 effect and waits its holdOnTime
+                    return Host.Build.UiRoot("BattleNo1", "Tanks.Battle.BattleFPXCtrl");
                 case "skillTip":
                     {
                         GameObject root = Host.Build.UiRoot("skillTip", "SkillTip");
@@ -70,8 +102,80 @@ namespace Host
                         Host.Build.Child(root, "glow");
                         return root;
                     }
+                case "guidFinish":
+                    {
+                        // GameCanvasGroupCtrl.ShowGuidFinish: the two banners it shows in turn, with their Texts
+                        GameObject root = Host.Build.UiRoot("guidFinish");
+                        Host.Build.Child(root, "guidpassed/Text", "UnityEngine.UI.Text");
+                        Host.Build.Child(root, "startGame/Text", "UnityEngine.UI.Text");
+                        return root;
+                    }
+                case "Throungh":
+                case "Rebound":
+                case "View":
+                case "ShootRange":
+                case "BulletSpeed":
+                case "GrassBattle":
+                case "BloodBattle":
+                case "MoreAttackBatlle":
+                case "Petrifaction":
+                    return AirDropProp(path);
                 case "TankCharacter":
-                    return Host.Build.Root("TankCharacter", "UnityEngine.CharacterController", "AIPath", "Seeker", "TankCharacterCtrl");
+                    {
+                        // the tank's mover, on the PhysicsMove layer: shells and pickups look for the Tank layer
+                        GameObject root = Host.Build.Root("TankCharacter", "UnityEngine.CharacterController", "AIPath", "Seeker", "TankCharacterCtrl");
+                        root.layer = LayerMask.NameToLayer("PhysicsMove");
+                        return root;
+                    }
+                case "HealthPropModle":
+                case "GrassPropModle":
+                case "MinePropModle":
+                case "BramblesPropModle":
+                case "MoreAttackPropModle":
+                    {
+                        // a prop-mode pickup (CreatPropModleSystem): a trigger on the PropModle layer; PropModleBaseCtrl gives its prop
+                        GameObject root = Host.Build.Root(path, "UnityEngine.SphereCollider", "UnityEngine.MeshRenderer", "PropModleBaseCtrl");
+                        root.layer = LayerMask.NameToLayer("PropModle");
+                        root.GetComponent<SphereCollider>().isTrigger = true;
+                        BuildValues.Set(root, "PropModleBaseCtrl", "mCollider", root.GetComponent<SphereCollider>());
+                        BuildValues.Set(root, "PropModleBaseCtrl", "mRenderer", root.GetComponent<MeshRenderer>());
+                        BuildValues.Set(root, "PropModleBaseCtrl", "propsModleType", path.Substring(0, path.Length - "PropModle".Length));
+                        return root;
+                    }
+                case "GrassPropModleSkill":
+                    {
+                        // the grass patch of the grass prop (PropSkillSystem): a trigger on the Grass layer; its collider moves away (targetPos) as it fades
+                        GameObject root = Host.Build.Root(path, "UnityEngine.BoxCollider", "UnityEngine.MeshRenderer", "GrassCtrl");
+                        root.layer = LayerMask.NameToLayer("Grass");
+                        root.GetComponent<BoxCollider>().isTrigger = true;
+                        root.GetComponent<BoxCollider>().size = new Vector3(4, 2, 4);
+                        BuildValues.Set(root, "GrassCtrl", "boxCollider", root.GetComponent<BoxCollider>());
+                        BuildValues.Set(root, "GrassCtrl", "mRand", root.GetComponent<MeshRenderer>());
+                        BuildValues.Set(root, "GrassCtrl", "isGrassModle", true);
+                        BuildValues.Set(root, "GrassCtrl", "targetPos", Vector3.down * 10);
+                        return root;
+                    }
+                case "Mine":
+                    {
+                        // a laid mine (PropSkillSystem): a trigger on the Mine layer; MineCtrl blows up on another tank
+                        GameObject root = Host.Build.Root(path, "UnityEngine.SphereCollider", "MineCtrl");
+                        root.layer = LayerMask.NameToLayer("Mine");
+                        root.GetComponent<SphereCollider>().isTrigger = true;
+                        return root;
+                    }
+                case "Blood":
+                case "Exp":
+                case "MExp":
+                case "Magnet":
+                    {
+                        // a pickup (CreatPropSystem): a trigger on the Prop layer, which PropBaseCtrl switches off once taken
+                        GameObject root = Host.Build.Root(path, "UnityEngine.SphereCollider", "UnityEngine.MeshRenderer", "PropBaseCtrl");
+                        root.layer = LayerMask.NameToLayer("Prop");
+                        root.GetComponent<SphereCollider>().isTrigger = true;
+                        BuildValues.Set(root, "PropBaseCtrl", "mCollider", root.GetComponent<SphereCollider>());
+                        BuildValues.Set(root, "PropBaseCtrl", "mRenderer", root.GetComponent<MeshRenderer>());
+                        return root;
+                    }
                 case "PaoDanShell":
                 case "PaoDanShell_2":
                 case "DaoDanShell":
@@ -80,6 +184,7 @@ namespace Host
                 case "SanDanShell_2":
                     {
                         GameObject root = Host.Build.Root(path, "UnityEngine.SphereCollider", "ShellCtrl");
+                        root.layer = LayerMask.NameToLayer("Shell");
                         Host.Build.Child(root, "trailRenderer", "UnityEngine.TrailRenderer");
                         return root;
                     }
@@ -87,6 +192,24 @@ namespace Host
             if (path.StartsWith("tank") && path.Length > 4 && char.IsDigit(path[4])) return Tank(path);
             if (path.StartsWith("Map/map")) return Map(path);
             return null;
+        }
+
+        /// <summary>An air drop's pickup (CreateBattleAirDropPropViewSystem): a trigger on the AirDrop layer, off until BattleAirDropPropCtrl links it, with its prop type.</summary>
+        static GameObject AirDropProp(string path)
+        {
+            string[] types = { "Throungh", "throungh", "Rebound", "rebound", "View", "view", "ShootRange", "shootRange", "BulletSpeed", "bulletSpeed",
+                "GrassBattle", "grass", "BloodBattle", "blood", "MoreAttackBatlle", "moreAttack", "Petrifaction", "petrifaction" };
+            GameObject root = Host.Build.Root(path, "UnityEngine.SphereCollider", "BattleAirDropPropCtrl");
+            root.layer = LayerMask.NameToLayer("AirDrop");
+            SphereCollider trigger = root.GetComponent<SphereCollider>();
+            trigger.isTrigger = true;
+            trigger.radius = 1.5f;
+            trigger.enabled = false;
+            BuildValues.Set(root, "BattleAirDropPropCtrl", "mCollider", trigger);
+            BuildValues.Set(root, "BattleAirDropPropCtrl", "mRenderer", Host.Build.Child(root, "prop", "UnityEngine.MeshRenderer").GetComponent<Renderer>());
+            BuildValues.Set(root, "BattleAirDropPropCtrl", "mAirDropRenderer", Host.Build.Child(root, "airDrop", "UnityEngine.MeshRenderer").GetComponent<Renderer>());
+            BuildValues.Set(root, "BattleAirDropPropCtrl", "battlePropType", types[Array.IndexOf(types, path) + 1]);
+            return root;
         }
 
         /// <summary>A map (MapConfigure.PrefabName): its ground, a box whose top is at y = 0 on the Scene layer, which the camera's ray meets.</summary>
@@ -106,6 +229,12 @@ namespace Host
         {
             GameObject root = Host.Build.Root(path, "UnityEngine.CharacterController", "AIPath", "Seeker", "TankCtrl");
             root.layer = LayerMask.NameToLayer("Tank");
+            // the turret turns; its muzzle, where shells start, is above the ground and ahead of the hull
+            GameObject turret = Host.Build.Child(root, "TankTurret");
+            GameObject muzzle = Host.Build.Child(turret, "ShellTransform");
+            muzzle.transform.localPosition = new Vector3(0f, 1f, 1.2f);
+            BuildValues.Set(root, "TankCtrl", "TankTurret", turret.transform);
+            BuildValues.Set(root, "TankCtrl", "ShellTransform", muzzle.transform);
             foreach (string ui in new string[] { "nameText", "NameOutline", "Fill", "uiCanvasGroup", "BagCountPanel", "HealthBg", "HealthGeZi", "slider", "rangeImage", "rangeCanvasGroup" })
             {
                 GameObject c = new GameObject(ui, typeof(RectTransform));

@@ -30,10 +30,14 @@ namespace Host
         /// <summary>Frames run after loading scene 0, so that its Start methods have run.</summary>
         public const int BootFrames = 5;
 
+        static bool s_Launched;
+
         /// <summary>Resets the player loop, sets the save folder (null: GAME_SAVE_DIR, else ./save), loads scene 0 and runs the boot frames.</summary>
         public static void Start(string saveDir)
         {
             PlayerLoopRunner.Reset();
+            if (s_Launched) Relaunch.ResetGameStatics();
+            s_Launched = true;
             if (saveDir != null) Environment.SetEnvironmentVariable("GAME_SAVE_DIR", Path.GetFullPath(saveDir));
             Directory.CreateDirectory(Application.persistentDataPath);
             SceneManager.SceneNames = Scenes.Names;

@@ -43,7 +43,7 @@ namespace Host
 
         static GameObject Camera(params string[] scripts)
         {
-            GameObject cam = Host.Build.Root("Main Camera", "UnityEngine.Camera", "UnityEngine.AudioListener");
+            GameObject cam = Host.Build.Root("Main Camera", "UnityEngine.Camera");
             cam.tag = "MainCamera";
             cam.transform.position = new Vector3(0f, 15f, -9f);
             cam.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
@@ -62,9 +62,13 @@ namespace Host
         {
             // boot and kept objects
             Host.Build.Root("Init", "Init");
-            Host.Build.Root("AndroidBack", "AndroidBack");
+            // AndroidBack keeps its quit prompt (backGoup, noBt, yesBt) across loads, so it is a root with its own canvas
+            Host.Build.UiRoot("AndroidBack", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "AndroidBack");
             Host.Build.Root("MusicCtrl", "MusicCtrl");
-            Host.Build.Root("NetWork", "NetWork");
+            // the no-network / no-fill dialog: its own canvas and group; the no-fill part polls for a video (NoFill)
+            GameObject netWork = Host.Build.UiRoot("NetWork", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UnityEngine.CanvasGroup", "NetWork");
+            BuildValues.Set(netWork, "NetWork", "canvasGroup", netWork.GetComponent<CanvasGroup>());
+            Host.Build.Child(netWork, "noFillObj", "NoFill");
             Host.Build.Root("Purchaser", "Purchaser");
             Host.Build.Root("LocalMoney", "LocalMoney");
             Host.Build.Root("FlowAnalytics", "FlowAnalytics");
@@ -74,9 +78,10 @@ namespace Host
             Host.Build.Root("KTGameCenterCtrl", "KTGameCenterCtrl");
             Host.Build.Root("FPSCtrl", "FPSCtrl");
             Camera();
+            // LoadingUICtrl keeps itself across loads (DontDestroyOnLoad), so it is a root with its own canvas
+            Host.Build.UiRoot("LoadingUI", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "LoadingUICtrl");
 
             GameObject canvas = Canvas();
-            Host.Build.Child(canvas, "LoadingUI", "LoadingUICtrl");
             GameObject menu = Host.Build.Child(canvas, "MainMenu", "UnityEngine.CanvasGroup", "MainMenuUICtrl", "Hexagram", "LogicAccDayCtrl");
             Host.Build.Child(menu, "load");
             Host.Build.Child(menu, "light");
@@ -84,20 +89,53 @@ namespace Host
             Host.Build.Child(menu, "show", "UnityEngine.UI.Image");
             Host.Build.Child(menu, "gemTxt", "UnityEngine.UI.Text");
             Host.Build.Child(menu, "gemImg");
-            Host.Build.Child(canvas, "BuyToken", "UnityEngine.CanvasGroup", "BuyTokenUICtrl");
-            Host.Build.Child(canvas, "TokenNotEnogh", "UnityEngine.CanvasGroup", "TokenNotEnoghUICtrl");
-            Host.Build.Child(canvas, "SkillUpgrade", "SkillUpgradeUICtrl");
+            // the free-play labels sit on the badges that updateBtnState shows and hides
+            foreach (string mode in new string[] { "limit", "mid", "hight" })
+                BuildValues.Set(menu, "MainMenuUICtrl", mode + "Text", Host.Build.Child(menu, mode + "BtnT/" + mode + "Text", "UnityEngine.UI.Text").GetComponent<UnityEngine.UI.Text>());
+            GameObject buyToken = Host.Build.Child(canvas, "BuyToken", "UnityEngine.CanvasGroup", "BuyTokenUICtrl");
+            // the shop's open buttons sit on the main menu, outside the shop's hidden group
+            foreach (string open in new string[] { "OpenGemWindowBTN", "OpenCoinWindowBTN", "OpenShopUI" })
+                BuildValues.Set(buyToken, "BuyTokenUICtrl", open, Host.Build.Child(menu, open, "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
+            GameObject tokenNotEnogh = Host.Build.Child(canvas, "TokenNotEnogh", "UnityEngine.CanvasGroup", "TokenNotEnoghUICtrl");
+            // the prompt's line: the texts it shows for coins (42) and gems (41)
+            BuildValues.Set(Host.Build.Child(tokenNotEnogh, "TokenNotEnoghText", "UnityEngine.UI.Text", "TextView"), "TextView", "String2Ids", "42 41");
+            GameObject skillUpgrade = Host.Build.Child(canvas, "SkillUpgrade", "SkillUpgradeUICtrl");
+            // the skill shop's open button sits on the main menu, outside the shop's hidden group
+            BuildValues.Set(skillUpgrade, "SkillUpgradeUICtrl", "OpenSkillUpgradeUIBTN", Host.Build.Child(menu, "OpenSkillUpgradeUIBTN", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
+            // each skill's description group fades by its own CanvasGroup (ShowDescrip)
+            foreach (string grp in new string[] { "JiaSuGRP", "HuDunGRP", "ChongFengGRP", "XvLiGRP" })
+                BuildValues.Set(skillUpgrade, "SkillUpgradeUICtrl", grp, Host.Build.Child(skillUpgrade, grp, "UnityEngine.CanvasGroup"));
             Host.Build.Child(canvas, "Settings", "SettingsCtrl");
             Host.Build.Child(canvas, "SelectLanguage", "SelectLanguage");
             GameObject achievement = Host.Build.Child(canvas, "Achievement", "AchievementCtrl");
             Host.Build.Child(achievement, "Viewport/Content", "UnityEngine.RectTransform");
-            Host.Build.Child(canvas, "TaskPanel", "TaskPanel");
-            Host.Build.Child(canvas, "LevelReward", "UnityEngine.CanvasGroup", "LevelRewardCtrl");
+            // its open button sits on the main menu; the daily tasks are its second tab
+            BuildValues.Set(achievement, "AchievementCtrl", "openBtn", Host.Build.Child(menu, "AchievementOpenBtn", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
+            GameObject taskPanel = Host.Build.Child(achievement, "TaskPanel", "TaskPanel");
+            BuildValues.Set(achievement, "AchievementCtrl", "taskPanel", taskPanel.GetComponent(Host.Build.FindType("TaskPanel")));
+            TaskRows(taskPanel);
+            GameObject levelReward = Host.Build.Child(canvas, "LevelReward", "UnityEngine.CanvasGroup", "LevelRewardCtrl");
+            // the track is its own group; its open button sits on the main menu, outside the track's hidden group
+            BuildValues.Set(levelReward, "LevelRewardCtrl", "canvasGroup", levelReward.GetComponent<CanvasGroup>());
+            BuildValues.Set(levelReward, "LevelRewardCtrl", "openBt", Host.Build.Child(menu, "LevelRewardOpenBt", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
             Host.Build.Child(canvas, "TankFree", "TankFreeCtrl");
-            GameObject subscrib = Host.Build.Child(canvas, "Subscrib", "SubscribCtrl");
+            GameObject subscrib = Host.Build.Child(canvas, "Subscrib", "UnityEngine.CanvasGroup", "SubscribCtrl");
+            // the panel is its own group, hidden until shown; its open button sits on the main menu
+            CanvasGroup subscribGroup = subscrib.GetComponent<CanvasGroup>();
+            subscribGroup.alpha = 0f;
+            subscribGroup.interactable = false;
+            subscribGroup.blocksRaycasts = false;
+            BuildValues.Set(subscrib, "SubscribCtrl", "canvasGroup", subscribGroup);
+            BuildValues.Set(subscrib, "SubscribCtrl", "showBt", Host.Build.Child(menu, "SubscribShowBt", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
             Host.Build.Child(subscrib, "Text", "UnityEngine.UI.Text");
             Host.Build.Child(subscrib, "discount");
-            Host.Build.Child(canvas, "Comment", "CommentCtrl");
+            GameObject comment = Host.Build.Child(canvas, "Comment", "UnityEngine.CanvasGroup", "CommentCtrl");
+            // the rate prompt is its own group, hidden until CommentCtrl.Show
+            CanvasGroup commentGroup = comment.GetComponent<CanvasGroup>();
+            commentGroup.alpha = 0f;
+            commentGroup.interactable = false;
+            commentGroup.blocksRaycasts = false;
+            BuildValues.Set(comment, "CommentCtrl", "canvasGroup", commentGroup);
             Host.Build.Child(canvas, "CloseAD", "CloseADCtrl");
             Host.Build.Child(canvas, "GetNewTank", "GetNewTankUICtrl");
             Host.Build.Child(canvas, "GiftPackage", "GiftPackageCtrl");
@@ -108,8 +146,46 @@ namespace Host
             Host.Build.Child(canvas, "shadowBar", "UnityEngine.UI.Image");
         }
 
+        /// <summary>TaskPanel's parts that it finds by path: a row per task of the day (TaskMgr picks 5), the day's total bar with its five milestones.</summary>
+        static void TaskRows(GameObject taskPanel)
+        {
+            GameObject itemBar = Host.Build.Child(taskPanel, "itemBar");
+            for (int i = 0; i < 5; i++)
+            {
+                GameObject row = Host.Build.Child(itemBar, "item" + i);
+                Host.Build.Child(row, "Slider", "UnityEngine.UI.Slider");
+                Host.Build.Child(row, "progressTxt", "UnityEngine.UI.Text");
+                Host.Build.Child(row, "taskTxt", "UnityEngine.UI.Text");
+                Host.Build.Child(row, "taskImg", "UnityEngine.UI.Image");
+                Host.Build.Child(row, "rewardBt", "UnityEngine.UI.Image", "UnityEngine.UI.Button");
+                Host.Build.Child(row, "rewardBt/Image", "UnityEngine.UI.Image");
+                Host.Build.Child(row, "rewardBt/num", "UnityEngine.UI.Text");
+                Host.Build.Child(row, "rewardBt/finish");
+                for (int l = 1; l <= 3; l++)
+                {
+                    Host.Build.Child(row, "level" + l + "/rewardTxt", "UnityEngine.UI.Text");
+                    Host.Build.Child(row, "level" + l + "/rewardTxt/Image", "UnityEngine.UI.Image");
+                }
+            }
+            GameObject totalTask = Host.Build.Child(taskPanel, "totalTask");
+            Host.Build.Child(totalTask, "Slider", "UnityEngine.UI.Slider");
+            for (int l = 1; l <= 5; l++)
+            {
+                Host.Build.Child(totalTask, "Slider/level" + l + "/rewardTxt", "UnityEngine.UI.Text");
+                Host.Build.Child(totalTask, "Slider/level" + l + "/rewardTxt/Image", "UnityEngine.UI.Image");
+            }
+            GameObject totalReward = Host.Build.Child(totalTask, "Slider/level5/totalTaskRewardBt", "UnityEngine.UI.Image", "UnityEngine.UI.Button");
+            Host.Build.Child(totalReward, "rewardImg", "UnityEngine.UI.Image");
+            Host.Build.Child(totalReward, "finish");
+            BuildValues.Set(taskPanel, "TaskPanel", "itemBar", itemBar.transform);
+            BuildValues.Set(taskPanel, "TaskPanel", "totalTask", totalTask.transform);
+            BuildValues.Set(taskPanel, "TaskPanel", "totalTaskRewardBt", totalReward.GetComponent<UnityEngine.UI.Button>());
+        }
+
         // the tanks of the _TankSkinConfigure rows; the first digit of an ID is its tank model (tank1..tank8)
         static readonly int[] TankIDs = { 1001, 1003, 2001, 2005, 3001, 4001, 5001, 6001, 7001, 8001 };
+        // the Inspector's price of the tanks bought in the menu (TankCommodityBTN.costType, CostValue): coins, or gems when negative
+        static readonly Dictionary<int, int> TankCosts = new Dictionary<int, int> { { 1001, 500 }, { 2001, 1000 }, { 2005, -50 }, { 3001, 2000 }, { 4001, -100 }, { 5001, -200 } };
 
         /// <summary>The menu's list items: a TankCommodityBTN toggle per tank on its model's page, a SelectLanguageItemCtrl toggle per language.</summary>
         static void MenuItems()
@@ -119,12 +195,22 @@ namespace Host
             {
                 List<GameObject> pages = new List<GameObject>();
                 Host.Build.Each(menu, "MainMenuUICtrl", "TankCanvases", pages.Add);
+                // one tank is picked at a time; ShowLeftTank/ShowRightTank turn on GetChild(0).GetChild(0) of a page
+                UnityEngine.UI.ToggleGroup group = menu.GetComponent<UnityEngine.UI.ToggleGroup>() ?? menu.AddComponent<UnityEngine.UI.ToggleGroup>();
                 foreach (int id in TankIDs)
                 {
                     int page = id / 1000 - 1;
                     if (page >= pages.Count) continue;
-                    GameObject item = Host.Build.Child(pages[page], "tank" + id, "UnityEngine.UI.Toggle", "TankCommodityBTN");
+                    GameObject item = Host.Build.Child(pages[page], "tanks/tank" + id, "UnityEngine.UI.Toggle", "TankCommodityBTN");
                     BuildValues.Set(item, "TankCommodityBTN", "TankID", id);
+                    BuildValues.Set(item, "TankCommodityBTN", "ThisToggle", item.GetComponent<UnityEngine.UI.Toggle>());
+                    item.GetComponent<UnityEngine.UI.Toggle>().group = group;
+                    int cost;
+                    if (TankCosts.TryGetValue(id, out cost))
+                    {
+                        BuildValues.Set(item, "TankCommodityBTN", "costType", cost < 0 ? "Gem" : "Coin");
+                        BuildValues.Set(item, "TankCommodityBTN", "CostValue", Math.Abs(cost));
+                    }
                 }
             }
             GameObject languages = GameObject.Find("Canvas/SelectLanguage");
@@ -135,6 +221,8 @@ namespace Host
                 {
                     if (name == "none" || name == "ChineseSimple" || name == "en") continue;
                     GameObject item = Host.Build.Child(languages, "Languages/" + name, "UnityEngine.UI.Toggle", "SelectLanguageItemCtrl");
+                    // one language is on at a time
+                    item.GetComponent<UnityEngine.UI.Toggle>().group = item.transform.parent.GetComponent<UnityEngine.UI.ToggleGroup>() ?? item.transform.parent.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
                     BuildValues.Set(item, "SelectLanguageItemCtrl", "language", Enum.Parse(language, name));
                     BuildValues.Set(item, "SelectLanguageItemCtrl", "toggle", item.GetComponent(Host.Build.FindType("UnityEngine.UI.Toggle")));
                 }
@@ -151,8 +239,21 @@ namespace Host
             GameObject scene = Host.Build.Root("scenes1");
             scene.tag = "scenes1";
             Host.Build.Child(scene, "P_stop");
-            Camera("CameraCtrl");
-            Host.Build.Root("LayerCtrl", "LayerCtrl");
+            // CameraCtrl moves the rig and shakes its child 0, the camera; GameCanvasGroupCtrl moves Camera.main's parent
+            GameObject rig = Host.Build.Root("CameraRig", "CameraCtrl");
+            rig.transform.position = new Vector3(0f, 15f, -9f);
+            rig.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
+            Host.Build.Child(rig, "Main Camera", "UnityEngine.Camera").tag = "MainCamera";
+            GameObject layers = Host.Build.Root("LayerCtrl", "LayerCtrl");
+            // the masks are Inspector values: each the layer of its name
+            foreach (string[] m in new string[][] { new[] { "TankMask", "Tank" }, new[] { "ShellMask", "Shell" }, new[] { "SceneMask", "Scene" },
+                new[] { "PropMask", "Prop" }, new[] { "DefaultMask", "Default" }, new[] { "IgnoreRaycastLayerMask", "Ignore Raycast" },
+                new[] { "MagnetMask", "Magnet" }, new[] { "PhysicsMoveMask", "PhysicsMove" }, new[] { "GrassMask", "Grass" },
+                new[] { "SpikeweedMask", "Spikeweed" }, new[] { "WoodMask", "Wood" }, new[] { "PropModle", "PropModle" },
+                new[] { "Mine", "Mine" }, new[] { "AirDrop", "AirDrop" } })
+                BuildValues.Set(layers, "LayerCtrl", m[0], (LayerMask)LayerMask.GetMask(m[1]));
+            // the fire and hit effects are queued to it (CFXListCtrl.instance.addCFX)
+            Host.Build.Root("CFXListCtrl", "CFXListCtrl");
             Host.Build.Root("ManualLockCtrl", "ManualLockCtrl");
             Host.Build.Root("BattleMonoCtrl", "BattleMonoCtrl");
             if (index == 4) Host.Build.Root("AstarPath", "AstarPath");
@@ -176,6 +277,10 @@ namespace Host
             // ManualLockCtrl and the input systems take the joystick named "Move" (ETCInput.GetControlJoystick)
             Host.Build.Child(canvas, "Move", "ETCJoystick");
             Host.Build.Child(canvas, "SkillButton", "UnityEngine.UI.Image", "UnityEngine.UI.Button", "UnityEngine.EventSystems.EventTrigger");
+            // the skill choice on level up: three buttons, each with its Text
+            GameObject upSkill = Host.Build.Child(canvas, "UpSkill", "UpSkillUICtrl");
+            for (int i = 0; i < 3; i++)
+                Host.Build.Child(Host.Build.Child(upSkill, "panel/skill" + i, "UnityEngine.UI.Image", "UnityEngine.UI.Button"), "Text", "UnityEngine.UI.Text");
             Host.Build.Child(canvas, "shadowBar", "UnityEngine.UI.Image");
         }
     }

@@ -46,6 +46,12 @@ namespace Host
             GameObject target = go;
             while (target != null && !HasPointerHandler(target))
                 target = target.transform.parent == null ? null : target.transform.parent.gameObject;
+            // An object of the game world, under no canvas: a tap on the game view, which EasyTouch reports.
+            if (target == null && go.GetComponentInParent<Canvas>() == null)
+            {
+                HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchUp(null);
+                return;
+            }
             if (target == null)
             {
                 output.WriteLine("error: click " + path + ": nothing there takes clicks");
@@ -130,6 +136,13 @@ namespace Host
                         continue;
                     output.WriteLine(PathOf(go) + ": " + t.text.Replace("\r\n", "\n").Replace("\n", "\\n"));
                 }
+                // a bar (a tank's health) shows its fill
+                foreach (Slider sl in go.GetComponents<Slider>())
+                {
+                    if (sl == null || !sl.enabled || !UIObjects.GroupsVisible(go.transform) || !UIObjects.CanvasesShown(go.transform))
+                        continue;
+                    output.WriteLine(PathOf(go) + ": slider " + sl.value.ToString("0.##", CultureInfo.InvariantCulture));
+                }
             }
         }
 
@@ -147,7 +160,9 @@ namespace Host
                     if (c != null)
                         types.Add(c.GetType().Name);
                 }
-                output.WriteLine(PathOf(go) + " " + (go.activeInHierarchy ? "active" : "inactive") + " " + string.Join(" ", types.ToArray()));
+                Vector3 p = go.transform.position;
+                output.WriteLine(PathOf(go) + " " + (go.activeInHierarchy ? "active" : "inactive") + " " + string.Join(" ", types.ToArray())
+                    + string.Format(CultureInfo.InvariantCulture, " at {0:0.##},{1:0.##},{2:0.##}", p.x, p.y, p.z));
             }
             if (!any)
                 output.WriteLine("error: find " + name + ": no object of that name");

@@ -355,7 +355,7 @@ public class AIUpdateSystem : IInitializeSystem, IExecuteSystem
 
             if(ai.skillType.skill == SkillTypeEnum.Shield && ai.aIConfigure.useSkill)
             {
-                shellColls = Physics.OverlapSphere(ai.position.position, ai.aIConfigure.area, LayerCtrl.instance.ShellLayer);
+                shellColls = Physics.OverlapSphere(ai.position.position, ai.aIConfigure.area, LayerCtrl.instance.ShellMask);
                 foreach (var item in shellColls)
                 {
                     if (item.gameObject.HasEntity() && item.gameObject.GetEntity().iD.ID != ai.iD.ID)
@@ -879,7 +879,7 @@ public class AIUpdateSystem : IInitializeSystem, IExecuteSystem
                             // Charge is used only when the first tank or scenery hit along the
                             // line is the target itself.
                             RaycastHit hitInfo;
-                            if (Physics.Raycast(ai.position.position, item.position.position - ai.position.position, out hitInfo, Vector3.Distance(ai.position.position, item.position.position), LayerCtrl.instance.TankLayer | LayerCtrl.instance.SceneLayer))
+                            if (Physics.Raycast(ai.position.position, item.position.position - ai.position.position, out hitInfo, Vector3.Distance(ai.position.position, item.position.position), LayerCtrl.instance.TankMask | LayerCtrl.instance.SceneMask))
                             {
                                 if (hitInfo.collider.gameObject.HasEntity() && hitInfo.collider.gameObject.GetEntity().iD == item.iD)
                                 {

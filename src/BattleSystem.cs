@@ -217,12 +217,12 @@ public class BattleSystem : IExecuteSystem, IInitializeSystem
                                 }
                                 else
                                 {
-                                    list.Clear();
+                                    list = new List<UpdateHealthObject>();
                                 }
                             }
                             else
                             {
-                                list.Clear();
+                                list = new List<UpdateHealthObject>();
                             }
                             UpdateHealthObject health = new UpdateHealthObject();
                             health.attackID = 0;

@@ -85,8 +85,8 @@ public class GameCtrl : MonoBehaviour {
             ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.PropCtrl));
 
         if (GlobalPersistanceData.isGuidance) {
-            // Delayed half a second; _GuidanceCreatDestination raises the CreatDestination
-            // guidance step.
+            // Delayed half a second; _GuidanceCreatDestination raises the CloseGameCam and
+            // CreatDestination guidance steps.
             Invoke("_GuidanceCreatDestination", 0.5f);
         }
     }
@@ -211,6 +211,7 @@ public class GameCtrl : MonoBehaviour {
 
     void _GuidanceCreatDestination()
     {
+        GameEvent.evtGameGuidance.Invoke(GuidanceState.CloseGameCam);
         GameEvent.evtGameGuidance.Invoke(GuidanceState.CreatDestination);
     }
 

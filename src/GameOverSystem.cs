@@ -36,7 +36,7 @@ public class GameOverSystem : ReactiveSystem<GameEntity> {
             GameCanvasGroupCtrl.instance.Hide();
             int RankUI = 0;
             // Rank source depends on mode: MidLevel uses the count of living tanks plus one,
-            // HighLevel uses the score order, and Normal uses the chart ranking.
+            // HighLevel uses the score order, and Endless uses the chart ranking.
             if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.MidLevel)
             {
                 RankUI = getMyIndex() + 1;
@@ -45,7 +45,7 @@ public class GameOverSystem : ReactiveSystem<GameEntity> {
             {
                 RankUI = getMyRank();
             }
-            else if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.Normal)
+            else if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.Endless)
             {
                 RankUI = ChartCtrl.MyRanking;
             }

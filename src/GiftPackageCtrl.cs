@@ -17,7 +17,8 @@ public class GiftPackageCtrl : MonoBehaviour
             return;
         }
         TankFreeCtrl tankFree = FindObjectOfType<TankFreeCtrl>();
-        if (tankFree == null)
+        // No pack before a demo tank has been offered (TankFreeManager.MarkCurrentFreeTank).
+        if (tankFree == null || Singleton<TankFreeManager>.Instance.GetMainDemoInfo() == null)
         {
             return;
         }

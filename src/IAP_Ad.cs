@@ -323,8 +323,9 @@ public static class IAP_Ad
     }
 
     /// <summary>
-    /// A free trial of the tank: it becomes the current demo tank and is selected. onDone runs
-    /// whether or not the video was watched to the end.
+    /// A free trial of the tank shown in the main menu: the menu's FreeCallBack marks the free play
+    /// used, starts the trial (TankFreeManager), selects the tank and starts the mode clicked.
+    /// onDone runs whether or not the video was watched to the end.
     /// </summary>
     public class AdCallbackFreeTank : AdCallback
     {
@@ -339,12 +340,10 @@ public static class IAP_Ad
 
         public override void OnSuccess()
         {
-            if (Singleton<TankFreeManager>.Instance.isFreeTank(tankId))
+            if (MainMenuUICtrl.Instance != null && MainMenuUICtrl.Instance.SelectedTankIDView == tankId)
             {
-                Singleton<TankFreeManager>.Instance.UpdateCurrentDemoTankInfo(tankId);
-                GlobalPersistanceData.setTankFree(tankId, 2);
+                MainMenuUICtrl.Instance.FreeCallBack();
             }
-            GlobalPersistanceData.SetMyCurrentTankID(tankId);
             Done();
         }
 

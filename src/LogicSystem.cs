@@ -48,6 +48,8 @@ public class LogicSystem : Feature
 
         //道具
         Add(new CreatPropSystem(ctx));
+        Add(new CreatPropModleSystem(ctx));
+        Add(new PropSkillSystem(ctx));
         Add(new CollisionSystem(ctx));
         Add(new MagnetGoSystem(ctx));
 

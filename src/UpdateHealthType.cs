@@ -6,5 +6,7 @@ public enum UpdateHealthType
 	attackByBattleGas,
 	mine,
 	upLeveltoFull,
-	upLevelAddHealth
+	upLevelAddHealth,
+	healthProp,
+	spikeweed
 }

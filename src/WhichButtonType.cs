@@ -3,6 +3,8 @@
 /// </summary>
 public enum WhichButtonType
 {
+	// no free play clicked yet: a plain purchase then starts no mode (MainMenuUICtrl.FreeCallBackRotine)
+	none,
 	limit,
 	mid,
 	hight,

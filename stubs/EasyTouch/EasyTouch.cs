@@ -64,6 +64,7 @@ public class ETCJoystick : MonoBehaviour
     // What the host set, taken at the start of the next frame.
     Vector2 input;
     bool held;
+    Vector3 restPosition;
 
     static ETCJoystick()
     {
@@ -128,7 +129,10 @@ public class ETCJoystick : MonoBehaviour
         {
             if (!held)
             {
+                // A dynamic stick comes up under the finger, off its rest place, and goes back when let go.
                 held = true;
+                restPosition = transform.position;
+                transform.position = restPosition + new Vector3(input.x, input.y, 0f);
                 onMoveStart.Invoke();
             }
             axisX.axisValue = input.x;
@@ -144,6 +148,7 @@ public class ETCJoystick : MonoBehaviour
     void Release()
     {
         held = false;
+        transform.position = restPosition;
         axisX.axisValue = 0f;
         axisY.axisValue = 0f;
         onMoveEnd.Invoke();

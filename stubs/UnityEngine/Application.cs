@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Application, Screen, SystemInfo, Handheld and their enums (runs as the editor on Linux).
+// Stand-in for the Unity engine: Application, Screen and their enums (runs as the editor on Linux).
 using System;
 using System.IO;
 
@@ -12,20 +12,12 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxEditor; } }
         public static bool isEditor { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isFocused { get { return true; } }
         public static string version { get { return "1.0"; } }
-        public static string unityVersion { get { return "2018.4.0f1"; } }
         public static string identifier { get { return "com.game.tanks"; } }
-        public static string bundleIdentifier { get { return identifier; } }
-        public static string productName { get { return "Tanks"; } }
-        public static string companyName { get { return "Game"; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+
+        /// <summary>Kept and ignored: the loop runs at 30 frames a second of game time.</summary>
         public static int targetFrameRate { get; set; }
-        public static bool runInBackground { get; set; }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
 
         /// <summary>The save folder: GAME_SAVE_DIR, else ./save (created; absolute path).</summary>
         public static string persistentDataPath
@@ -68,55 +60,6 @@ namespace UnityEngine
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-        public static float dpi { get { return 96f; } }
-        public static ScreenOrientation orientation { get; set; }
-        public static bool fullScreen { get; set; }
-        public static int sleepTimeout { get; set; }
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; }
-        public static bool autorotateToLandscapeRight { get; set; }
-        public static void SetResolution(int width, int height, bool fullscreen) { }
-    }
-
-    public sealed class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
-    }
-
-    public enum ScreenOrientation
-    {
-        Unknown = 0,
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
-    }
-
-    public sealed class SystemInfo
-    {
-        public static string deviceUniqueIdentifier { get { return "linux-editor-device"; } }
-        public static string deviceModel { get { return "Linux Editor"; } }
-        public static string deviceName { get { return "linux"; } }
-        public static string operatingSystem { get { return "Linux"; } }
-        public static int systemMemorySize { get { return 4096; } }
-        public static DeviceType deviceType { get { return DeviceType.Desktop; } }
-    }
-
-    public enum DeviceType
-    {
-        Unknown = 0,
-        Handheld = 1,
-        Console = 2,
-        Desktop = 3
-    }
-
-    public class Handheld
-    {
-        public static void Vibrate() { }
     }
 
     public enum RuntimePlatform

@@ -19,7 +19,7 @@ namespace UnityEngine
             public int GetHashCode(Object o) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o); }
         }
 
-        public static Object Clone(Object original, Transform parent, bool worldSpace, bool setPose, Vector3 position, Quaternion rotation)
+        public static Object Clone(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject;
@@ -48,11 +48,6 @@ namespace UnityEngine
                 {
                     t.m_Parent = parent;
                     parent.m_Children.Add(t);
-                    if (worldSpace && !setPose)
-                    {
-                        t.position = st.position;
-                        t.rotation = st.rotation;
-                    }
                 }
                 else if (!setPose)
                 {
@@ -130,7 +125,7 @@ namespace UnityEngine
                 bool standIn = t.Assembly == s_StandIn;
                 foreach (FieldInfo f in t.GetFields(Flags))
                 {
-                    if (f.IsLiteral || f.IsInitOnly || f.IsStatic || f.IsNotSerialized) continue;
+                    if (f.IsLiteral || f.IsInitOnly || f.IsStatic || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!standIn && !f.IsPublic && f.GetCustomAttributes(typeof(SerializeField), true).Length == 0) continue;
                     object v = CopyValue(f.GetValue(src), f.FieldType, map, depth, standIn);
                     if (v != Skip) f.SetValue(dst, v);
@@ -181,7 +176,7 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (type.IsSerializable && !type.IsGenericType && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsGenericType && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {
                 object copy = Activator.CreateInstance(type, true);
                 CopyFields(value, copy, type, map, depth + 1);

@@ -18,14 +18,14 @@ namespace UnityEngine
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         float m_WaitUntilTime = -1f;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
+        readonly float m_WaitTime;
+        public WaitForSecondsRealtime(float time) { m_WaitTime = time; }
 
         public override bool keepWaiting
         {
             get
             {
-                if (m_WaitUntilTime < 0f) m_WaitUntilTime = Time.realtimeSinceStartup + waitTime;
+                if (m_WaitUntilTime < 0f) m_WaitUntilTime = Time.realtimeSinceStartup + m_WaitTime;
                 bool wait = Time.realtimeSinceStartup < m_WaitUntilTime - 1e-5f;
                 if (!wait) m_WaitUntilTime = -1f;
                 return wait;
@@ -34,10 +34,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
     {
     }
 
@@ -56,13 +52,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_Predicate(); } }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_IsDone;
@@ -71,15 +60,12 @@ namespace UnityEngine
 
         public bool isDone { get { return m_IsDone; } }
         public float progress { get { return m_Progress; } }
-        public int priority { get; set; }
         public bool allowSceneActivation { get { return m_Allow; } set { m_Allow = value; } }
-        public event Action<AsyncOperation> completed;
 
         internal void Complete()
         {
             m_Progress = 1f;
             m_IsDone = true;
-            if (completed != null) completed(this);
         }
     }
 

@@ -10,33 +10,14 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_ReleaseAfterFrame = new HashSet<KeyCode>();
-        static Vector3 s_MousePosition;
 
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(Parse(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
 
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-
-        public static Vector3 mousePosition { get { return s_MousePosition; } }
+        /// <summary>No pointer: the bottom left corner.</summary>
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static int touchCount { get { return 0; } }
-        public static bool anyKey { get { return s_Held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
-        public static bool multiTouchEnabled { get; set; }
-
-        public static float GetAxis(string axisName) { return 0f; }
-
-        static KeyCode Parse(string name)
-        {
-            KeyCode k;
-            if (Enum.TryParse(name, true, out k)) return k;
-            return KeyCode.None;
-        }
 
         // ---- stand-in only: driven by the host
 
@@ -59,8 +40,6 @@ namespace UnityEngine
             if (s_Held.Remove(key)) s_Up.Add(key);
         }
 
-        public static void SetMousePosition(Vector3 position) { s_MousePosition = position; }
-
         internal static void EndFrame()
         {
             s_Down.Clear();
@@ -76,7 +55,6 @@ namespace UnityEngine
             s_Down.Clear();
             s_Up.Clear();
             s_ReleaseAfterFrame.Clear();
-            s_MousePosition = Vector3.zero;
         }
     }
 

@@ -30,7 +30,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public double time;
-            public float repeat;
             public int frame;
         }
 
@@ -92,6 +91,7 @@ namespace UnityEngine
             Resources.ClearCache();
             SceneManager.ResetState();
             Application.ResetState();
+            Random.Reseed();
             EngineLoop.RaiseResetting();
         }
 
@@ -184,8 +184,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type)) return null;
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && g.GetComponent(t) == null) AddComponent(g, t);
+                if (req.m_Type0 != null && g.GetComponent(req.m_Type0) == null) AddComponent(g, req.m_Type0);
             }
             Component c = CreateComponent(g, type);
             MonoBehaviour mb = c as MonoBehaviour;
@@ -400,13 +399,12 @@ namespace UnityEngine
 
         // ---- invoke
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
         {
             InvokeEntry e = new InvokeEntry();
             e.owner = mb;
             e.method = method;
             e.time = Time.s_Time + Math.Max(0f, delay);
-            e.repeat = repeat;
             e.frame = Time.frameCount;
             s_Invokes.Add(e);
         }
@@ -416,12 +414,6 @@ namespace UnityEngine
             s_Invokes.RemoveAll(e => e.owner == (object)mb && (method == null || e.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            foreach (InvokeEntry e in s_Invokes) if (e.owner == (object)mb && (method == null || e.method == method)) return true;
-            return false;
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeEntry e in s_Invokes.ToArray())
@@ -429,9 +421,7 @@ namespace UnityEngine
                 if (!s_Invokes.Contains(e)) continue;
                 if (e.owner.m_Destroyed) { s_Invokes.Remove(e); continue; }
                 if (e.time > Time.s_Time + 1e-6 || e.frame == Time.frameCount) continue;
-                if (e.repeat > 0f) { e.time += e.repeat; e.frame = Time.frameCount; }
-                else s_Invokes.Remove(e);
-                if (!e.owner.isActiveAndEnabled && e.repeat > 0f) continue;
+                s_Invokes.Remove(e);
                 if (!CallByName(e.owner, e.method, null))
                     Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
             }

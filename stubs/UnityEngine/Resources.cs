@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Resources (text files and the config asset from a Resources folder beside the
-// binaries, prefabs from the host's prefab table, blank placeholders for art and sound) and JsonUtility.
+// binaries, prefabs from the host's prefab table, blank placeholders for art and sound).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,20 +28,7 @@ namespace UnityEngine
             return result;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            T one = Load<T>(path);
-            return one != null ? new T[] { one } : new T[0];
-        }
-
         public static void UnloadAsset(Object assetToUnload) { }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
 
         internal static void ClearCache()
         {
@@ -102,7 +89,7 @@ namespace UnityEngine
                 string file = FindFile(path, ".json", ".asset");
                 if (file == null) return null;
                 ScriptableObject so = ScriptableObject.CreateInstance(type);
-                JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
+                JsonFill.FromJsonOverwrite(File.ReadAllText(file), so);
                 so.name = LastPart(path);
                 return so;
             }

@@ -12,17 +12,13 @@ namespace UnityEngine
         static double s_Unscaled;
         static int s_FrameCount;
         static float s_TimeScale = 1f;
-        static double s_LevelLoadTime;
 
         public static float deltaTime { get { return FrameSeconds * s_TimeScale; } }
         public static float unscaledDeltaTime { get { return FrameSeconds; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedDeltaTime { get { return 0.02f; } set { } }
-        public static float fixedTime { get { return (float)s_Time; } }
+        public static float fixedDeltaTime { get { return FrameSeconds; } }
         public static float time { get { return (float)s_Time; } }
         public static float unscaledTime { get { return (float)s_Unscaled; } }
         public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
-        public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
         public static int frameCount { get { return s_FrameCount; } }
 
         public static float timeScale
@@ -40,15 +36,12 @@ namespace UnityEngine
             s_Unscaled += FrameSeconds;
         }
 
-        internal static void LevelLoaded() { s_LevelLoadTime = s_Time; }
-
         internal static void ResetClock()
         {
             s_Time = 0;
             s_Unscaled = 0;
             s_FrameCount = 0;
             s_TimeScale = 1f;
-            s_LevelLoadTime = 0;
         }
     }
 }

@@ -97,12 +97,18 @@ namespace JALLATIX.UI
 				}
 				GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
 				go.name = uiPath;
-				Canvas canvas = UnityEngine.Object.FindObjectOfType<Canvas>();
+				// Under the scene's own Canvas, not a kept panel's canvas (NetWork, LoadingUI).
+				GameObject canvas = GameObject.Find("Canvas");
 				if (canvas != null)
 				{
 					go.transform.SetParent(canvas.transform, false);
 				}
 				Awake(go);
+			}
+			// The page's data is read again on every show (the owned tanks of TankUpgradePageDate).
+			if (uiDate != null)
+			{
+				uiDate.Reflesh();
 			}
 			Active();
 			Refresh();

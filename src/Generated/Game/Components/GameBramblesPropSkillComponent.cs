@@ -8,6 +8,8 @@
 //------------------------------------------------------------------------------
 public partial class GameEntity {
 
+    public bool hasBramblesPropSkill { get { return HasComponent(GameComponentsLookup.BramblesPropSkill); } }
+
     public BramblesPropSkillComponent bramblesPropSkill { get { return (BramblesPropSkillComponent)GetComponent(GameComponentsLookup.BramblesPropSkill); } }
 
     public void ReplaceBramblesPropSkill(bool newIsOn, float newHoldOnTime, float newX, float newZ) {
@@ -18,6 +20,10 @@ public partial class GameEntity {
         component.x = newX;
         component.z = newZ;
         ReplaceComponent(index, component);
+    }
+
+    public void RemoveBramblesPropSkill() {
+        RemoveComponent(GameComponentsLookup.BramblesPropSkill);
     }
 }
 

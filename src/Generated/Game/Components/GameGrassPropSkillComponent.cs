@@ -8,6 +8,10 @@
 //------------------------------------------------------------------------------
 public partial class GameEntity {
 
+    public GrassPropSkillComponent grassPropSkill { get { return (GrassPropSkillComponent)GetComponent(GameComponentsLookup.GrassPropSkill); } }
+
+    public bool hasGrassPropSkill { get { return HasComponent(GameComponentsLookup.GrassPropSkill); } }
+
     public void ReplaceGrassPropSkill(bool newIsOn, float newHoldOnTime) {
         var index = GameComponentsLookup.GrassPropSkill;
         var component = CreateComponent<GrassPropSkillComponent>(index);

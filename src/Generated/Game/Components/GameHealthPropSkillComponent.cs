@@ -8,6 +8,10 @@
 //------------------------------------------------------------------------------
 public partial class GameEntity {
 
+    public HealthPropSkillComponent healthPropSkill { get { return (HealthPropSkillComponent)GetComponent(GameComponentsLookup.HealthPropSkill); } }
+
+    public bool hasHealthPropSkill { get { return HasComponent(GameComponentsLookup.HealthPropSkill); } }
+
     public void ReplaceHealthPropSkill(bool newIsOn, float newAddHealth) {
         var index = GameComponentsLookup.HealthPropSkill;
         var component = CreateComponent<HealthPropSkillComponent>(index);

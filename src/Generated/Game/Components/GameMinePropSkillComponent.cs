@@ -22,4 +22,8 @@ public partial class GameEntity {
         component.hurt = newHurt;
         ReplaceComponent(index, component);
     }
+
+    public void RemoveMinePropSkill() {
+        RemoveComponent(GameComponentsLookup.MinePropSkill);
+    }
 }

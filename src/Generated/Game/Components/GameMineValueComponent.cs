@@ -9,4 +9,12 @@
 public partial class GameEntity {
 
     public MineValue mineValue { get { return (MineValue)GetComponent(GameComponentsLookup.MineValue); } }
+
+    public void AddMineValue(float newHurtValue, float newR) {
+        var index = GameComponentsLookup.MineValue;
+        var component = CreateComponent<MineValue>(index);
+        component.hurtValue = newHurtValue;
+        component.r = newR;
+        AddComponent(index, component);
+    }
 }

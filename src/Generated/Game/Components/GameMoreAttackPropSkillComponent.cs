@@ -20,6 +20,10 @@ public partial class GameEntity {
         component.attackSpeed = newAttackSpeed;
         ReplaceComponent(index, component);
     }
+
+    public void RemoveMoreAttackPropSkill() {
+        RemoveComponent(GameComponentsLookup.MoreAttackPropSkill);
+    }
 }
 
 public sealed partial class GameMatcher {

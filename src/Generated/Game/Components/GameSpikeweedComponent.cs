@@ -8,6 +8,8 @@
 //------------------------------------------------------------------------------
 public partial class GameEntity {
 
+    public SpikeweedComponent spikeweed { get { return (SpikeweedComponent)GetComponent(GameComponentsLookup.Spikeweed); } }
+
     public bool hasSpikeweed { get { return HasComponent(GameComponentsLookup.Spikeweed); } }
 
     public void AddSpikeweed(float newHurt, int newCount) {

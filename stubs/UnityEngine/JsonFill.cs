@@ -1,48 +1,23 @@
-// Stand-in for the Unity engine: JsonUtility, filling the public and [SerializeField] fields of [Serializable] types.
+// Stand-in for the Unity engine (not Unity's API): fills an asset's public and [SerializeField] fields from JSON, as Unity's
+// serializer does, for Resources.Load of a ScriptableObject.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
 using System.Text.Json;
 
 namespace UnityEngine
 {
-    public static class JsonUtility
+    static class JsonFill
     {
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json)) return null;
-            object target = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Activator.CreateInstance(type, true);
-            FromJsonOverwrite(json, target);
-            return target;
-        }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             using (JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip }))
             {
                 Fill(objectToOverwrite, doc.RootElement);
-            }
-        }
-
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            using (MemoryStream ms = new MemoryStream())
-            {
-                using (Utf8JsonWriter w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint }))
-                {
-                    WriteValue(w, obj, obj.GetType(), 0);
-                }
-                return System.Text.Encoding.UTF8.GetString(ms.ToArray());
             }
         }
 
@@ -55,7 +30,7 @@ namespace UnityEngine
             foreach (Type t in chain)
                 foreach (FieldInfo f in t.GetFields(Flags | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsLiteral || f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && f.GetCustomAttributes(typeof(SerializeField), true).Length == 0) continue;
                     yield return f;
                 }
@@ -110,37 +85,6 @@ namespace UnityEngine
             object obj = existing ?? Activator.CreateInstance(type, true);
             Fill(obj, v);
             return obj;
-        }
-
-        static void WriteValue(Utf8JsonWriter w, object value, Type type, int depth)
-        {
-            if (value == null) { if (type == typeof(string)) w.WriteStringValue(""); else w.WriteNullValue(); return; }
-            if (value is string) { w.WriteStringValue((string)value); return; }
-            if (value is bool) { w.WriteBooleanValue((bool)value); return; }
-            if (type.IsEnum) { w.WriteNumberValue(Convert.ToInt64(value)); return; }
-            if (value is float) { w.WriteNumberValue((float)value); return; }
-            if (value is double) { w.WriteNumberValue((double)value); return; }
-            if (type.IsPrimitive) { w.WriteNumberValue(Convert.ToInt64(value)); return; }
-            if (value is Object && depth > 0) { w.WriteStartObject(); w.WriteNumber("instanceID", ((Object)value).GetInstanceID()); w.WriteEndObject(); return; }
-            IList list = value as IList;
-            if (list != null)
-            {
-                Type et = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : typeof(object);
-                w.WriteStartArray();
-                foreach (object item in list) WriteValue(w, item, item != null ? item.GetType() : et, depth + 1);
-                w.WriteEndArray();
-                return;
-            }
-            w.WriteStartObject();
-            if (depth < 10)
-            {
-                foreach (FieldInfo f in SerializedFields(type))
-                {
-                    w.WritePropertyName(f.Name);
-                    WriteValue(w, f.GetValue(value), f.FieldType, depth + 1);
-                }
-            }
-            w.WriteEndObject();
         }
     }
 }

@@ -1,0 +1,232 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// After a battle: the results screen and its chest, replay or home, the account level and its
+// reward track, and the interstitial. Each match is started from the menu and ended by the
+// player's death in Endless (an AI's shell takes the player's whole health, as ShellCtrl marks a
+// hit); the results come from the game's own chain (HealthSystem, GameOverSystem).
+[Collection("Saves")]
+public class AfterBattleJobTests {
+
+    static string NewSaveDir() {
+        return Path.Combine(Path.GetTempPath(), "after-battle-" + Guid.NewGuid().ToString("N"));
+    }
+
+    // The game from the start on this save folder, past the first-battle tutorial. The managers
+    // that Init sets up once a process (statics) read this folder again, as in a new process;
+    // AdMgr takes the new scene's ad units, and the trial's start tank is the default again.
+    static void StartGame(string saveDir) {
+        Contexts.sharedInstance.game.DestroyAllEntities();
+        Contexts.sharedInstance.input.DestroyAllEntities();
+        typeof(AdMgr).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Host.GameHost.Start(saveDir);
+        Singleton<PlayerInfoSystem>.Instance.Init();
+        Singleton<PlayerBufferCtrl>.Instance.Init();
+        Singleton<TankFreeManager>.Instance.initTankId = 1003;
+        // The tutorial's end saves this key (TankInitCtrl.GuidanceTank).
+        ES2.Save(true, "isGuidance");
+        GlobalPersistanceData.isGuidance = false;
+        Host.GameHost.Frames(30);
+    }
+
+    static string Do(string line) {
+        StringWriter output = new StringWriter();
+        Host.GameHost.Command(line, output);
+        return output.ToString();
+    }
+
+    // The text shown at this path ("show"), or null.
+    static string Shown(string path) {
+        foreach (string line in Do("show").Split('\n')) {
+            if (line.StartsWith(path + ": ")) return line.Substring(path.Length + 2).TrimEnd('\r');
+        }
+        return null;
+    }
+
+    static GameEntity MyTank() {
+        foreach (GameEntity tank in Contexts.sharedInstance.game.GetGroup(GameMatcher.Tank).GetEntities()) {
+            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject && !tank.noHealth.noHealth) return tank;
+        }
+        return null;
+    }
+
+    static void WaitForMyTank() {
+        for (int i = 0; i < 60 && (MyTank() == null || AnAi() == null); i++) Host.GameHost.Frames(10);
+        Host.GameHost.Frames(30);
+    }
+
+    static GameEntity AnAi() {
+        foreach (GameEntity tank in Contexts.sharedInstance.game.GetGroup(GameMatcher.Tank).GetEntities()) {
+            if (tank.iD.ID != MyInfoData.ID && tank.hasGameObject && !tank.noHealth.noHealth) return tank;
+        }
+        return null;
+    }
+
+    // A shell of the shooter, touching the target, as ShellCtrl marks it.
+    static void Shoot(GameEntity shooter, GameEntity target, float hurt) {
+        target.isInvincible = false;
+        GameEntity shell = Contexts.sharedInstance.game.CreateEntity();
+        shell.AddID(shooter.iD.ID);
+        shell.AddName(shooter.name.name);
+        shell.AddPosition(target.position.position);
+        shell.AddAttackRange(1);
+        shell.AddHurtValue(hurt);
+        shell.AddShellType(ShellTypeEnum.PaoDan);
+        shell.isShell = true;
+        shell.AddCreatHit(target.gameObject.gameObject);
+    }
+
+    // The player is shot dead by an AI; then the results' 2 s tip passes and the chest is up.
+    static void Die() {
+        GameEntity mine = MyTank();
+        Shoot(AnAi(), mine, mine.currentHealth.currentHealth);
+        Host.GameHost.Frames(150);
+    }
+
+    static void PlayEndlessToResults() {
+        Assert.Equal("", Do("click LimitModeBTN"));
+        WaitForMyTank();
+        Die();
+    }
+
+    // Skips the chest; the results panel then fills in.
+    static void SkipChest() {
+        Assert.Equal("", Do("click GameOverUI(Clone)/continueBt"));
+        Host.GameHost.Frames(200);
+    }
+
+    [Fact]
+    public void J13TheResultsShowRankKillsAndCoinsAndTheChestPaysByVideoAndAllIsKept() {
+        string save = NewSaveDir();
+        StartGame(save);
+        Assert.Equal("", Do("click LimitModeBTN"));
+        WaitForMyTank();
+        // Two kills put the player first of six: rank 1, box 3 (600 coins, 15 gems, 150 exp).
+        for (int i = 0; i < 2; i++) {
+            GameEntity ai = AnAi();
+            Shoot(MyTank(), ai, ai.currentHealth.currentHealth);
+            Host.GameHost.Frames(5);
+        }
+        int level = MyTank().level.Level;
+        Die();
+
+        Assert.Equal("1", Shown("GameOverUI(Clone)/rankText"));
+        Assert.Equal("2", Shown("GameOverUI(Clone)/killCountText"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/getRewardBt"));
+        Host.GameHost.Frames(30);
+        Assert.Equal("600", Shown("rewardPanel(Clone)/bar/item0/rewardCountTxt"));
+        Assert.Equal("15", Shown("rewardPanel(Clone)/bar/item1/rewardCountTxt"));
+        Assert.Equal("", Do("click rewardPanel(Clone)/bk"));
+        Host.GameHost.Frames(200);
+
+        // The match pays 2 kills x 50 + the tank's level x 5 coins (kill and level bonus rows).
+        int matchCoins = 2 * 50 + level * 5;
+        Assert.Equal("+" + matchCoins, Shown("GameOverUI(Clone)/goldCountText"));
+        int coins = GlobalPersistanceData.Instance.MyCoin.Value;
+        int gems = GlobalPersistanceData.Instance.MyGem.Value;
+        Assert.True(coins >= 600 + matchCoins);
+        Assert.True(gems >= 15);
+        Assert.Equal(coins.ToString(), Shown("GameOverUI(Clone)/CoinCountText"));
+
+        StartGame(save);
+        Assert.Equal(coins.ToString(), Shown("Canvas/MainMenu/CoinCountText"));
+        Assert.Equal(gems.ToString(), Shown("Canvas/MainMenu/GemCountText"));
+    }
+
+    [Fact]
+    public void J14ReplayRebuildsTheMatchInTheSameSceneAndHomeGivesAWorkingMenu() {
+        StartGame(NewSaveDir());
+        PlayEndlessToResults();
+        SkipChest();
+
+        Assert.Equal("", Do("click GameOverUI(Clone)/replayBtn"));
+        Host.GameHost.Frames(150);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.False(GameOverUIController.instance.inGameOver);
+        Assert.NotNull(MyTank());
+
+        Die();
+        SkipChest();
+        Assert.Equal("", Do("click GameOverUI(Clone)/backtoMainUIBtn"));
+        Host.GameHost.Frames(200);
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal("", Do("click LimitModeBTN"));
+        WaitForMyTank();
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.NotNull(AnAi());
+    }
+
+    [Fact]
+    public void J15AReachedLevelsRewardIsClaimedOnceOnTheTrack() {
+        string save = NewSaveDir();
+        StartGame(save);
+        // 20 exp for 0 kills, 20 for rank 6, 10 a match: the 50 of level 1, so level 2.
+        PlayEndlessToResults();
+        SkipChest();
+        Assert.Equal("", Do("click GameOverUI(Clone)/backtoMainUIBtn"));
+        Host.GameHost.Frames(200);
+        Assert.Equal("2", Shown("Canvas/MainMenu/levelTxt"));
+        int coins = GlobalPersistanceData.Instance.MyCoin.Value;
+
+        // Level 2's reward on the track: 500 coins.
+        Assert.Equal("", Do("click LevelRewardOpenBt"));
+        Host.GameHost.Frames(30);
+        Assert.Equal("1/4", Shown("Canvas/LevelReward/downLableTxt"));
+        Assert.Equal("", Do("click Canvas/LevelReward/itemPre"));
+        Host.GameHost.Frames(10);
+        Assert.Equal("", Do("click rewardPanel(Clone)/bk"));
+        Host.GameHost.Frames(30);
+        Assert.Equal(coins + 500, GlobalPersistanceData.Instance.MyCoin.Value);
+
+        Assert.StartsWith("error:", Do("click Canvas/LevelReward/itemPre"));
+        StartGame(save);
+        Assert.Equal((coins + 500).ToString(), Shown("Canvas/MainMenu/CoinCountText"));
+        Assert.Equal("", Do("click LevelRewardOpenBt"));
+        Host.GameHost.Frames(30);
+        Assert.StartsWith("error:", Do("click Canvas/LevelReward/itemPre"));
+    }
+
+    [Fact]
+    public void J33AnInterstitialFollowsALaterMatchButNotOnceNoAdsIsBought() {
+        int ads = 0;
+        Action<string> counted = unit => ads++;
+        // InterChangeToVedio may play a rewarded video in the interstitial's place.
+        MoPubManager.OnInterstitialDismissedEvent += counted;
+        MoPubManager.OnRewardedVideoClosedEvent += counted;
+        try {
+            StartGame(NewSaveDir());
+            // The first game over shows none (AdMgr.isShowInterOnFirstEnd).
+            PlayEndlessToResults();
+            SkipChest();
+            Assert.Equal(0, ads);
+
+            // The next one, once AdMgr's interval has passed since the last ad.
+            Assert.Equal("", Do("click GameOverUI(Clone)/replayBtn"));
+            Host.GameHost.Frames(150);
+            AdMgr.Instance.lastShowAdTime -= AdMgr.interInterval;
+            Die();
+            SkipChest();
+            Assert.Equal(1, ads);
+
+            // No ads bought in the menu (the store answers paid in this test only).
+            Assert.Equal("", Do("click GameOverUI(Clone)/backtoMainUIBtn"));
+            Host.GameHost.Frames(200);
+            UnityEngine.Purchasing.StandInStore.AnswerPaid = true;
+            Assert.Equal("", Do("click CloseAD/btn"));
+            Host.GameHost.Frames(30);
+            UnityEngine.Purchasing.StandInStore.AnswerPaid = false;
+            PlayEndlessToResults();
+            AdMgr.Instance.lastShowAdTime -= AdMgr.interInterval;
+            SkipChest();
+            Assert.Equal(1, ads);
+        } finally {
+            UnityEngine.Purchasing.StandInStore.AnswerPaid = false;
+            AdMgr.Instance.isNoInterAd = false;
+            MoPubManager.OnInterstitialDismissedEvent -= counted;
+            MoPubManager.OnRewardedVideoClosedEvent -= counted;
+        }
+    }
+}

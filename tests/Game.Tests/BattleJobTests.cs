@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The player's jobs in battle, played as the player plays them: driving, firing, the active skill,
+// pickups and level up, the skill choice, and the AI tanks. Each battle starts from the main menu
+// (the Endless button) on a save where the tutorial is done and the default tank is owned.
+[Collection("Saves")]
+public class BattleJobTests {
+
+    static string Do(params string[] lines) {
+        StringWriter output = new StringWriter();
+        foreach (string line in lines) Host.GameHost.Command(line, output);
+        return output.ToString();
+    }
+
+    static GameContext StartBattle() {
+        string dir = Path.Combine(Path.GetTempPath(), "battle-job-tests-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
+        ES2.Save(true, "isGuidance");
+        ES2.Save(new Dictionary<int, bool> { { 1003, true } }, "AllTanks");
+        Contexts.sharedInstance.game.DestroyAllEntities();
+        Contexts.sharedInstance.input.DestroyAllEntities();
+        Host.GameHost.Start(dir);
+        Do("frames 30", "click Canvas/MainMenu/LimitModeBTN", "frames 200");
+        return Contexts.sharedInstance.game;
+    }
+
+    static GameEntity Mine(GameContext game) {
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) return tank;
+        return null;
+    }
+
+    // Holds the joystick toward the point, a few frames at a time, until done or out of time.
+    static void DriveTo(GameEntity tank, Func<Vector3> target, Func<bool> done, int maxFrames) {
+        for (int i = 0; i < maxFrames && !done(); i += 5) {
+            Vector3 d = target() - tank.position.position;
+            d.y = 0;
+            d.Normalize();
+            Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
+        }
+        Do("joystick Move 0 0", "frames 1");
+    }
+
+    static GameEntity NearestExp(GameContext game, GameEntity tank) {
+        GameEntity best = null;
+        foreach (GameEntity prop in game.GetGroup(GameMatcher.PropExp).GetEntities())
+            if (prop.hasPosition && (best == null || Vector3.Distance(prop.position.position, tank.position.position) < Vector3.Distance(best.position.position, tank.position.position)))
+                best = prop;
+        return best;
+    }
+
+    // The path of the skill choice button that offers the skill, or null.
+    static string Offer(string skill) {
+        foreach (string line in Do("show").Split('\n'))
+            if (line.StartsWith("Canvas/UpSkill/panel/skill") && line.Trim().EndsWith(": " + skill))
+                return line.Substring(0, line.IndexOf("/Text:"));
+        return null;
+    }
+
+    [Fact]
+    public void J3TheJoystickDrivesTheTankTheWayItIsPushedAndTheCameraFollows() {
+        GameContext game = StartBattle();
+        GameEntity mine = Mine(game);
+        Vector3 start = mine.gameObject.gameObject.transform.position;
+        float cameraX = Camera.main.transform.position.x;
+
+        Do("joystick Move 1 0", "frames 30", "joystick Move 0 0", "frames 30");
+
+        Vector3 end = mine.gameObject.gameObject.transform.position;
+        Assert.InRange(end.x - start.x, 4f, 6f);
+        Assert.Equal(start.z, end.z, 2);
+        Assert.Equal(90f, mine.rotation.rotation.eulerAngles.y, 1);
+        Assert.True(Camera.main.transform.position.x > cameraX + 2f);
+    }
+
+    [Fact]
+    public void J4ATapOnTheGameViewFiresAtTheLockedTankAndItsHealthBarDrops() {
+        GameContext game = StartBattle();
+        GameEntity mine = Mine(game);
+        GameEntity target = null;
+        for (int shot = 0; shot < 6 && (target == null || target.currentHealth.currentHealth == target.health.Health); shot++) {
+            // the nearest AI
+            GameEntity near = null;
+            foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+                if (tank.isAI && tank.hasGameObject && (near == null || Vector3.Distance(tank.position.position, mine.position.position) < Vector3.Distance(near.position.position, mine.position.position)))
+                    near = tank;
+            DriveTo(mine, () => near.position.position, () => mine.hasLockTarget && Vector3.Distance(mine.position.position, near.position.position) < 7f, 600);
+            if (!mine.hasLockTarget) continue;
+            target = mine.lockTarget.now;
+            Do("click scenes1", "frames 30");
+        }
+
+        Assert.NotNull(target);
+        Assert.Equal(MyInfoData.ID, target.hurtByWho.id);
+        Assert.True(target.gameObject.gameObject.GetComponent<TankCtrl>().slider.value < 1f);
+    }
+
+    [Fact]
+    public void J5TheSkillButtonRaisesTheShieldChosenOnLevelUpAndThenCoolsDown() {
+        GameContext game = StartBattle();
+        GameEntity mine = Mine(game);
+        // two levels gained at once, as a big pickup can give: level 3 offers the shield
+        mine.ReplaceLevel(3);
+        Do("frames 1", "click Canvas/UpSkill/panel/skill0", "frames 1");
+        Do("click " + Offer("Shield"), "frames 2");
+
+        Do("click Canvas/SkillButton", "frames 2");
+        Assert.True(mine.hasDamDown);
+        int coolDown = Contexts.sharedInstance.input.skillButtonEntity.coolDown.tick;
+        Assert.True(coolDown > 0);
+
+        // a second press while cooling down does nothing
+        Do("frames 10", "click Canvas/SkillButton", "frames 2");
+        Assert.True(Contexts.sharedInstance.input.skillButtonEntity.coolDown.tick < coolDown);
+    }
+
+    [Fact]
+    public void J6DrivingOverExpPickupsFillsTheBarAndLevelsTheTankUp() {
+        GameContext game = StartBattle();
+        GameEntity mine = Mine(game);
+        float scale = mine.gameObject.gameObject.transform.localScale.x;
+
+        for (int i = 0; i < 40 && mine.level.Level < 2; i++) {
+            GameEntity exp = NearestExp(game, mine);
+            DriveTo(mine, () => exp.position.position, () => !exp.isPropExp, 300);
+        }
+        Do("frames 30");
+
+        Assert.Equal(2, mine.level.Level);
+        Assert.Contains("Canvas/ExpUI/level: 2", Do("show"));
+        Assert.True(mine.gameObject.gameObject.transform.localScale.x > scale);
+    }
+
+    [Fact]
+    public void J7OnLevelUpTheChosenSkillUpgradesTheTank() {
+        GameContext game = StartBattle();
+        GameEntity mine = Mine(game);
+        float health = mine.health.Health;
+
+        mine.ReplaceLevel(2);
+        Do("frames 1");
+        string screen = Do("show");
+        Assert.Contains("Canvas/UpSkill/panel/skill2/Text:", screen);
+        Do("click " + Offer("Health"), "frames 2");
+
+        Assert.True(mine.health.Health > health);
+        Assert.DoesNotContain("Canvas/UpSkill/panel", Do("show"));
+    }
+
+    [Fact]
+    public void J8TheAITanksMoveFireAtTanksAndGainExp() {
+        GameContext game = StartBattle();
+        Dictionary<GameEntity, Vector3> start = new Dictionary<GameEntity, Vector3>();
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.isAI) start[tank] = tank.position.position;
+        // the AI's shells hurting any tank (a shell's hurt carries its shooter's id)
+        bool hitByAI = false;
+        Action<GameEntity> watch = tank => {
+            foreach (UpdateHealthObject change in tank.updateHealth.updateHealthList)
+                if (change.health < 0 && change.attackID != 0 && change.attackID != MyInfoData.ID) hitByAI = true;
+        };
+        game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.UpdateHealth)).OnEntityAdded += (group, entity, index, component) => watch(entity);
+        game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.UpdateHealth)).OnEntityUpdated += (group, entity, index, previous, component) => watch(entity);
+
+        Do("frames 900");
+
+        int moved = 0, grown = 0;
+        foreach (KeyValuePair<GameEntity, Vector3> ai in start) {
+            if (ai.Key.isEnabled && Vector3.Distance(ai.Key.position.position, ai.Value) > 3f) moved++;
+            if (ai.Key.isEnabled && (ai.Key.currentExp.value > 0 || ai.Key.level.Level > 1)) grown++;
+        }
+        Assert.True(moved >= 2);
+        Assert.True(grown >= 2);
+        Assert.True(hitByAI);
+    }
+}

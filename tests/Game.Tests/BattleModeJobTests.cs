@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The battle's modes and screens, played as the player plays them: the battle royale's zone and air
+// drops, the time-limit prop battle, the kill feed and ranking, dying and reviving, and the
+// first-battle tutorial. Each battle starts from the main menu on a fresh save.
+[Collection("Saves")]
+public class BattleModeJobTests {
+
+    static string Do(params string[] lines) {
+        StringWriter output = new StringWriter();
+        foreach (string line in lines) Host.GameHost.Command(line, output);
+        return output.ToString();
+    }
+
+    // A returning player (the tutorial done, the modes open) clicks a mode button; the battle runs
+    // past its 3-2-1 countdown.
+    static GameContext StartBattle(string button) {
+        string dir = Path.Combine(Path.GetTempPath(), "battle-mode-tests-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
+        ES2.Save(true, "isGuidance");
+        ES2.Save(true, "MidModleUnLock");
+        ES2.Save(true, "HightModleUnLock");
+        Contexts.sharedInstance.game.DestroyAllEntities();
+        Contexts.sharedInstance.input.DestroyAllEntities();
+        Host.GameHost.Start(dir);
+        Do("frames 60", "click " + button, "frames 300");
+        return Contexts.sharedInstance.game;
+    }
+
+    static GameEntity Mine(GameContext game) {
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) return tank;
+        return null;
+    }
+
+    // Holds the joystick toward the point, a few frames at a time, until done or out of time.
+    static void DriveTo(GameEntity tank, Func<Vector3> target, Func<bool> done, int maxFrames) {
+        for (int i = 0; i < maxFrames && !done(); i += 5) {
+            Vector3 d = target() - tank.position.position;
+            d.y = 0;
+            d.Normalize();
+            Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
+        }
+        Do("joystick Move 0 0", "frames 1");
+    }
+
+    [Fact]
+    public void J9TheShrinkingZoneHurtsTanksOutsideItAndADropDrivenOverGivesItsProp() {
+        GameContext game = StartBattle("midModleBTN");
+        GameEntity zone = game.GetGroup(GameMatcher.Battle).GetSingleEntity();
+        // each gas hit, with whether the tank was outside the zone then
+        List<bool> gasHitOutside = new List<bool>();
+        game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.UpdateHealth)).OnEntityUpdated += (group, tank, index, previous, component) => {
+            foreach (UpdateHealthObject change in tank.updateHealth.updateHealthList)
+                // the gas's hurt: from no tank (a shell's has its shooter's id)
+                if (change.updateType == UpdateHealthType.attackByBattleGas && change.attackID == 0 && change.health < 0)
+                    gasHitOutside.Add(Vector3.Distance(tank.position.position, zone.battleValue.point) > zone.battleValue.length - 3f);
+        };
+
+        // the player drives north through the first stage while the zone closes in
+        Do("keydown W", "frames 1500", "keyup W");
+        Assert.True(zone.battleIndex.index > 1 || zone.battleComfigure.type > 1);
+        Assert.NotEmpty(gasHitOutside);
+        Assert.DoesNotContain(false, gasHitOutside);
+
+        // then drives over the nearest air drop
+        GameEntity mine = Mine(game);
+        GameEntity drop = null;
+        foreach (GameEntity d in game.GetGroup(GameMatcher.AllOf(GameMatcher.BattleAirdrop, GameMatcher.BattlePropType)).GetEntities())
+            if (drop == null || Vector3.Distance(d.position.position, mine.position.position) < Vector3.Distance(drop.position.position, mine.position.position)) drop = d;
+        BattlePropType type = drop.battlePropType.value;
+        Vector3 at = drop.position.position;
+        DriveTo(mine, () => at, () => !drop.isEnabled || drop.isDestroy, 3000);
+
+        Assert.True(!drop.isEnabled || drop.isDestroy);
+        if (type == BattlePropType.throungh) Assert.True(mine.through.through);
+        else if (type == BattlePropType.rebound) Assert.True(mine.elastic.elastic);
+        else if (type == BattlePropType.blood || type == BattlePropType.grass || type == BattlePropType.moreAttack)
+            Assert.Equal(type, mine.haveWhichPropType.battlePropType);
+    }
+
+    // A shell of the shooter (an AI when null) that takes all of the tank's health, as ShellCtrl reports a hit.
+    static void ShotDead(GameContext game, GameEntity target, GameEntity shooter = null) {
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (shooter == null && tank.iD.ID != MyInfoData.ID && tank != target && tank.hasGameObject) shooter = tank;
+        target.isInvincible = false;
+        GameEntity shell = game.CreateEntity();
+        shell.AddID(shooter.iD.ID);
+        shell.AddName(shooter.name.name);
+        shell.AddPosition(target.position.position);
+        shell.AddAttackRange(1);
+        shell.AddHurtValue(target.currentHealth.currentHealth + 1);
+        shell.AddShellType(ShellTypeEnum.PaoDan);
+        shell.isShell = true;
+        shell.AddCreatHit(target.gameObject.gameObject);
+    }
+
+    [Fact]
+    public void J12InThePropBattleADeadPlayerCountsDownAndRevivesWithFullHealthAndTheBuff() {
+        GameContext game = StartBattle("hightModleBTN");
+        GameEntity mine = Mine(game);
+
+        ShotDead(game, mine);
+        Do("frames 2");
+        Assert.True(mine.noHealth.noHealth);
+        // the revive panel counts down 5 steps of a second
+        Do("frames 60");
+        Assert.Equal(1f, UnityEngine.Object.FindObjectOfType<PropUICtrl>().canvas1.alpha);
+        Do("frames 150");
+
+        Assert.False(mine.noHealth.noHealth);
+        Assert.Equal(mine.health.Health, mine.currentHealth.currentHealth);
+        Assert.True(mine.isInvincible);
+        Assert.True(mine.hasRevive);
+    }
+
+    [Fact]
+    public void J10ThePropBattlesTimerCountsDownOnScreenAndEndsTheMatch() {
+        GameContext game = StartBattle("hightModleBTN");
+        GameEntity mine = Mine(game);
+        mine.isInvincible = true;
+
+        Do("frames 300");
+        string screen = Do("show");
+        Do("frames " + (AdMgr.PorpTimeConfig * FPSCtrl.FPS));
+        string end = Do("show");
+
+        // 2:00 less the time gone
+        Assert.Contains("Canvas/PropUI/text: 01:", screen);
+        // time is up: the results come up with the player's rank
+        Assert.Contains("Canvas/PropUI/text: 0", end);
+        Assert.Contains("GameOverUI(Clone)/rankText:", end);
+    }
+
+    [Fact]
+    public void J11TwoKillsInARowAreAnnouncedAndLiftThePlayerOnTheRanking() {
+        GameContext game = StartBattle("LimitModeBTN");
+        GameEntity mine = Mine(game);
+        List<GameEntity> ais = new List<GameEntity>();
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.iD.ID != MyInfoData.ID && tank.hasGameObject) ais.Add(tank);
+
+        ShotDead(game, ais[0], mine);
+        Do("frames 5");
+        ShotDead(game, ais[1], mine);
+        Do("frames 5");
+        string screen = Do("show");
+
+        Assert.Equal(2, mine.score.score);
+        Assert.Contains("skillTip(Clone)/ani/tipTxt:", screen);
+        Assert.Contains("Canvas/BattleUI/killMsgT:", screen);
+        // the ranking counts the player's kills (the board's rows may hold earlier rounds of the run)
+        Assert.Equal(2, ChartCtrl.MyKillCount);
+    }
+}
