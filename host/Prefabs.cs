@@ -77,6 +77,14 @@ namespace Host
                         }
                         return root;
                     }
+                case "taskTipPanel":
+                    {
+                        // TaskTipPage (a TTUIPage): the task's line and icon, found by name
+                        GameObject root = Host.Build.UiRoot(path);
+                        Host.Build.Child(root, "tipTxt", "UnityEngine.UI.Text");
+                        Host.Build.Child(root, "tipImg", "UnityEngine.UI.Image");
+                        return root;
+                    }
                 case "UI/shadow":
                     {
                         // UITweenTool.UpdateShadow: the backdrop under the top panel, a Button with a CanvasGroup

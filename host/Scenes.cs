@@ -227,6 +227,14 @@ namespace Host
                     BuildValues.Set(item, "SelectLanguageItemCtrl", "toggle", item.GetComponent(Host.Build.FindType("UnityEngine.UI.Toggle")));
                 }
             }
+            // the achievement rows' name field, which AchievementCtrl matches them by, in the order ButtonOnclick indexes them
+            GameObject achievement = GameObject.Find("Canvas/Achievement");
+            if (achievement != null)
+            {
+                string[] rows = { "一共发射炮弹", "击杀坦克总数", "累积获得金币", "游戏局数", "单局杀人数", "连续登陆", "使用不同的皮肤游戏" };
+                int row = 0;
+                Host.Build.Each(achievement, "AchievementCtrl", "AchievementItems", item => BuildValues.Set(item, "AchievementItemCtrl", "name", rows[row++]));
+            }
             Host.Build.FillFields();
         }
 
@@ -260,6 +268,11 @@ namespace Host
 
             GameObject canvas = Canvas();
             GameObject hud = Host.Build.Child(canvas, "GameCanvasGroup", "GameCanvasGroupCtrl");
+            // the tutorial's tip text is inside its panel, which CreatDestination shows and OnKillAi hides
+            GameObject guidTip = Host.Build.Child(hud, "guidTip");
+            guidTip.SetActive(false);
+            BuildValues.Set(hud, "GameCanvasGroupCtrl", "guidTip", guidTip);
+            BuildValues.Set(hud, "GameCanvasGroupCtrl", "guidTipTxt", Host.Build.Child(guidTip, "guidTipTxt", "UnityEngine.UI.Text").GetComponent<UnityEngine.UI.Text>());
             Host.Build.Child(hud, "JoystickIcon");
             Host.Build.Child(hud, "tip/Text", "UnityEngine.UI.Text");
             Host.Build.Child(hud, "P_stop");

@@ -41,6 +41,13 @@ namespace Host
                 output.WriteLine("error: click " + path + ": object is inactive");
                 return;
             }
+            // As the graphic raycaster does: a graphic that is no raycast target is not hit.
+            Graphic graphic = go.GetComponent<Graphic>();
+            if (graphic != null && !graphic.raycastTarget)
+            {
+                output.WriteLine("error: click " + path + ": its graphic is no raycast target");
+                return;
+            }
             // As the event system does: the press goes to the nearest object, from the one touched
             // up to the root, that handles pointer events.
             GameObject target = go;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -15,17 +14,9 @@ public class AfterBattleJobTests {
         return Path.Combine(Path.GetTempPath(), "after-battle-" + Guid.NewGuid().ToString("N"));
     }
 
-    // The game from the start on this save folder, past the first-battle tutorial. The managers
-    // that Init sets up once a process (statics) read this folder again, as in a new process;
-    // AdMgr takes the new scene's ad units, and the trial's start tank is the default again.
+    // The game from the start on this save folder, past the first-battle tutorial.
     static void StartGame(string saveDir) {
-        Contexts.sharedInstance.game.DestroyAllEntities();
-        Contexts.sharedInstance.input.DestroyAllEntities();
-        typeof(AdMgr).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Host.GameHost.Start(saveDir);
-        Singleton<PlayerInfoSystem>.Instance.Init();
-        Singleton<PlayerBufferCtrl>.Instance.Init();
-        Singleton<TankFreeManager>.Instance.initTankId = 1003;
         // The tutorial's end saves this key (TankInitCtrl.GuidanceTank).
         ES2.Save(true, "isGuidance");
         GlobalPersistanceData.isGuidance = false;

@@ -21,8 +21,6 @@ public class BattleJobTests {
         Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
         ES2.Save(true, "isGuidance");
         ES2.Save(new Dictionary<int, bool> { { 1003, true } }, "AllTanks");
-        Contexts.sharedInstance.game.DestroyAllEntities();
-        Contexts.sharedInstance.input.DestroyAllEntities();
         Host.GameHost.Start(dir);
         Do("frames 30", "click Canvas/MainMenu/LimitModeBTN", "frames 200");
         return Contexts.sharedInstance.game;

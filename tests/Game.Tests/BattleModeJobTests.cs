@@ -24,8 +24,6 @@ public class BattleModeJobTests {
         ES2.Save(true, "isGuidance");
         ES2.Save(true, "MidModleUnLock");
         ES2.Save(true, "HightModleUnLock");
-        Contexts.sharedInstance.game.DestroyAllEntities();
-        Contexts.sharedInstance.input.DestroyAllEntities();
         Host.GameHost.Start(dir);
         Do("frames 60", "click " + button, "frames 300");
         return Contexts.sharedInstance.game;

@@ -11,9 +11,6 @@ using Xunit;
 public class BattleTests {
 
     static GameContext StartBattle() {
-        // The contexts are static: a battle of an earlier test leaves its entities there.
-        Contexts.sharedInstance.game.DestroyAllEntities();
-        Contexts.sharedInstance.input.DestroyAllEntities();
         Host.GameHost.Start(Path.Combine(Path.GetTempPath(), "battle-tests-" + System.Guid.NewGuid().ToString("N")));
         SceneManager.LoadScene(1);
         GlobalPersistanceData.isGuidance = false;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -10,19 +9,7 @@ using Xunit;
 // and buy tanks, the settings, the language, the player's name and the back key. A returning player:
 // the tutorial is done (ES2 "isGuidance"), saved before the game starts.
 [Collection("Saves")]
-public class MenuJobTests : IDisposable {
-
-    // The account and the mode are static: the next tests find them as they were.
-    readonly string name = PlayerInfoSystem.MyName.Value;
-    readonly int exp = PlayerInfoSystem.playerExp.Value, level = PlayerInfoSystem.playerLevel.Value, lastLevel = PlayerInfoSystem.lastLevel;
-
-    public void Dispose() {
-        PlayerInfoSystem.MyName.Value = name;
-        PlayerInfoSystem.playerExp.Value = exp;
-        PlayerInfoSystem.playerLevel.Value = level;
-        PlayerInfoSystem.lastLevel = lastLevel;
-        GlobalPersistanceData.CurrentGameMode = GlobalPersistanceData.GameMode.Endless;
-    }
+public class MenuJobTests {
 
     static string NewSave() {
         string dir = Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid().ToString("N"));
@@ -31,12 +18,8 @@ public class MenuJobTests : IDisposable {
         return dir;
     }
 
-    // A start of the game on this save folder: scene 0 and its Start methods. As in a new process,
-    // Init.Awake loads the managers from the save again (its static flag skips that in the same run).
+    // A start of the game on this save folder: scene 0 and its Start methods.
     static void StartMenu(string dir) {
-        typeof(Init).GetField("isInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        Contexts.sharedInstance.game.DestroyAllEntities();
-        Contexts.sharedInstance.input.DestroyAllEntities();
         Host.GameHost.Start(dir);
         Host.GameHost.Frames(60);
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
@@ -18,8 +17,6 @@ public class ServiceJobTests : IDisposable
         StandInStore.AnswerPaid = false;
         StandInAds.NoAds = false;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        // the no-ads flag bought here stays with this launch's ad manager
-        typeof(AdMgr).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     static string StartGame()
@@ -29,10 +26,6 @@ public class ServiceJobTests : IDisposable
 
     static string StartGame(string saveDir)
     {
-        // a launch: what lives as long as the process (the boot's managers, ads, store) starts afresh
-        typeof(Init).GetField("isInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        typeof(AdMgr).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Purchaser.m_StoreController = null;
         Host.GameHost.Start(saveDir);
         // the store initialises and the first ads load
         Host.GameHost.Frames(60);

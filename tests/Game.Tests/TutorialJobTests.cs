@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+
+// The first battle's tutorial on a fresh save, and the revive by video on the endless mode's
+// game-over panel, played from the main menu as the player plays them.
+[Collection("Saves")]
+public class TutorialJobTests {
+
+    static string Do(params string[] lines) {
+        StringWriter output = new StringWriter();
+        foreach (string line in lines) Host.GameHost.Command(line, output);
+        return output.ToString();
+    }
+
+    // A fresh save (the tutorial not done unless told) starts the endless battle from the menu.
+    static GameContext StartBattle(bool tutorialDone) {
+        string dir = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
+        if (tutorialDone) ES2.Save(true, "isGuidance");
+        Contexts.sharedInstance.game.DestroyAllEntities();
+        Contexts.sharedInstance.input.DestroyAllEntities();
+        Host.GameHost.Start(dir);
+        Do("frames 60", "click LimitModeBTN", "frames 300");
+        return Contexts.sharedInstance.game;
+    }
+
+    static GameEntity Tank(GameContext game, int id) {
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.iD.ID == id && tank.hasGameObject) return tank;
+        return null;
+    }
+
+    [Fact]
+    public void J2TheFirstBattleRunsTheTutorialToItsEndAndSavesItDone() {
+        List<GuidanceState> steps = new List<GuidanceState>();
+        UnityAction<GuidanceState> record = steps.Add;
+        GameEvent.evtGameGuidance.AddListener(record);
+        try {
+            GameContext game = StartBattle(false);
+            // the tip and the arrow on the joystick
+            string start = Do("show");
+            Assert.Contains("guidTip/guidTipTxt: Text 139", start);
+            Assert.Contains("easytouch(Clone)/tip/Text: Text 138", start);
+            Assert.Null(Tank(game, 201));
+
+            // drive right onto the exp pickup: the level-up brings the tutorial's AI and the fire tip
+            Do("joystick Move 1 0", "frames 90", "joystick Move 0 0", "frames 30");
+            Assert.Contains("easytouch(Clone)/tip/Text: Text 143", Do("show"));
+            Assert.NotNull(Tank(game, 201));
+            Do("click Canvas/UpSkill/panel/skill1", "frames 5");
+
+            // fire at it until it is dead: the tips go, the tutorial's end is shown
+            for (int i = 0; i < 20 && !steps.Contains(GuidanceState.OnKillAi); i++) Do("click scenes1", "frames 30");
+            string passed = Do("frames 40", "show");
+            Assert.DoesNotContain("guidTipTxt", passed);
+            Assert.Contains("guidFinish(Clone)/guidpassed/Text: Text 144", passed);
+            Assert.False(ES2.Exists("isGuidance"));
+
+            // then the 3-2-1 count: the battle proper with all its AI, and the tutorial saved as done
+            Do("frames 300");
+            Assert.Equal(new[] { GuidanceState.Start, GuidanceState.CloseGameCam, GuidanceState.CreatDestination, GuidanceState.StartMove,
+                GuidanceState.OnEatEXP, GuidanceState.OnUpSkill, GuidanceState.OnKillAi, GuidanceState.OnGuidFinish }, steps.Distinct());
+            Assert.False(GlobalPersistanceData.isGuidance);
+            Assert.True(ES2.Load<bool>("isGuidance"));
+            Assert.True(game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.AI)).count > 1);
+        } finally {
+            GameEvent.evtGameGuidance.RemoveListener(record);
+        }
+    }
+}
