@@ -53,10 +53,11 @@ namespace Host
             for (int i = 0; i < n && !Application.QuitRequested; i++) PlayerLoopRunner.Frame();
         }
 
-        /// <summary>Sends OnApplicationQuit to the scripts, as the player does when it closes.</summary>
+        /// <summary>Sends OnApplicationQuit to the scripts, then destroys every object (OnDisable, OnDestroy), as the player does when it closes.</summary>
         public static void Stop()
         {
             PlayerLoopRunner.SendApplicationMessage("OnApplicationQuit", null);
+            PlayerLoopRunner.Reset();
         }
 
         /// <summary>Runs one typed command line; answers and errors go to output.</summary>

@@ -78,6 +78,7 @@ public class CreateBattleAirDropPropViewSystem : ReactiveSystem<GameEntity>
                 t = PathologicalGames.PoolManager.Pools["p"].Spawn(petrifactionGo, entity.position.position, Quaternion.identity);
             }
             t.gameObject.LinkEntity(entity);
+            entity.ReplaceGameObject(t.gameObject);
         }
     }
 

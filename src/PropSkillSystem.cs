@@ -89,7 +89,8 @@ public class PropSkillSystem : IExecuteSystem
         }
         foreach (GameEntity e in timeds.GetEntities())
         {
-            if (e.isDestroy)
+            // an air drop's HoldOnTime is its prop's time once picked up, not its time on the ground
+            if (e.isDestroy || e.isBattleAirdrop)
             {
                 continue;
             }

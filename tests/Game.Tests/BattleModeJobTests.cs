@@ -59,13 +59,7 @@ public class BattleModeJobTests {
                     gasHitOutside.Add(Vector3.Distance(tank.position.position, zone.battleValue.point) > zone.battleValue.length - 3f);
         };
 
-        // the player drives north through the first stage while the zone closes in
-        Do("keydown W", "frames 1500", "keyup W");
-        Assert.True(zone.battleIndex.index > 1 || zone.battleComfigure.type > 1);
-        Assert.NotEmpty(gasHitOutside);
-        Assert.DoesNotContain(false, gasHitOutside);
-
-        // then drives over the nearest air drop
+        // the player drives over the nearest air drop, inside the zone
         GameEntity mine = Mine(game);
         GameEntity drop = null;
         foreach (GameEntity d in game.GetGroup(GameMatcher.AllOf(GameMatcher.BattleAirdrop, GameMatcher.BattlePropType)).GetEntities())
@@ -79,6 +73,12 @@ public class BattleModeJobTests {
         else if (type == BattlePropType.rebound) Assert.True(mine.elastic.elastic);
         else if (type == BattlePropType.blood || type == BattlePropType.grass || type == BattlePropType.moreAttack)
             Assert.Equal(type, mine.haveWhichPropType.battlePropType);
+
+        // then drives north through the first stage while the zone closes in
+        Do("keydown W", "frames 1500", "keyup W");
+        Assert.True(zone.battleIndex.index > 1 || zone.battleComfigure.type > 1);
+        Assert.NotEmpty(gasHitOutside);
+        Assert.DoesNotContain(false, gasHitOutside);
     }
 
     // A shell of the shooter (an AI when null) that takes all of the tank's health, as ShellCtrl reports a hit.

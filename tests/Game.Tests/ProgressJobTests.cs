@@ -143,6 +143,71 @@ public class ProgressJobTests {
     }
 
     [Fact]
+    public void J22ARoundCountsAGameAndTheReachedStepIsClaimedOnce() {
+        StartMenu();
+        // one round short of the first step of the games achievement
+        MyAchievementData.AddMyGameCount(int.Parse(MyInfoData.getAchievementGameCountConfigure(0).Target) - 1 - MyAchievementData.Instance.MyGameCount.Value);
+        Do("click LimitModeBTN", "frames 200");
+        LoseTheRound();
+        Do("click GameOverUI(Clone)/backtoMainUIBtn", "frames 200");
+        int coins = GlobalPersistanceData.GetCoinCount();
+        int gems = GlobalPersistanceData.Instance.MyGem.Value;
+
+        const string row = "Canvas/Achievement/AchievementItems3/";
+        Do("click AchievementOpenBtn", "frames 30", "toggle Canvas/Achievement/achieveToggle on", "frames 10");
+        Assert.Contains(row + "sliderText: 5/5", Do("show"));
+        Do("click " + row + "reciveButton", "frames 60", "click " + row + "reciveButton", "frames 60");
+
+        Assert.Equal(coins + 100, GlobalPersistanceData.GetCoinCount());
+        Assert.Equal(gems + 5, GlobalPersistanceData.Instance.MyGem.Value);
+        Assert.Equal(ReciveStatuType.Recieved, ES2.LoadList<ReciveStatuType>("MyGameCountButtonStatus")[0]);
+        Assert.Contains(row + "sliderText: 5/20", Do("show"));
+    }
+
+    [Fact]
+    public void J23ARoundCountsTowardADailyTaskClaimedOnceAndANewDayDealsFreshTasks() {
+        string dir = StartMenu();
+        // the day's tasks as saved at the close: the plays task (3) first, one round short of its first tier
+        Host.GameHost.Stop();
+        TaskConfig[] tasks = { MyInfoData.getTaskConfig(3), MyInfoData.getTaskConfig(0), MyInfoData.getTaskConfig(1), MyInfoData.getTaskConfig(2), MyInfoData.getTaskConfig(4) };
+        ES2.Save<TaskConfig>(tasks, "taskInfoKey");
+        ES2.Save(new List<int> { 3, 0, 1, 2, 4 }, "taskIdTaskMgr");
+        int plays = int.Parse(tasks[0].level1);
+        ES2.Save(plays - 1, "playTimesTaskMgr");
+        Host.GameHost.Start(dir);
+        Host.GameHost.Frames(60);
+
+        Do("click LimitModeBTN", "frames 200");
+        LoseTheRound();
+        // the chest skipped, the results count the round: the task's first tier pops up
+        Do("click GameOverUI(Clone)/continueBt", "frames 10");
+        Assert.Contains("taskTipPanel/tipTxt: Text 257", Do("show"));
+        Do("frames 200", "click GameOverUI(Clone)/backtoMainUIBtn", "frames 200");
+        Assert.Equal(plays, Singleton<TaskMgr>.Instance.playTimes);
+        int coins = GlobalPersistanceData.GetCoinCount();
+
+        const string item = "Canvas/Achievement/TaskPanel/itemBar/item0/";
+        Do("click AchievementOpenBtn", "frames 30");
+        Assert.Contains(item + "progressTxt: " + plays + "/" + tasks[0].level3, Do("show"));
+        Do("click " + item + "rewardBt", "frames 60");
+        // the claimed tier's button takes no more clicks
+        Assert.Contains("no raycast target", Do("click " + item + "rewardBt"));
+        Assert.Equal(coins + int.Parse(tasks[0].reward1.Split('|')[1]), GlobalPersistanceData.GetCoinCount());
+        Assert.Empty(Singleton<TaskMgr>.Instance.unGetStateLis);
+
+        // the next launch is on the next day: the last play moved back a day
+        Host.GameHost.Stop();
+        ES2.Save<DateTime>(DateTime.Now.AddDays(-1), "lastPlayTime");
+        Host.GameHost.Start(dir);
+        Host.GameHost.Frames(60);
+        Do("click AchievementOpenBtn", "frames 30");
+        Assert.Equal(0, Singleton<TaskMgr>.Instance.playTimes);
+        string screen = Do("show");
+        for (int i = 0; i < 5; i++)
+            Assert.Contains("Canvas/Achievement/TaskPanel/itemBar/item" + i + "/progressTxt: 0/", screen);
+    }
+
+    [Fact]
     public void J24ALoginADayLaterCountsTheStreakAndReArmsTheDailyBonuses() {
         string dir = StartMenu();
         // The day's share bonus and gift pack were used; the last login was an hour ago.

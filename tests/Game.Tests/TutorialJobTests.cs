@@ -72,4 +72,48 @@ public class TutorialJobTests {
             GameEvent.evtGameGuidance.RemoveListener(record);
         }
     }
+
+    // A shell of the shooter that takes all of the target's health, as ShellCtrl reports a hit.
+    static void ShotDead(GameContext game, GameEntity target, GameEntity shooter) {
+        target.isInvincible = false;
+        GameEntity shell = game.CreateEntity();
+        shell.AddID(shooter.iD.ID);
+        shell.AddName(shooter.name.name);
+        shell.AddPosition(target.position.position);
+        shell.AddAttackRange(1);
+        shell.AddHurtValue(target.currentHealth.currentHealth + 1);
+        shell.AddShellType(ShellTypeEnum.PaoDan);
+        shell.isShell = true;
+        shell.AddCreatHit(target.gameObject.gameObject);
+    }
+
+    [Fact]
+    public void J12AfterAGoodEndlessRunTheDeadPlayerWatchesAVideoAndRevivesWithTheBuff() {
+        GameContext game = StartBattle(true);
+        GameEntity mine = Tank(game, MyInfoData.ID);
+        List<GameEntity> ais = new List<GameEntity>();
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.isAI && tank.hasGameObject) ais.Add(tank);
+
+        // three kills make the run good enough for the revive offer (AdMgr.Bigrevivekill)
+        for (int i = 0; i < 3; i++) {
+            ShotDead(game, ais[i], mine);
+            Do("frames 5");
+        }
+        ShotDead(game, mine, ais[3]);
+        Do("frames 90");
+        GameOverUIController panel = UnityEngine.Object.FindObjectOfType<GameOverUIController>();
+        Assert.True(mine.noHealth.noHealth);
+        Assert.Equal(1f, panel.reviveCanvasGroup.alpha);
+
+        // the revive button plays the video, which the ad stand-in completes at once
+        Do("click GameOverUI(Clone)/reviveUIBtn", "frames 5");
+
+        Assert.False(mine.noHealth.noHealth);
+        Assert.Equal(mine.health.Health, mine.currentHealth.currentHealth);
+        Assert.True(mine.isInvincible);
+        Assert.True(mine.hasRevive);
+        Assert.False(GameCtrl.instance.canRevice);
+        Assert.False(panel.inGameOver);
+    }
 }
