@@ -91,8 +91,33 @@ public class MoPubManager
         {
             hooked = true;
             EngineLoop.BeforeUpdate += RunPending;
+            EngineLoop.Resetting += Clear;
         }
         pending.Add(new KeyValuePair<int, Action>(frame + framesLater, call));
+    }
+
+    // A new start of the player: the SDK has no ad loaded and nobody listening.
+    static void Clear()
+    {
+        ready.Clear();
+        pending.Clear();
+        OnAdLoadedEvent = null;
+        OnAdFailedEvent = null;
+        OnAdClickedEvent = null;
+        OnInterstitialLoadedEvent = null;
+        OnInterstitialFailedEvent = null;
+        OnInterstitialDismissedEvent = null;
+        OnInterstitialExpiredEvent = null;
+        OnInterstitialClickedEvent = null;
+        OnRewardedVideoLoadedEvent = null;
+        OnRewardedVideoFailedEvent = null;
+        OnRewardedVideoExpiredEvent = null;
+        OnRewardedVideoShownEvent = null;
+        OnRewardedVideoFailedToPlayEvent = null;
+        OnRewardedVideoReceivedRewardEvent = null;
+        OnRewardedVideoClosedEvent = null;
+        OnRewardedVideoClickedEvent = null;
+        OnRewardedVideoLeavingApplicationEvent = null;
     }
 
     static void RunPending()

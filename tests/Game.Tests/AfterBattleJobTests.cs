@@ -184,11 +184,11 @@ public class AfterBattleJobTests {
     public void J33AnInterstitialFollowsALaterMatchButNotOnceNoAdsIsBought() {
         int ads = 0;
         Action<string> counted = unit => ads++;
+        StartGame(NewSaveDir());
         // InterChangeToVedio may play a rewarded video in the interstitial's place.
         MoPubManager.OnInterstitialDismissedEvent += counted;
         MoPubManager.OnRewardedVideoClosedEvent += counted;
         try {
-            StartGame(NewSaveDir());
             // The first game over shows none (AdMgr.isShowInterOnFirstEnd).
             PlayEndlessToResults();
             SkipChest();
