@@ -57,7 +57,6 @@ public class GlobalPersistanceData:MonoBehaviour
 		Endless,
 		HighLevel,
 		MidLevel,
-		Normal,
 		GuidancePlayer,
 	}
 	public static GameMode CurrentGameMode = GameMode.Endless;
