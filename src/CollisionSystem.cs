@@ -97,20 +97,7 @@ public class CollisionSystem : ReactiveSystem<GameEntity>
 
     void AddBlood(GameEntity tank, float blood)
     {
-        List<UpdateHealthObject> updateHealthList;
-        if (tank.hasUpdateHealth && tank.updateHealth.updateHealthList != null)
-        {
-            updateHealthList = tank.updateHealth.updateHealthList;
-        }
-        else
-        {
-            updateHealthList = new List<UpdateHealthObject>();
-        }
-        UpdateHealthObject updateHealthObject = new UpdateHealthObject();
-        updateHealthObject.attackID = tank.iD.ID;
-        updateHealthObject.health = blood;
-        updateHealthList.Add(updateHealthObject);
-        tank.ReplaceUpdateHealth(updateHealthList);
+        HitSystem.UpdateHealth(tank, tank.iD.ID, blood, default(UpdateHealthType));
     }
 
     void AddMagnet(GameEntity tank, Magnet config)

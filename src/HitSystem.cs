@@ -66,6 +66,24 @@ public class HitSystem : ReactiveSystem<GameEntity>
 
     void Hurt(GameEntity tank, GameEntity hit, float hurt)
     {
+        // UpdateHealthType has no member for a shell; only upLeveltoFull is ever read from it.
+        tank.ReplaceHurtByWho(hit.name.name, hit.iD.ID);
+        UpdateHealth(tank, hit.iD.ID, -hurt, default(UpdateHealthType));
+
+        //新手引导: the player's first kill of an AI
+        if (GlobalPersistanceData.isGuidance && !isKillAi && hit.iD.ID == MyInfoData.ID && tank.isAI
+            && tank.currentHealth.currentHealth - hurt <= 0)
+        {
+            isKillAi = true;
+            GameEvent.evtGameGuidance.Invoke(GuidanceState.OnKillAi);
+        }
+    }
+
+    /// <summary>
+    /// Queues a health change on the tank's UpdateHealth list, for UpdateCurrentHealthSystem.
+    /// </summary>
+    public static void UpdateHealth(GameEntity tank, int attackID, float health, UpdateHealthType type)
+    {
         List<UpdateHealthObject> updateHealthList;
         if (tank.hasUpdateHealth && tank.updateHealth.updateHealthList != null)
         {
@@ -75,21 +93,12 @@ public class HitSystem : ReactiveSystem<GameEntity>
         {
             updateHealthList = new List<UpdateHealthObject>();
         }
-        // UpdateHealthType has no member for a shell; only upLeveltoFull is ever read from it.
         UpdateHealthObject updateHealthObject = new UpdateHealthObject();
-        updateHealthObject.attackID = hit.iD.ID;
-        updateHealthObject.health = -hurt;
+        updateHealthObject.attackID = attackID;
+        updateHealthObject.updateType = type;
+        updateHealthObject.health = health;
         updateHealthList.Add(updateHealthObject);
-        tank.ReplaceHurtByWho(hit.name.name, hit.iD.ID);
         tank.ReplaceUpdateHealth(updateHealthList);
-
-        //新手引导: the player's first kill of an AI
-        if (GlobalPersistanceData.isGuidance && !isKillAi && hit.iD.ID == MyInfoData.ID && tank.isAI
-            && tank.currentHealth.currentHealth - hurt <= 0)
-        {
-            isKillAi = true;
-            GameEvent.evtGameGuidance.Invoke(GuidanceState.OnKillAi);
-        }
     }
 
     protected override bool Filter(GameEntity entity)

@@ -107,14 +107,7 @@ public class PropSkillSystem : IExecuteSystem
 
     void addHealth(GameEntity tank, float health, UpdateHealthType type)
     {
-        List<UpdateHealthObject> updateHealthList = tank.hasUpdateHealth && tank.updateHealth.updateHealthList != null
-            ? tank.updateHealth.updateHealthList : new List<UpdateHealthObject>();
-        UpdateHealthObject updateHealthObject = new UpdateHealthObject();
-        updateHealthObject.attackID = 0;
-        updateHealthObject.updateType = type;
-        updateHealthObject.health = health;
-        updateHealthList.Add(updateHealthObject);
-        tank.ReplaceUpdateHealth(updateHealthList);
+        HitSystem.UpdateHealth(tank, 0, health, type);
     }
 
     void creatGrass(GameEntity tank)
