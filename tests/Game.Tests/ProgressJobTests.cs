@@ -14,11 +14,7 @@ using Xunit;
 public class ProgressJobTests {
 
     static string StartMenu() {
-        Contexts.sharedInstance.game.DestroyAllEntities();
-        Contexts.sharedInstance.input.DestroyAllEntities();
         string dir = Path.Combine(Path.GetTempPath(), "progress-tests-" + Guid.NewGuid().ToString("N"));
-        // a launch: the ad manager, which lives as long as the process, starts afresh on the new scene's ad units
-        typeof(AdMgr).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Host.GameHost.Start(dir);
         Host.GameHost.Frames(60);
         return dir;

@@ -22,8 +22,6 @@ public class TutorialJobTests {
         string dir = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
         if (tutorialDone) ES2.Save(true, "isGuidance");
-        Contexts.sharedInstance.game.DestroyAllEntities();
-        Contexts.sharedInstance.input.DestroyAllEntities();
         Host.GameHost.Start(dir);
         Do("frames 60", "click LimitModeBTN", "frames 300");
         return Contexts.sharedInstance.game;
