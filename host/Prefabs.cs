@@ -229,6 +229,17 @@ namespace Host
             BoxCollider box = ground.AddComponent<BoxCollider>();
             box.center = new Vector3(0f, -0.5f, 0f);
             box.size = new Vector3(200f, 1f, 200f);
+            // a spikeweed patch, away from the start points: SpikeWeedTimeCtrl raises and lowers it, SpikeweedCtrl's trigger
+            // (on the Spikeweed layer, its first child the spikes) gives a tank inside the Spikeweed hurt
+            GameObject spikes = Host.Build.Child(root, "Spikeweed", "UnityEngine.MeshRenderer", "SpikeWeedTimeCtrl");
+            BuildValues.Set(spikes, "SpikeWeedTimeCtrl", "rend", spikes.GetComponent<MeshRenderer>());
+            GameObject weed = Host.Build.Child(spikes, "spikeweed", "UnityEngine.BoxCollider", "SpikeweedCtrl");
+            weed.layer = LayerMask.NameToLayer("Spikeweed");
+            weed.transform.position = new Vector3(-25f, 0f, -8f);
+            BoxCollider trap = weed.GetComponent<BoxCollider>();
+            trap.isTrigger = true;
+            trap.size = new Vector3(4f, 2f, 4f);
+            Host.Build.Child(weed, "spike");
             return root;
         }
 

@@ -285,7 +285,11 @@ namespace Host
             Host.Build.Child(canvas, "ExpUI", "ExpUICtrl");
             Host.Build.Child(canvas, "BagCountUI", "BagCountUICtrl");
             Host.Build.Child(canvas, "Chart", "ChartCtrl");
-            Host.Build.Child(canvas, "CritUI", "CritUICtrl");
+            // the player's crit: HitSystem sets the damage and enables it; CritText floats it up from the tank
+            GameObject critText = Host.Build.Child(Host.Build.Child(canvas, "CritUI", "CritUICtrl"), "CritText", "CritText", "UnityEngine.UI.Text");
+            critText.SetActive(false);
+            BuildValues.Set(critText, "CritText", "text", critText.GetComponent<UnityEngine.UI.Text>());
+            BuildValues.Set(critText, "CritText", "Rect", critText.GetComponent<RectTransform>());
             Host.Build.Child(canvas, "AchievementGame", "AchievementGameCtrl");
             // ManualLockCtrl and the input systems take the joystick named "Move" (ETCInput.GetControlJoystick)
             Host.Build.Child(canvas, "Move", "ETCJoystick");

@@ -53,6 +53,10 @@ public class CreatHitSystem : ReactiveSystem<GameEntity>
         hit.AddAttackRange(shell.attackRange.attackRange);
         hit.AddHurtValue(shell.hurtValue.hurtValue);
         hit.AddShellType(shell.shellType.shelltype);
+        if (shell.hasCrit)
+        {
+            hit.AddCrit(shell.crit.crit);
+        }
         if (shell.shellType.shelltype == ShellTypeEnum.DaoDan)
         {
             hit.AddDaoDanAttack(shell.daoDanAttack.value);

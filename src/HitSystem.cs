@@ -5,9 +5,10 @@ using UnityEngine;
 /// <summary>
 /// 爆炸伤害: a Hit hurts every living, not invincible tank within its radius (measured to the tank's
 /// edge, so the tank it struck is always in) except the tank that fired it. The damage is the
-/// shell's hurt value, cut by a shield (DamDown); a missile's wider blast hurts the tanks beyond
-/// its radius by its second damage. The damage is queued as an UpdateHealth change and the shooter
-/// is kept in HurtByWho for the kill.
+/// shell's hurt value, doubled on a crit (the shooter's crit chance, carried by the shell), cut by a
+/// shield (DamDown); a missile's wider blast hurts the tanks beyond its radius by its second damage.
+/// The player's crits pop their damage over the player's tank (CritText, under CritUI). The damage
+/// is queued as an UpdateHealth change and the shooter is kept in HurtByWho for the kill.
 /// </summary>
 public class HitSystem : ReactiveSystem<GameEntity>
 {
@@ -32,6 +33,7 @@ public class HitSystem : ReactiveSystem<GameEntity>
     {
         foreach (GameEntity hit in entities)
         {
+            bool crit = hit.hasCrit && Random.Range(0f, 1f) < hit.crit.crit;
             foreach (GameEntity tank in tanks.GetEntities())
             {
                 if (tank.iD.ID == hit.iD.ID || tank.isInvincible || (tank.hasNoHealth && tank.noHealth.noHealth))
@@ -54,11 +56,19 @@ public class HitSystem : ReactiveSystem<GameEntity>
                 {
                     continue;
                 }
+                if (crit)
+                {
+                    hurt = hurt * 2f;
+                }
                 if (tank.hasDamDown)
                 {
                     hurt = hurt * tank.damDown.value;
                 }
                 Hurt(tank, hit, hurt);
+                if (crit && hit.iD.ID == MyInfoData.ID)
+                {
+                    ShowCrit(hurt);
+                }
             }
             hit.isDestroy = true;
         }
@@ -77,6 +87,14 @@ public class HitSystem : ReactiveSystem<GameEntity>
             isKillAi = true;
             GameEvent.evtGameGuidance.Invoke(GuidanceState.OnKillAi);
         }
+    }
+
+    void ShowCrit(float hurt)
+    {
+        CritText critText = Object.FindObjectOfType<CritUICtrl>().GetComponentInChildren<CritText>(true);
+        critText.text.text = Mathf.RoundToInt(hurt).ToString();
+        critText.gameObject.SetActive(false);
+        critText.gameObject.SetActive(true);
     }
 
     /// <summary>

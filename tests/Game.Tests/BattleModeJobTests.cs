@@ -154,4 +154,33 @@ public class BattleModeJobTests {
         // the ranking counts the player's kills (the board's rows may hold earlier rounds of the run)
         Assert.Equal(2, ChartCtrl.MyKillCount);
     }
+
+    [Fact]
+    public void J11APlayersShellThatCritsDealsDoubleDamageAndShowsTheCritOnScreen() {
+        GameContext game = StartBattle("LimitModeBTN");
+        GameEntity mine = Mine(game);
+        // the tank's own crit chance, raised to sure
+        mine.ReplaceCrit(1f);
+        // the hurts of the player's shells
+        List<float> hurts = new List<float>();
+        game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.UpdateHealth)).OnEntityUpdated += (group, tank, index, previous, component) => {
+            foreach (UpdateHealthObject change in tank.updateHealth.updateHealthList)
+                if (change.attackID == MyInfoData.ID && change.health < 0) hurts.Add(change.health);
+        };
+
+        // the player drives up to the nearest AI and taps to fire at it
+        for (int shot = 0; shot < 6 && hurts.Count == 0; shot++) {
+            GameEntity near = null;
+            foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+                if (tank.isAI && tank.hasGameObject && (near == null || Vector3.Distance(tank.position.position, mine.position.position) < Vector3.Distance(near.position.position, mine.position.position)))
+                    near = tank;
+            DriveTo(mine, () => near.position.position, () => mine.hasLockTarget && Vector3.Distance(mine.position.position, near.position.position) < 7f, 600);
+            if (mine.hasLockTarget) Do("click scenes1", "frames 30");
+        }
+        string screen = Do("show");
+
+        Assert.NotEmpty(hurts);
+        Assert.Equal(-2f * mine.attack.attack, hurts[0], 3);
+        Assert.Contains("Canvas/CritUI/CritText: " + Mathf.RoundToInt(2f * mine.attack.attack), screen);
+    }
 }

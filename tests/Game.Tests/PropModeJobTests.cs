@@ -86,28 +86,71 @@ public class PropModeJobTests {
     [Fact]
     public void J10AMineLaidByATankBlowsUpUnderAnotherAndHurtsIt() {
         GameContext game = StartPropBattle();
-        // each mine hit: the tank hurt and by how much
-        List<KeyValuePair<GameEntity, float>> hits = new List<KeyValuePair<GameEntity, float>>();
+        GameEntity mine = null, ai = null;
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) mine = tank;
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank != mine && tank.hasGameObject && (ai == null || Vector3.Distance(tank.position.position, mine.position.position) < Vector3.Distance(ai.position.position, mine.position.position))) ai = tank;
+        // each mine hit on the player's tank: how much
+        List<float> hits = new List<float>();
         game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.UpdateHealth)).OnEntityUpdated += (group, tank, index, previous, component) => {
             foreach (UpdateHealthObject change in tank.updateHealth.updateHealthList)
-                if (change.updateType == UpdateHealthType.mine) hits.Add(new KeyValuePair<GameEntity, float>(tank, change.health));
+                if (tank == mine && change.updateType == UpdateHealthType.mine) hits.Add(change.health);
         };
-        // an AI tank that took a mine prop lays it as it flees
+        // the player drives up to an AI tank, which uses a mine prop it took, as AIUpdateSystem issues it
+        for (int i = 0; i < 3000 && Vector3.Distance(ai.position.position, mine.position.position) > 8f; i += 5) Toward(mine, ai.position.position);
+        PropsModleMine config = MyInfoData.getPropsModleMine(GlobalPersistanceData.Instance.minePropsModle);
+        ai.ReplaceMinePropSkill(true, int.Parse(config.Count), float.Parse(config.HoldOnTime) * FPSCtrl.FPS, float.Parse(config.r), float.Parse(config.hurt));
+        Do("frames 1");
         GameEntity laid = null;
-        for (int frames = 0; frames < 3600 && laid == null; frames += 5) {
-            Do("frames 5");
-            foreach (GameEntity e in game.GetEntities())
-                if (e.HasComponent(GameComponentsLookup.MineValue) && !e.isDestroy) laid = e;
-        }
+        foreach (GameEntity e in game.GetEntities())
+            if (e.HasComponent(GameComponentsLookup.MineValue) && !e.isDestroy) laid = e;
         Assert.NotNull(laid);
-        int owner = laid.iD.ID;
-        float hurt = laid.mineValue.hurtValue;
-        for (int frames = 0; frames < 300 && hits.Count == 0; frames += 5) Do("frames 5");
+        Assert.Equal(ai.iD.ID, laid.iD.ID);
 
-        // another tank ran onto it: it blew up and took the mine's hurt
+        // then onto the mine
+        Vector3 at = laid.position.position;
+        mine.isInvincible = false;
+        for (int i = 0; i < 240 && hits.Count == 0; i += 5) Toward(mine, at);
+        Do("joystick Move 0 0", "frames 1");
+
         Assert.NotEmpty(hits);
-        Assert.NotEqual(owner, hits[0].Key.iD.ID);
-        Assert.True(hits[0].Value <= -hurt * 0.5f);
+        Assert.True(hits[0] <= -float.Parse(config.hurt) * 0.5f);
         Assert.False(laid.isEnabled && !laid.isDestroy);
+    }
+
+    // Five frames of the joystick held toward the point.
+    static void Toward(GameEntity tank, Vector3 point) {
+        Vector3 d = point - tank.position.position;
+        d.y = 0;
+        d.Normalize();
+        Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
+    }
+
+    [Fact]
+    public void J10ATankDrivenIntoSpikeweedLosesItsHurtWhenTheSpikesRise() {
+        GameContext game = StartPropBattle();
+        GameEntity mine = null;
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) mine = tank;
+        List<float> hits = new List<float>();
+        game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.UpdateHealth)).OnEntityUpdated += (group, tank, index, previous, component) => {
+            foreach (UpdateHealthObject change in tank.updateHealth.updateHealthList)
+                if (tank == mine && change.updateType == UpdateHealthType.spikeweed) hits.Add(change.health);
+        };
+        Vector3 weed = UnityEngine.Object.FindObjectOfType<SpikeweedCtrl>().transform.position;
+
+        // the player drives onto the map's spikeweed and waits there for the spikes to come up
+        for (int i = 0; i < 3000 && Vector3.Distance(new Vector3(mine.position.position.x, 0, mine.position.position.z), weed) > 1f; i += 5) {
+            Vector3 d = weed - mine.position.position;
+            d.y = 0;
+            d.Normalize();
+            Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
+        }
+        Do("joystick Move 0 0");
+        for (int i = 0; i < 300 && hits.Count == 0; i += 5) Do("frames 5");
+
+        Assert.NotEmpty(hits);
+        Assert.Equal(-float.Parse(MyInfoData.getSpikeConfigure().hurt), hits[0]);
     }
 }

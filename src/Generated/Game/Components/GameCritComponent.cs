@@ -9,6 +9,7 @@
 public partial class GameEntity {
 
     public CritComponent crit { get { return (CritComponent)GetComponent(GameComponentsLookup.Crit); } }
+    public bool hasCrit { get { return HasComponent(GameComponentsLookup.Crit); } }
 
     public void AddCrit(float newCrit) {
         var index = GameComponentsLookup.Crit;
