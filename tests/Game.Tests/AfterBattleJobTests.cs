@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // After a battle: the results screen and its chest, replay or home, the account level and its
 // reward track, and the interstitial. Each match is started from the menu and ended by the
@@ -21,12 +22,6 @@ public class AfterBattleJobTests {
         ES2.Save(true, "isGuidance");
         GlobalPersistanceData.isGuidance = false;
         Host.GameHost.Frames(30);
-    }
-
-    static string Do(string line) {
-        StringWriter output = new StringWriter();
-        Host.GameHost.Command(line, output);
-        return output.ToString();
     }
 
     // The text shown at this path ("show"), or null.

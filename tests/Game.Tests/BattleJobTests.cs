@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The player's jobs in battle, played as the player plays them: driving, firing, the active skill,
 // pickups and level up, the skill choice, and the AI tanks. Each battle starts from the main menu
 // (the Endless button) on a save where the tutorial is done and the default tank is owned.
 [Collection("Saves")]
 public class BattleJobTests {
-
-    static string Do(params string[] lines) {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines) Host.GameHost.Command(line, output);
-        return output.ToString();
-    }
 
     static GameContext StartBattle() {
         string dir = Path.Combine(Path.GetTempPath(), "battle-job-tests-" + Guid.NewGuid().ToString("N"));
@@ -24,23 +19,6 @@ public class BattleJobTests {
         Host.GameHost.Start(dir);
         Do("frames 30", "click Canvas/MainMenu/LimitModeBTN", "frames 200");
         return Contexts.sharedInstance.game;
-    }
-
-    static GameEntity Mine(GameContext game) {
-        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
-            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) return tank;
-        return null;
-    }
-
-    // Holds the joystick toward the point, a few frames at a time, until done or out of time.
-    static void DriveTo(GameEntity tank, Func<Vector3> target, Func<bool> done, int maxFrames) {
-        for (int i = 0; i < maxFrames && !done(); i += 5) {
-            Vector3 d = target() - tank.position.position;
-            d.y = 0;
-            d.Normalize();
-            Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
-        }
-        Do("joystick Move 0 0", "frames 1");
     }
 
     static GameEntity NearestExp(GameContext game, GameEntity tank) {

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The battle's modes and screens, played as the player plays them: the battle royale's zone and air
 // drops, the time-limit prop battle, the kill feed and ranking, dying and reviving, and the
 // first-battle tutorial. Each battle starts from the main menu on a fresh save.
 [Collection("Saves")]
 public class BattleModeJobTests {
-
-    static string Do(params string[] lines) {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines) Host.GameHost.Command(line, output);
-        return output.ToString();
-    }
 
     // A returning player (the tutorial done, the modes open) clicks a mode button; the battle runs
     // past its 3-2-1 countdown.
@@ -27,23 +22,6 @@ public class BattleModeJobTests {
         Host.GameHost.Start(dir);
         Do("frames 60", "click " + button, "frames 300");
         return Contexts.sharedInstance.game;
-    }
-
-    static GameEntity Mine(GameContext game) {
-        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
-            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) return tank;
-        return null;
-    }
-
-    // Holds the joystick toward the point, a few frames at a time, until done or out of time.
-    static void DriveTo(GameEntity tank, Func<Vector3> target, Func<bool> done, int maxFrames) {
-        for (int i = 0; i < maxFrames && !done(); i += 5) {
-            Vector3 d = target() - tank.position.position;
-            d.y = 0;
-            d.Normalize();
-            Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
-        }
-        Do("joystick Move 0 0", "frames 1");
     }
 
     [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // The main menu's jobs, played as the player plays them: start a battle in each mode, browse, select
 // and buy tanks, the settings, the language, the player's name and the back key. A returning player:
@@ -22,12 +23,6 @@ public class MenuJobTests {
     static void StartMenu(string dir) {
         Host.GameHost.Start(dir);
         Host.GameHost.Frames(60);
-    }
-
-    static string Do(params string[] lines) {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines) Host.GameHost.Command(line, output);
-        return output.ToString();
     }
 
     [Theory]

@@ -5,6 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // The progress jobs, played from the main menu as the player plays them: the free tank trial, the
 // timed tank upgrade, the skill shop, achievements, daily tasks, the daily login, the sign-in award,
@@ -18,12 +19,6 @@ public class ProgressJobTests {
         Host.GameHost.Start(dir);
         Host.GameHost.Frames(60);
         return dir;
-    }
-
-    static string Do(params string[] lines) {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines) Host.GameHost.Command(line, output);
-        return output.ToString();
     }
 
     /// <summary>The seconds of a "mm:ss" countdown on the screen.</summary>

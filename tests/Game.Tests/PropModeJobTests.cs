@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 using Entitas;
 
 // The time-limit prop battle's props, played from the main menu on a returning player's save: the
 // pickups that come up on the map, and the props the tanks take from them and use.
 [Collection("Saves")]
 public class PropModeJobTests {
-
-    static string Do(params string[] lines) {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines) Host.GameHost.Command(line, output);
-        return output.ToString();
-    }
 
     // The tutorial done and the modes open, the player clicks the prop battle; it runs past its
     // 3-2-1 countdown and the first pickups come up.
@@ -32,9 +27,7 @@ public class PropModeJobTests {
     [Fact]
     public void J10APropPickupDrivenOverGivesThePlayerItsProp() {
         GameContext game = StartPropBattle();
-        GameEntity mine = null;
-        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
-            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) mine = tank;
+        GameEntity mine = Mine(game);
         mine.isInvincible = true;
         // the first pickups come up; the nearest of them
         Do("frames 300");
@@ -44,13 +37,8 @@ public class PropModeJobTests {
         Assert.Equal(PropsModleType.none, mine.haveWhichPropType.propsType);
 
         // the player drives over it
-        for (int i = 0; i < 3000 && mine.haveWhichPropType.propsType == PropsModleType.none; i += 5) {
-            Vector3 d = pickup.transform.position - mine.position.position;
-            d.y = 0;
-            d.Normalize();
-            Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
-        }
-        Do("joystick Move 0 0", "frames 30");
+        DriveTo(mine, () => pickup.transform.position, () => mine.haveWhichPropType.propsType != PropsModleType.none, 3000);
+        Do("frames 29");
 
         Assert.Equal(pickup.propsModleType, mine.haveWhichPropType.propsType);
         Assert.True(mine.haveWhichPropType.type);
@@ -86,9 +74,7 @@ public class PropModeJobTests {
     [Fact]
     public void J10AMineLaidByATankBlowsUpUnderAnotherAndHurtsIt() {
         GameContext game = StartPropBattle();
-        GameEntity mine = null, ai = null;
-        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
-            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) mine = tank;
+        GameEntity mine = Mine(game), ai = null;
         foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
             if (tank != mine && tank.hasGameObject && (ai == null || Vector3.Distance(tank.position.position, mine.position.position) < Vector3.Distance(ai.position.position, mine.position.position))) ai = tank;
         // each mine hit on the player's tank: how much
@@ -98,7 +84,7 @@ public class PropModeJobTests {
                 if (tank == mine && change.updateType == UpdateHealthType.mine) hits.Add(change.health);
         };
         // the player drives up to an AI tank, which uses a mine prop it took, as AIUpdateSystem issues it
-        for (int i = 0; i < 3000 && Vector3.Distance(ai.position.position, mine.position.position) > 8f; i += 5) Toward(mine, ai.position.position);
+        DriveTo(mine, () => ai.position.position, () => Vector3.Distance(ai.position.position, mine.position.position) <= 8f, 3000);
         PropsModleMine config = MyInfoData.getPropsModleMine(GlobalPersistanceData.Instance.minePropsModle);
         ai.ReplaceMinePropSkill(true, int.Parse(config.Count), float.Parse(config.HoldOnTime) * FPSCtrl.FPS, float.Parse(config.r), float.Parse(config.hurt));
         Do("frames 1");
@@ -111,28 +97,17 @@ public class PropModeJobTests {
         // then onto the mine
         Vector3 at = laid.position.position;
         mine.isInvincible = false;
-        for (int i = 0; i < 240 && hits.Count == 0; i += 5) Toward(mine, at);
-        Do("joystick Move 0 0", "frames 1");
+        DriveTo(mine, () => at, () => hits.Count > 0, 240);
 
         Assert.NotEmpty(hits);
         Assert.True(hits[0] <= -float.Parse(config.hurt) * 0.5f);
         Assert.False(laid.isEnabled && !laid.isDestroy);
     }
 
-    // Five frames of the joystick held toward the point.
-    static void Toward(GameEntity tank, Vector3 point) {
-        Vector3 d = point - tank.position.position;
-        d.y = 0;
-        d.Normalize();
-        Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
-    }
-
     [Fact]
     public void J10ATankDrivenIntoSpikeweedLosesItsHurtWhenTheSpikesRise() {
         GameContext game = StartPropBattle();
-        GameEntity mine = null;
-        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
-            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) mine = tank;
+        GameEntity mine = Mine(game);
         List<float> hits = new List<float>();
         game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.UpdateHealth)).OnEntityUpdated += (group, tank, index, previous, component) => {
             foreach (UpdateHealthObject change in tank.updateHealth.updateHealthList)
@@ -141,13 +116,7 @@ public class PropModeJobTests {
         Vector3 weed = UnityEngine.Object.FindObjectOfType<SpikeweedCtrl>().transform.position;
 
         // the player drives onto the map's spikeweed and waits there for the spikes to come up
-        for (int i = 0; i < 3000 && Vector3.Distance(new Vector3(mine.position.position.x, 0, mine.position.position.z), weed) > 1f; i += 5) {
-            Vector3 d = weed - mine.position.position;
-            d.y = 0;
-            d.Normalize();
-            Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
-        }
-        Do("joystick Move 0 0");
+        DriveTo(mine, () => weed, () => Vector3.Distance(new Vector3(mine.position.position.x, 0, mine.position.position.z), weed) <= 1f, 3000);
         for (int i = 0; i < 300 && hits.Count == 0; i += 5) Do("frames 5");
 
         Assert.NotEmpty(hits);

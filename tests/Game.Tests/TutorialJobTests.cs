@@ -5,17 +5,12 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
+using static Play;
 
 // The first battle's tutorial on a fresh save, and the revive by video on the endless mode's
 // game-over panel, played from the main menu as the player plays them.
 [Collection("Saves")]
 public class TutorialJobTests {
-
-    static string Do(params string[] lines) {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines) Host.GameHost.Command(line, output);
-        return output.ToString();
-    }
 
     // A fresh save (the tutorial not done unless told) starts the endless battle from the menu.
     static GameContext StartBattle(bool tutorialDone) {

@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+// What the job tests do at the host as a player: type commands, find their tank, drive it.
+static class Play {
+
+    // The lines typed at the host; what it answered.
+    public static string Do(params string[] lines) {
+        StringWriter output = new StringWriter();
+        foreach (string line in lines) Host.GameHost.Command(line, output);
+        return output.ToString();
+    }
+
+    // The player's tank.
+    public static GameEntity Mine(GameContext game) {
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.iD.ID == MyInfoData.ID && tank.hasGameObject) return tank;
+        return null;
+    }
+
+    // Holds the joystick toward the point, a few frames at a time, until done or out of time.
+    public static void DriveTo(GameEntity tank, Func<Vector3> target, Func<bool> done, int maxFrames) {
+        for (int i = 0; i < maxFrames && !done(); i += 5) {
+            Vector3 d = target() - tank.position.position;
+            d.y = 0;
+            d.Normalize();
+            Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "joystick Move {0:0.###} {1:0.###}", d.x, d.z), "frames 5");
+        }
+        Do("joystick Move 0 0", "frames 1");
+    }
+}
