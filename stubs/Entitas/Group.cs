@@ -69,10 +69,6 @@ namespace Entitas {
             return false;
         }
 
-        public bool ContainsEntity(TEntity entity) {
-            return _entities.Contains(entity);
-        }
-
         public TEntity[] GetEntities() {
             if (_entitiesCache == null) {
                 _entitiesCache = new TEntity[_entities.Count];

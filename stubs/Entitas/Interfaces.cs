@@ -74,7 +74,6 @@ namespace Entitas {
         event GroupUpdated<TEntity> OnEntityUpdated;
 
         IMatcher<TEntity> matcher { get; }
-        bool ContainsEntity(TEntity entity);
         TEntity[] GetEntities();
         TEntity GetSingleEntity();
     }

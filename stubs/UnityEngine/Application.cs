@@ -10,9 +10,6 @@ namespace UnityEngine
         static bool s_QuitRequested;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxEditor; } }
-        public static bool isEditor { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static string version { get { return "1.0"; } }
         public static string identifier { get { return "com.game.tanks"; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 

@@ -15,15 +15,7 @@ namespace UnityEngine
 
         Animator() { }
 
-        /// <summary>Stand-in only: the last state asked for by Play.</summary>
-        public string CurrentState { get; private set; }
-
         public void SetBool(string name, bool value) { m_Params[name] = value; }
-        public bool GetBool(string name) { object v; return m_Params.TryGetValue(name, out v) && v is bool && (bool)v; }
-        public void SetFloat(string name, float value) { m_Params[name] = value; }
-        public float GetFloat(string name) { object v; return m_Params.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-        public void SetTrigger(string name) { m_Params[name] = true; }
-        public void Play(string stateName) { CurrentState = stateName; }
     }
 
     public sealed class AnimationState

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
-
         static void Write(string prefix, object message)
         {
             string text = message == null ? "Null" : message.ToString();

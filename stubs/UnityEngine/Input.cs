@@ -17,7 +17,6 @@ namespace UnityEngine
 
         /// <summary>No pointer: the bottom left corner.</summary>
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static int touchCount { get { return 0; } }
 
         // ---- stand-in only: driven by the host
 

@@ -27,8 +27,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID() { return m_InstanceID; }
-
         internal void NewInstanceID() { m_InstanceID = ++s_NextId; }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -68,12 +66,6 @@ namespace UnityEngine
 
         [Obsolete("use Object.Destroy instead.")]
         public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNullOrDestroyed(obj)) return;
-            PlayerLoopRunner.DestroyNow(obj);
-        }
 
         public static void DontDestroyOnLoad(Object target)
         {

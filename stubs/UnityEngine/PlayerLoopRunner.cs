@@ -10,9 +10,6 @@ namespace UnityEngine
 {
     public static class PlayerLoopRunner
     {
-        /// <summary>Exceptions thrown by scripts' messages, coroutines and invokes (each also printed by Debug.LogException).</summary>
-        public static readonly List<Exception> Exceptions = new List<Exception>();
-
         static readonly List<GameObject> s_GameObjects = new List<GameObject>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> s_StartQueue = new List<MonoBehaviour>();
@@ -85,7 +82,6 @@ namespace UnityEngine
             s_PendingAwake.Clear();
             s_SuspendAwake = 0;
             s_CreatingAssets = 0;
-            Exceptions.Clear();
             Time.ResetClock();
             Input.ResetState();
             Resources.ClearCache();
@@ -301,13 +297,6 @@ namespace UnityEngine
 
         internal static void Send(MonoBehaviour mb, string message) { Send(mb, message, null); }
 
-        /// <summary>For the other stand-ins (physics, UI): sends a message such as OnTriggerEnter to a script, catching what it throws.</summary>
-        public static void SendMessageTo(MonoBehaviour mb, string message, object arg)
-        {
-            if (mb == null || mb.m_Destroyed) return;
-            Send(mb, message, arg);
-        }
-
         internal static void Send(MonoBehaviour mb, string message, object arg)
         {
             MethodInfo m = Messages.Get(mb.GetType(), message);
@@ -335,7 +324,6 @@ namespace UnityEngine
         /// <summary>Keeps and prints an exception thrown by a script.</summary>
         public static void Report(Exception e)
         {
-            Exceptions.Add(e);
             Debug.LogException(e);
         }
 

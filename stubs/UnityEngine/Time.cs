@@ -14,10 +14,7 @@ namespace UnityEngine
         static float s_TimeScale = 1f;
 
         public static float deltaTime { get { return FrameSeconds * s_TimeScale; } }
-        public static float unscaledDeltaTime { get { return FrameSeconds; } }
-        public static float fixedDeltaTime { get { return FrameSeconds; } }
         public static float time { get { return (float)s_Time; } }
-        public static float unscaledTime { get { return (float)s_Unscaled; } }
         public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
         public static int frameCount { get { return s_FrameCount; } }
 

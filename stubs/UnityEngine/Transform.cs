@@ -26,7 +26,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = Quaternion.Normalize(value); } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
         // ---- world values
 
@@ -67,8 +66,6 @@ namespace UnityEngine
         }
 
         static float Div(float a, float b) { return Math.Abs(b) < 1e-12f ? 0f : a / b; }
-
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         // ---- motion
 

@@ -13,7 +13,6 @@ namespace UnityEngine.UI
 
         private float m_MinValue;
         private float m_MaxValue = 1f;
-        private bool m_WholeNumbers;
         private float m_Value;
         private SliderEvent m_OnValueChanged = new SliderEvent();
 
@@ -27,12 +26,6 @@ namespace UnityEngine.UI
         {
             get { return m_MaxValue; }
             set { m_MaxValue = value; Set(m_Value); }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set { m_WholeNumbers = value; Set(m_Value); }
         }
 
         public float value
@@ -50,8 +43,6 @@ namespace UnityEngine.UI
         private void Set(float input)
         {
             float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers)
-                newValue = Mathf.Round(newValue);
             if (m_Value == newValue)
                 return;
             m_Value = newValue;
