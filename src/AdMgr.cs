@@ -7,7 +7,7 @@ using UniRx;
 /// (Config_Android.SERVER_URL); no server is asked, so these defaults stand, and
 /// GameEvent.onServerFinishEvt is raised once they are in place.
 /// The first Instance sets up the MoPub interstitial and rewarded video units through HwAdsCtrl,
-/// on the scene's HwInterstitialAd/HwRewardedVideoAd (made when missing), kept across scene loads.
+/// on the scene's HwInterstitialAd/HwRewardedVideoAd, kept across scene loads.
 /// An interstitial is allowed once interInterval seconds have passed since the last ad shown;
 /// GameCtrl marks the first entering of a round as shown, so the first one waits as long.
 /// </summary>
@@ -91,18 +91,8 @@ public class AdMgr
         PlayerPrefs.SetInt("Hw_Current_Awake", 1);
 
         // The ad units live as long as the game, like this manager.
-        HwInterstitialAd interstitial = UnityEngine.Object.FindObjectOfType<HwInterstitialAd>();
-        if (interstitial == null)
-        {
-            interstitial = new GameObject("HwInterstitialAd").AddComponent<HwInterstitialAd>();
-        }
-        UnityEngine.Object.DontDestroyOnLoad(interstitial.gameObject);
-        HwRewardedVideoAd rewarded = UnityEngine.Object.FindObjectOfType<HwRewardedVideoAd>();
-        if (rewarded == null)
-        {
-            rewarded = new GameObject("HwRewardedVideoAd").AddComponent<HwRewardedVideoAd>();
-        }
-        UnityEngine.Object.DontDestroyOnLoad(rewarded.gameObject);
+        UnityEngine.Object.DontDestroyOnLoad(UnityEngine.Object.FindObjectOfType<HwInterstitialAd>().gameObject);
+        UnityEngine.Object.DontDestroyOnLoad(UnityEngine.Object.FindObjectOfType<HwRewardedVideoAd>().gameObject);
         HwAdsCtrl.SetInterstitialAdsDisplayConditions(interInterval, interInterval, maxGamesBetweenInterstitialAds);
         HwAdsCtrl.SetAdUnit(HwConstClass.AdUnitType.Interstitial, Config_Android.INTER_ID_MOPUB);
         HwAdsCtrl.SetAdUnit(HwConstClass.AdUnitType.RewardedVideo, Config_Android.REWARD_ID_MOPUB);

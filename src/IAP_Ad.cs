@@ -22,23 +22,7 @@ public static class IAP_Ad
     /// </summary>
     public static bool IsFirstDiedNewuser;
 
-    static IAP_Ad()
-    {
-        // The ad units are set up by the first AdMgr.
-        if (AdMgr.Instance == null)
-        {
-        }
-    }
-
     #region purchases
-    static readonly Dictionary<string, int> coinProducts = new Dictionary<string, int>
-    {
-        { "commodity17", 2000 }, { "commodity16", 7000 }, { "commodity15", 15500 }, { "commodity14", 29500 }, { "commodity12", 60000 }
-    };
-    static readonly Dictionary<string, int> gemProducts = new Dictionary<string, int>
-    {
-        { "commodity30", 100 }, { "commodity3", 350 }, { "commodity4", 800 }, { "commodity5", 1450 }, { "commodity6", 3000 }
-    };
     /// <summary>
     /// Uses of the double card each buffer product gives.
     /// </summary>
@@ -65,13 +49,14 @@ public static class IAP_Ad
     public static void BuySuccess(string productId)
     {
         Debug.Log("BuySuccess " + productId);
-        if (coinProducts.ContainsKey(productId))
+        Purchaser.ProductItem product = Purchaser.Instance.productItems.Find(p => p.id == productId);
+        if (product.type == "coin")
         {
-            MonoSingleton<RewardManager>.Instance.ShowReward(RewardType.Shop, RewardGood.coin, coinProducts[productId]);
+            MonoSingleton<RewardManager>.Instance.ShowReward(RewardType.Shop, RewardGood.coin, product.value);
         }
-        else if (gemProducts.ContainsKey(productId))
+        else if (product.type == "dimon")
         {
-            MonoSingleton<RewardManager>.Instance.ShowReward(RewardType.Shop, RewardGood.gem, gemProducts[productId]);
+            MonoSingleton<RewardManager>.Instance.ShowReward(RewardType.Shop, RewardGood.gem, product.value);
         }
         else if (bufferProducts.ContainsKey(productId))
         {

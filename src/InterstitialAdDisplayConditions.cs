@@ -1,13 +1,12 @@
 /// <summary>
 /// Pacing of interstitials as HwAdsCtrl is given it: the delay before the first one, the delay
-/// between two, and the most rounds between two. GamePlayed counts the rounds since the last one.
+/// between two, and the most rounds between two.
 /// </summary>
 public class InterstitialAdDisplayConditions
 {
     public int delayInSecondsBeforeFirstInterstitialAd;
     public int delayInSecondsBetweenInterstitialAds;
     public int maxGamesBetweenInterstitialAds;
-    public int gamesPlayed;
 
     public InterstitialAdDisplayConditions(int delayInSecondsBeforeFirstInterstitialAd, int delayInSecondsBetweenInterstitialAds, int maxGamesBetweenInterstitialAds)
     {
@@ -18,6 +17,5 @@ public class InterstitialAdDisplayConditions
 
     public void GamePlayed()
     {
-        gamesPlayed++;
     }
 }

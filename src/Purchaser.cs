@@ -15,7 +15,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
     public static IStoreController m_StoreController;          // The Unity Purchasing system.
     private static IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
 
-    protected class ProductItem
+    public class ProductItem
     {
         public string id;
         public string type;
@@ -29,7 +29,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             this.price = price;
         }
     }
-    private List<ProductItem> productItems = new List<ProductItem>();
+    public List<ProductItem> productItems = new List<ProductItem>();
     // Product identifiers for all products capable of being purchased: 
     // "convenience" general identifiers for use with Purchasing, and their store-specific identifier 
     // counterparts for use with and outside of Unity Purchasing. Define store-specific identifiers 

@@ -126,6 +126,8 @@ public class ManagerTests : IDisposable
     [Fact]
     public void InterstitialsWaitTheIntervalAfterTheLastAd()
     {
+        // AdMgr sets up the ad units of scene 0.
+        Host.GameHost.Start(null);
         AdMgr ads = AdMgr.Instance;
         // GameCtrl.init marks the first entering of a round as an ad shown.
         ads.setLastShowAdTime();
