@@ -51,24 +51,10 @@ public class AfterBattleJobTests {
         return null;
     }
 
-    // A shell of the shooter, touching the target, as ShellCtrl marks it.
-    static void Shoot(GameEntity shooter, GameEntity target, float hurt) {
-        target.isInvincible = false;
-        GameEntity shell = Contexts.sharedInstance.game.CreateEntity();
-        shell.AddID(shooter.iD.ID);
-        shell.AddName(shooter.name.name);
-        shell.AddPosition(target.position.position);
-        shell.AddAttackRange(1);
-        shell.AddHurtValue(hurt);
-        shell.AddShellType(ShellTypeEnum.PaoDan);
-        shell.isShell = true;
-        shell.AddCreatHit(target.gameObject.gameObject);
-    }
-
     // The player is shot dead by an AI; then the results' 2 s tip passes and the chest is up.
     static void Die() {
         GameEntity mine = MyTank();
-        Shoot(AnAi(), mine, mine.currentHealth.currentHealth);
+        ShotDead(Contexts.sharedInstance.game, mine, AnAi());
         Host.GameHost.Frames(150);
     }
 
@@ -93,7 +79,7 @@ public class AfterBattleJobTests {
         // Two kills put the player first of six: rank 1, box 3 (600 coins, 15 gems, 150 exp).
         for (int i = 0; i < 2; i++) {
             GameEntity ai = AnAi();
-            Shoot(MyTank(), ai, ai.currentHealth.currentHealth);
+            ShotDead(Contexts.sharedInstance.game, ai, MyTank());
             Host.GameHost.Frames(5);
         }
         int level = MyTank().level.Level;

@@ -89,9 +89,9 @@ public class BattleJobTests {
         int coolDown = Contexts.sharedInstance.input.skillButtonEntity.coolDown.tick;
         Assert.True(coolDown > 0);
 
-        // a second press while cooling down does nothing
+        // a second press while cooling down does not start the cooldown again
         Do("frames 10", "click Canvas/SkillButton", "frames 2");
-        Assert.True(Contexts.sharedInstance.input.skillButtonEntity.coolDown.tick < coolDown);
+        Assert.Equal(coolDown - 12, Contexts.sharedInstance.input.skillButtonEntity.coolDown.tick);
     }
 
     [Fact]

@@ -59,22 +59,6 @@ public class BattleModeJobTests {
         Assert.DoesNotContain(false, gasHitOutside);
     }
 
-    // A shell of the shooter (an AI when null) that takes all of the tank's health, as ShellCtrl reports a hit.
-    static void ShotDead(GameContext game, GameEntity target, GameEntity shooter = null) {
-        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
-            if (shooter == null && tank.iD.ID != MyInfoData.ID && tank != target && tank.hasGameObject) shooter = tank;
-        target.isInvincible = false;
-        GameEntity shell = game.CreateEntity();
-        shell.AddID(shooter.iD.ID);
-        shell.AddName(shooter.name.name);
-        shell.AddPosition(target.position.position);
-        shell.AddAttackRange(1);
-        shell.AddHurtValue(target.currentHealth.currentHealth + 1);
-        shell.AddShellType(ShellTypeEnum.PaoDan);
-        shell.isShell = true;
-        shell.AddCreatHit(target.gameObject.gameObject);
-    }
-
     [Fact]
     public void J12InThePropBattleADeadPlayerCountsDownAndRevivesWithFullHealthAndTheBuff() {
         GameContext game = StartBattle("hightModleBTN");

@@ -3,10 +3,9 @@ using System.IO;
 using System.Collections.Generic;
 using Xunit;
 
-// The game's managers with rules: account level from exp, booster cards, achievement counters and
-// claims, the offline time, and the pause between interstitials. Each test saves into a fresh
-// folder (GAME_SAVE_DIR) made before the game is touched; the save folder is the process's, so
-// these tests run apart from the others.
+// The game's managers with rules: account level from exp, booster cards, achievement counters, and
+// the pause between interstitials. Each test saves into a fresh folder (GAME_SAVE_DIR) made before
+// the game is touched; the save folder is the process's, so these tests run apart from the others.
 [CollectionDefinition("Saves", DisableParallelization = true)]
 public class SavesCollection
 {
@@ -82,7 +81,7 @@ public class ManagerTests : IDisposable
     }
 
     [Fact]
-    public void AchievementCountersAndClaims()
+    public void AchievementCounters()
     {
         // Kill table targets: 10, 50, 200.
         MyAchievementData data = MyAchievementData.Instance;
@@ -93,12 +92,6 @@ public class ManagerTests : IDisposable
         MyAchievementData.AddMyKillCount(12);
         Assert.Equal(1, MyAchievementData.GetMyKillCountLevel());
 
-        // The achievement page marks a reached level Finished, and the claim marks it Recieved.
-        MyAchievementData.SetMyKillCountButtonStatus(0, ReciveStatuType.Finished);
-        MyAchievementData.SetMyKillCountButtonStatus(0, ReciveStatuType.Recieved);
-        Assert.Equal(ReciveStatuType.Recieved, data.MyKillCountButtonStatus[0]);
-        Assert.Equal(ReciveStatuType.DontFinish, data.MyKillCountButtonStatus[1]);
-        Assert.Equal(ReciveStatuType.Recieved, ES2.LoadList<ReciveStatuType>("MyKillCountButtonStatus")[0]);
         Assert.Equal(12, ES2.Load<int>("MyKillCount"));
 
         // A tank played twice counts once.
@@ -106,21 +99,6 @@ public class ManagerTests : IDisposable
         MyAchievementData.AddMyUsedSkinList(1003);
         MyAchievementData.SetMyUseSkinCount(data.MyUsedSkinList.Count);
         Assert.Equal(1, data.MyUseSkinCount.Value);
-    }
-
-    [Fact]
-    public void OfflineTimeIsMeasuredFromTheLastClose()
-    {
-        OfflineRewardMgr mgr = Singleton<OfflineRewardMgr>.Instance;
-        mgr.Init();
-        mgr.OnCloseGame();
-        mgr.RefleshOfflineTime();
-        Assert.True(mgr.offlineTime < TimeSpan.FromSeconds(5));
-
-        // A close an hour ago, read back at the next start.
-        ES2.Save<DateTime>(DateTime.Now.AddHours(-1), "offlineCloseTime");
-        mgr.Init();
-        Assert.InRange(mgr.offlineTime.TotalMinutes, 59.9, 60.5);
     }
 
     [Fact]

@@ -19,6 +19,23 @@ static class Play {
         return null;
     }
 
+    // A shell that takes all of the target's health, as ShellCtrl reports a hit: the shooter's, else another
+    // tank's, else an unseen tank's (the tutorial's first minutes have no other).
+    public static void ShotDead(GameContext game, GameEntity target, GameEntity shooter = null) {
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (shooter == null && tank.iD.ID != MyInfoData.ID && tank != target && tank.hasGameObject) shooter = tank;
+        target.isInvincible = false;
+        GameEntity shell = game.CreateEntity();
+        shell.AddID(shooter != null ? shooter.iD.ID : target.iD.ID + 1);
+        shell.AddName(shooter != null ? shooter.name.name : "shooter");
+        shell.AddPosition(target.position.position);
+        shell.AddAttackRange(1);
+        shell.AddHurtValue(target.currentHealth.currentHealth + 1);
+        shell.AddShellType(ShellTypeEnum.PaoDan);
+        shell.isShell = true;
+        shell.AddCreatHit(target.gameObject.gameObject);
+    }
+
     // Holds the joystick toward the point, a few frames at a time, until done or out of time.
     public static void DriveTo(GameEntity tank, Func<Vector3> target, Func<bool> done, int maxFrames) {
         for (int i = 0; i < maxFrames && !done(); i += 5) {

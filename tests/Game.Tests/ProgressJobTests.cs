@@ -40,17 +40,7 @@ public class ProgressJobTests {
 
     // The player's tank takes a shell of its whole health from another tank: the round is over.
     static void LoseTheRound() {
-        GameEntity mine = MyTank();
-        mine.isInvincible = false;
-        GameEntity shell = Contexts.sharedInstance.game.CreateEntity();
-        shell.AddID(mine.iD.ID + 1);
-        shell.AddName("shooter");
-        shell.AddPosition(mine.position.position);
-        shell.AddAttackRange(1);
-        shell.AddHurtValue(mine.currentHealth.currentHealth);
-        shell.AddShellType(ShellTypeEnum.PaoDan);
-        shell.isShell = true;
-        shell.AddCreatHit(mine.gameObject.gameObject);
+        ShotDead(Contexts.sharedInstance.game, MyTank());
         Host.GameHost.Frames(120);
     }
 

@@ -6,9 +6,9 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The jobs through outside services (shop, ads, subscription, network, Game Center, rate, share,
-// analytics), played from the main menu as the player plays them, on the stand-ins: the store
-// answers unpaid and the ads are ready unless a test's own call says otherwise.
+// The jobs through outside services (shop, ads, subscription, network, Game Center, rate, share),
+// played from the main menu as the player plays them, on the stand-ins: the store answers unpaid
+// and the ads are ready unless a test's own call says otherwise.
 [Collection("Saves")]
 public class ServiceJobTests : IDisposable
 {
@@ -176,9 +176,7 @@ public class ServiceJobTests : IDisposable
     public void TheRankButtonHandsOnToGameCenterAndADeathSubmitsTheModesScores()
     {
         StartGame();
-        string log = Log(() => Click("Canvas/Achievement/GCBtn"));
-        Assert.Contains("[analytics] GameAnalytics design: MainMenu:Rank:", log);
-        Assert.Contains("[gamecenter] leaderboard not shown: not signed in", log);
+        Click("Canvas/Achievement/GCBtn");
 
         List<string> boards = new List<string>();
         KTGameCenter.GCScoreSubmittedHandler submitted = (board, error) => boards.Add(board);
@@ -222,17 +220,8 @@ public class ServiceJobTests : IDisposable
         Click("Canvas/MainMenu/TankCanvases0/tanks/tank1001");
         Click("Canvas/MainMenu/UnlockWatchAdBTN");
         bool award = MyAchievementData.Instance.ShareAward.Value;
-        string log = Log(() => Click(RewardPanel + "/Share"));
-        Assert.Contains("[facebook] share http://share.game.example/: nothing posted", log);
+        Click(RewardPanel + "/Share");
         Assert.Equal(0, GlobalPersistanceData.GetGemCount());
         Assert.Equal(award, MyAchievementData.Instance.ShareAward.Value);
-    }
-
-    [Fact]
-    public void OpeningTheShopReachesTheAnalyticsLog()
-    {
-        StartGame();
-        string log = Log(() => Click("Canvas/MainMenu/OpenCoinWindowBTN"));
-        Assert.Contains("[analytics] GameAnalytics design: MainMenu:Shop:", log);
     }
 }

@@ -66,20 +66,6 @@ public class TutorialJobTests {
         }
     }
 
-    // A shell of the shooter that takes all of the target's health, as ShellCtrl reports a hit.
-    static void ShotDead(GameContext game, GameEntity target, GameEntity shooter) {
-        target.isInvincible = false;
-        GameEntity shell = game.CreateEntity();
-        shell.AddID(shooter.iD.ID);
-        shell.AddName(shooter.name.name);
-        shell.AddPosition(target.position.position);
-        shell.AddAttackRange(1);
-        shell.AddHurtValue(target.currentHealth.currentHealth + 1);
-        shell.AddShellType(ShellTypeEnum.PaoDan);
-        shell.isShell = true;
-        shell.AddCreatHit(target.gameObject.gameObject);
-    }
-
     [Fact]
     public void J12AfterAGoodEndlessRunTheDeadPlayerWatchesAVideoAndRevivesWithTheBuff() {
         GameContext game = StartBattle(true);
