@@ -39,6 +39,7 @@ namespace Facebook.Unity
             {
                 hooked = true;
                 EngineLoop.BeforeUpdate += RunPending;
+                EngineLoop.Resetting += pending.Clear;
             }
             pending.Add(() => callback(new ShareResult()));
         }

@@ -32,6 +32,7 @@ public class KTGameCenter
         {
             sharedCenter = new KTGameCenter();
             EngineLoop.BeforeUpdate += sharedCenter.RunPending;
+            EngineLoop.Resetting += sharedCenter.Forget;
         }
         return sharedCenter;
     }
@@ -79,6 +80,14 @@ public class KTGameCenter
     public void ResetAchievements()
     {
         pending.Add(() => { if (GCAchievementsReset != null) GCAchievementsReset(NotAuthenticated); });
+    }
+
+    // A new start of the player has no center yet: none of this one's handlers or answers.
+    void Forget()
+    {
+        EngineLoop.BeforeUpdate -= RunPending;
+        EngineLoop.Resetting -= Forget;
+        sharedCenter = null;
     }
 
     void RunPending()

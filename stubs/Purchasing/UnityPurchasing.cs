@@ -21,6 +21,7 @@ namespace UnityEngine.Purchasing
             {
                 hooked = true;
                 EngineLoop.BeforeUpdate += RunPending;
+                EngineLoop.Resetting += pending.Clear;
             }
             pending.Add(answer);
         }
