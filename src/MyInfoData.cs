@@ -172,29 +172,32 @@ public static class MyInfoData
 
     /// <summary>
     /// The level-1 stats of a new tank: the level table's row scaled by the tank's skin (so the
-    /// TankSkinID must be added first), as a revive or rebuild sets them again.
+    /// TankSkinID and ID must be added first), as a revive or rebuild sets them again. The player's
+    /// tank takes hp, attack, speeds, shoot range and crit from its model's current upgrade row
+    /// instead, once the model has an upgrade level (TankUpgradeManager.GetTankUpgradeConfig).
     /// </summary>
     public static void addTankEntityBasicData(GameEntity game, int levelIndex, string aiLevel)
     {
         LogicData levelData = getLevelData(levelIndex);
         TankSkinConfigure skin = getTankSkinConfigure(game.tankSkinID.tankSkinID);
-        float moveSpeed = float.Parse(levelData.MoveSpeed) * float.Parse(skin.MoveSpeed);
-        float attackSpeed = float.Parse(levelData.AttackSpeed) * float.Parse(skin.AttackSpeed);
+        TankUpgradeConfig up = game.iD.ID == ID ? Singleton<TankUpgradeManager>.Instance.GetTankUpgradeConfig(int.Parse(game.tankSkinID.tankSkinID)) : null;
+        float moveSpeed = float.Parse(up != null ? up.moveSpeed : levelData.MoveSpeed) * float.Parse(skin.MoveSpeed);
+        float attackSpeed = float.Parse(up != null ? up.attackSpeed : levelData.AttackSpeed) * float.Parse(skin.AttackSpeed);
 
         game.ReplaceLevel(levelIndex + 1);
         game.ReplaceExp(int.Parse(levelData.Exp));
-        game.ReplaceHealth(float.Parse(levelData.Health) * float.Parse(skin.Health));
-        game.ReplaceAttack(float.Parse(levelData.Attack) * float.Parse(skin.Attack));
+        game.ReplaceHealth(float.Parse(up != null ? up.hp : levelData.Health) * float.Parse(skin.Health));
+        game.ReplaceAttack(float.Parse(up != null ? up.attack : levelData.Attack) * float.Parse(skin.Attack));
         game.ReplaceMoveSpeed(moveSpeed);
         game.ReplaceExtraSpeed(0, moveSpeed, 1);
         game.ReplaceAttackSpeed(attackSpeed);
         game.ReplaceMoreAttackSpeed(attackSpeed, 0);
-        game.ReplaceShootRange(float.Parse(levelData.ShootRange) * float.Parse(skin.ShootRange));
+        game.ReplaceShootRange(float.Parse(up != null ? up.shootRange : levelData.ShootRange) * float.Parse(skin.ShootRange));
         game.ReplaceShellSpeed(float.Parse(levelData.ShellSpeed) * float.Parse(skin.ShellSpeed));
         // The full bag adds the skin's bonus; the tank starts with the base count loaded.
         game.ReplaceBagCount(int.Parse(levelData.BagCount) + int.Parse(skin.BagCount));
         game.ReplaceCurrentBagCount(int.Parse(levelData.BagCount));
-        game.ReplaceCrit(float.Parse(levelData.Crit) * float.Parse(skin.Crit));
+        game.ReplaceCrit(float.Parse(up != null ? up.crit : levelData.Crit) * float.Parse(skin.Crit));
         game.ReplaceAttenuationCoefficient(float.Parse(levelData.AttenuationCoefficient) * float.Parse(skin.AttenuationCoefficient));
         game.ReplaceAttackRange(float.Parse(levelData.AttackRange) * float.Parse(skin.AttackRange));
         game.ReplaceThrough(bool.Parse(levelData.Through));

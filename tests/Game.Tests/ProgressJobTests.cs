@@ -79,7 +79,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J20ATankUpgradePaidWithCoinsIsSpeededByVideoAndFinishesAfterItsTime() {
+    public void J20ATankUpgradePaidWithCoinsIsSpeededByVideoFinishesAfterItsTimeAndReachesTheBattle() {
         StartMenu();
         TankUpgradeManager upgrades = Singleton<TankUpgradeManager>.Instance;
         int level = upgrades.dicTankLevel[1];
@@ -107,6 +107,23 @@ public class ProgressJobTests {
         Assert.Contains(page + "levelTxt: Lv." + (level + 2), Do("show"));
         Assert.Equal(level + 1, upgrades.dicTankLevel[1]);
         Assert.False(upgrades.dicTankUpgradeInfo.ContainsKey(1));
+
+        // The battle (the tutorial's) starts the tank with the new row's hp and attack; after the
+        // tutorial's level-up its shot, no crit, takes that attack's share of the tutorial AI's health
+        // bar: more than the same shot would take with the row before the upgrade.
+        TankUpgradeConfig next = MyInfoData.getTankUpgradeConfig(1003)[level + 1];
+        Do("click " + page + "closeBt", "frames 30", "click LimitModeBTN", "frames 300");
+        GameEntity mine = MyTank();
+        Assert.Equal(float.Parse(next.hp), mine.health.Health);
+        Assert.Equal(float.Parse(next.attack), mine.attack.attack);
+        Do("joystick Move 1 0", "frames 90", "joystick Move 0 0", "frames 30", "click Canvas/UpSkill/panel/skill1", "frames 5");
+        float gain = mine.attack.attack - float.Parse(next.attack);
+        mine.ReplaceCrit(0f);
+        Do("click scenes1", "frames 30");
+        GameEntity ai = mine.lockTarget.now;
+        float taken = 1f - ai.gameObject.gameObject.GetComponent<TankCtrl>().slider.value;
+        Assert.Equal(mine.attack.attack / ai.health.Health, taken, 3);
+        Assert.True(taken > (float.Parse(config.attack) + gain) / ai.health.Health);
     }
 
     [Fact]
