@@ -1,9 +1,12 @@
 using System;
 
 /// <summary>
-/// Row of the sign-in award table; no field is read.
+/// Row of the sign-in award table, one a login day: the award type (an AwardTypeEnum name) and its
+/// amount (the tank id for TankSkin).
 /// </summary>
 [Serializable]
 public class SignAwardConfigure
 {
+    public string AwardType;
+    public string AwardNum;
 }

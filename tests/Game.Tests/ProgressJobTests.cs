@@ -234,21 +234,26 @@ public class ProgressJobTests {
 
     [Fact]
     public void J25TheSignInAwardIsOfferedOnceOnAReturnToTheMenuFiveMinutesIntoTheGame() {
-        StartMenu();
-        // a launch on this save: nothing signed yet; the game was opened five minutes ago
-        SubscriptionCtrl subscription = MonoSingleton<SubscriptionCtrl>.Instance;
-        subscription.Init();
-        typeof(SubscriptionCtrl).GetField("openGameTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subscription, DateTime.Now.AddSeconds(-301));
-        int coins = GlobalPersistanceData.GetCoinCount();
+        string dir = StartMenu();
+        // a launch a day after the last login (the streak at day 2), nothing signed yet; the game was opened five minutes ago
+        MyAchievementData.SetMyLoginTime(DateTime.Now.AddHours(-25));
+        Host.GameHost.Start(dir);
+        Host.GameHost.Frames(60);
+        typeof(SubscriptionCtrl).GetField("openGameTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MonoSingleton<SubscriptionCtrl>.Instance, DateTime.Now.AddSeconds(-301));
+        // row 2: gems
+        SignAwardConfigure day2 = MyInfoData.gameData._SignAwardConfigure[1];
+        int gems = GlobalPersistanceData.Instance.MyGem.Value;
 
         Do("click LimitModeBTN", "frames 200");
         LoseTheRound();
         Do("click GameOverUI(Clone)/backtoMainUIBtn", "frames 200");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-        Assert.Contains("rewardPanel(Clone)/bk/rewardTxt: Text 148", Do("show"));
+        string shown = Do("show");
+        Assert.Contains("rewardPanel(Clone)/bk/rewardTxt: Text 148", shown);
+        Assert.Contains("rewardPanel(Clone)/bar/item0/rewardCountTxt: " + day2.AwardNum, shown);
         Do("click rewardPanel(Clone)/bk", "frames 30");
 
-        Assert.Equal(coins + SignAwardCtrl.signAwardCoin, GlobalPersistanceData.GetCoinCount());
+        Assert.Equal(gems + int.Parse(day2.AwardNum), GlobalPersistanceData.Instance.MyGem.Value);
         Assert.True(ES2.Load<bool>("isShowSigned"));
         // the next return to the menu offers it no more
         SceneManager.LoadScene(0);
