@@ -138,7 +138,8 @@ namespace Host
             BuildValues.Set(comment, "CommentCtrl", "canvasGroup", commentGroup);
             Host.Build.Child(canvas, "CloseAD", "CloseADCtrl");
             Host.Build.Child(canvas, "GetNewTank", "GetNewTankUICtrl");
-            Host.Build.Child(canvas, "GiftPackage", "GiftPackageCtrl");
+            // the day's gift package: its own group, which hides itself on start; its texts and buttons (fields) are its children
+            Host.Build.Child(canvas, "GiftPackage", "UnityEngine.CanvasGroup", "GiftPackageCtrl");
             Host.Build.Child(canvas, "SignAward", "SignAwardCtrl");
             Host.Build.Child(canvas, "TestScroll", "UnityEngine.UI.ScrollRect", "TestScroll");
             GameObject loading = Host.Build.Child(canvas, "LoadingScenes", "LoadingScenesCtrl");

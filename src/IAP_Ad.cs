@@ -59,8 +59,9 @@ public static class IAP_Ad
     }
 
     /// <summary>
-    /// Grants a paid product: coins, gems, booster cards, no ads, the subscription, or a tank gift
-    /// pack, whose grant the screen that offered it has registered in TankFreeManager.
+    /// Grants a paid product: coins, gems, booster cards, no ads, the subscription, a gift package
+    /// (GiftPackageCtrl), or a tank gift pack, whose grant the screen that offered it has registered
+    /// in TankFreeManager.
     /// </summary>
     public static void BuySuccess(string productId)
     {
@@ -84,6 +85,10 @@ public static class IAP_Ad
         else if (productId == "commodity20001")
         {
             GameEvent.eventSubcrib.Invoke(2);
+        }
+        else if (GiftPackageCtrl.GetPackageByProduct(productId) != null)
+        {
+            GiftPackageCtrl.Grant(GiftPackageCtrl.GetPackageByProduct(productId));
         }
         else if (TankFreeManager.tanFreeBuySuccessEvent != null)
         {

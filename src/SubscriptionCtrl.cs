@@ -9,7 +9,7 @@ public class SubscriptionCtrl : MonoSingleton<SubscriptionCtrl>
 
     float showTime2 = 300f;
 
-    private DateTime firstOpenGameTime;
+    public DateTime firstOpenGameTime;
 
     string firstOpenGameTimeKey = "fistOpenGameTimeKey";
 

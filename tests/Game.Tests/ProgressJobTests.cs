@@ -280,24 +280,43 @@ public class ProgressJobTests {
 
     [Fact]
     public void J27TheGiftPackOfferedWhenTheShopClosesIsNotGrantedByAnUnpaidPurchase() {
-        StartMenu();
-        // a launch on this save (no pack shown today), after a demo tank was offered (TankFreeManager.MarkCurrentFreeTank)
-        MonoSingleton<SubscriptionCtrl>.Instance.Init();
-        TankFreeManager free = Singleton<TankFreeManager>.Instance;
-        free.demoTankId = 6001;
-        free.MarkCurrentFreeTank();
+        string dir = StartMenu();
+        // a launch on the third day since the first start, no pack shown today: the unpaid row's day-3 package, 2
+        ES2.Save<DateTime>(DateTime.Now.AddDays(-2), "fistOpenGameTimeKey");
+        Host.GameHost.Start(dir);
+        Host.GameHost.Frames(60);
+        GiftPackageConfigure package = MyInfoData.gameData._GiftPackageConfigure[1];
         int coins = GlobalPersistanceData.GetCoinCount();
         int gems = GlobalPersistanceData.Instance.MyGem.Value;
 
         Do("click Canvas/MainMenu/OpenShopUI", "frames 30", "click Canvas/BuyToken/CloseWindowBTN", "frames 60");
         string pack = Do("show");
-        Assert.Contains("Canvas/TankFree/gemCountTxt: " + free.GetMainDemoInfo().rewardGemCount, pack);
+        Assert.Contains("Canvas/GiftPackage/coinTxt: " + package.Coin, pack);
+        Assert.Contains("Canvas/GiftPackage/gemTxt: " + package.Gem, pack);
+        Assert.Contains("Canvas/GiftPackage/tankTxt: " + package.Tank, pack);
+        Assert.Contains("Canvas/GiftPackage/priceTxt: " + package.Value, pack);
         Assert.True(ES2.Load<bool>("isShowTodayGiftPackage"));
 
         // the billing stand-in answers unpaid: nothing is granted
-        Do("click Canvas/TankFree/freeBuyBt", "frames 60");
+        Do("click Canvas/GiftPackage/buyBt", "frames 60");
         Assert.Equal(coins, GlobalPersistanceData.GetCoinCount());
         Assert.Equal(gems, GlobalPersistanceData.Instance.MyGem.Value);
-        Assert.False(GlobalPersistanceData.GetTankCommodity(6001).Owned.Value);
+        Assert.False(GlobalPersistanceData.GetTankCommodity(int.Parse(package.Tank)).Owned.Value);
+
+        // paid (this test's own call): the package's coins, gems and tank
+        UnityEngine.Purchasing.StandInStore.AnswerPaid = true;
+        try {
+            Do("click Canvas/GiftPackage/buyBt", "frames 60");
+        } finally {
+            UnityEngine.Purchasing.StandInStore.AnswerPaid = false;
+        }
+        Do("click rewardPanel(Clone)/bk", "frames 30");
+        Assert.Equal(coins + int.Parse(package.Coin), GlobalPersistanceData.GetCoinCount());
+        Assert.Equal(gems + int.Parse(package.Gem), GlobalPersistanceData.Instance.MyGem.Value);
+        Assert.True(GlobalPersistanceData.GetTankCommodity(int.Parse(package.Tank)).Owned.Value);
+
+        // closing the shop again the same day shows nothing
+        Do("click Canvas/GiftPackage/closeBt", "click Canvas/MainMenu/OpenShopUI", "frames 30", "click Canvas/BuyToken/CloseWindowBTN", "frames 60");
+        Assert.DoesNotContain("Canvas/GiftPackage/", Do("show"));
     }
 }
