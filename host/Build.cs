@@ -16,6 +16,20 @@ namespace Host
         static readonly List<Component> s_Made = new List<Component>();
 
         static readonly HashSet<string> s_PrefabFields = new HashSet<string>();
+        static readonly Dictionary<string, string> s_Inside = new Dictionary<string, string>();
+
+        /// <summary>Serialized fields of the script whose blank objects go inside the object at this path under the script's object: the panel or view that the code shows and hides with them.</summary>
+        public static void Inside(string script, string path, params string[] fields) { foreach (string f in fields) s_Inside[script + "." + f] = path; }
+
+        /// <summary>A CanvasGroup on the object, hidden until the code shows it, as the Inspector left it.</summary>
+        public static CanvasGroup Hidden(GameObject g)
+        {
+            CanvasGroup group = g.GetComponent<CanvasGroup>() ?? g.AddComponent<CanvasGroup>();
+            group.alpha = 0f;
+            group.interactable = false;
+            group.blocksRaycasts = false;
+            return group;
+        }
 
         /// <summary>A serialized field, "Type.field", that holds a prefab the code instantiates: filled with an asset, out of the scene.</summary>
         public static void PrefabField(string typeAndField) { s_PrefabFields.Add(typeAndField); }
@@ -142,7 +156,8 @@ namespace Host
             if (typeof(UnityEngine.Object).IsAssignableFrom(type))
             {
                 if (v != null && (UnityEngine.Object)v) return v;
-                return Make(type, owner, name, s_PrefabFields.Contains(key));
+                string at;
+                return Make(type, owner, s_Inside.TryGetValue(key, out at) ? at + "/" + name : name, s_PrefabFields.Contains(key));
             }
             if (type.IsArray)
             {

@@ -19,6 +19,20 @@ namespace Host
             return g;
         }
 
+        /// <summary>The controls and texts inside the results screen's panels, which the code shows and hides.</summary>
+        static Prefabs()
+        {
+            Host.Build.Inside("GameOverUIController", "revive", "Heart", "reviveTimeSprite", "reviveUIBtnCircle", "reviveUIBtn", "contineBtn", "bigRevive", "reviveKillText", "reviveTxt", "aniRevive");
+            Host.Build.Inside("GameOverUIController", "Mid", "killTip", "rankText", "rankNameText", "killCountText", "killNameText", "goldCountText", "goldNameCountText",
+                "expTxt", "replayNameText", "reviveNameText", "expNameTxt", "rewardsNameText", "tiptxt", "rewardsCountText", "tipTxt", "rewardTxt", "rewardBtTxt", "coinTexView",
+                "rankGo", "box_startPartical", "replayBtn", "reviveBtn", "doubleBtn", "backtoMainUIBtn", "shareBtn", "upgradeBtn", "coinImg", "doubleImage", "rewardImg",
+                "rewardBt", "guangPtclObj", "hasRewardObj", "noadTipCanvasGroup", "rewardAdGroup", "nativeadGroup", "rewardNativeBt", "gameOverTip");
+            Host.Build.Inside("GameOverUIController", "top", "boxTitleTxt", "topRewardImg", "getRewardBt", "continueBt", "goodBar");
+            Host.Build.Inside("GameOverUIController", "upgradeObj", "lastLevelTxt", "nowLevelTxt", "firstTxt", "secondTxt", "firstIcon", "secondIcon");
+            Host.Build.Inside("GameOverUIController", "freePlayGroup", "demoParticalObj", "freeBuyBt", "freeNoBuyBt", "lastPriceTxt", "nowPriceTxt", "realPriceTxt", "unitPriceTxt",
+                "coinCountTxt", "gemCountTxt", "tankImg");
+        }
+
         static GameObject Make(string path)
         {
             switch (path)
@@ -51,10 +65,18 @@ namespace Host
                     }
                 case "GameOverUI":
                     {
-                        GameObject root = Host.Build.UiRoot("GameOverUI", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "GameOverUIController");
+                        // the screen is its group (show, hide); inside it the revive panel (revive), hidden until offered, the results (Mid, its
+                        // banner's texts under Mid/gameover), the chest (top), the level-up (upgradeObj) and the free-play offer, each with its controls
+                        GameObject root = Host.Build.UiRoot("GameOverUI", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UnityEngine.CanvasGroup", "GameOverUIController");
+                        BuildValues.Set(root, "GameOverUIController", "canvasGroup", root.GetComponent<CanvasGroup>());
+                        BuildValues.Set(root, "GameOverUIController", "reviveCanvasGroup", Host.Build.Hidden(Host.Build.Child(root, "revive")));
                         Host.Build.Child(root, "revive/tip", "UnityEngine.UI.Text");
-                        Host.Build.Child(root, "Mid/gameover");
+                        BuildValues.Set(root, "GameOverUIController", "deadShowCanvaGroup", Host.Build.Child(root, "revive/deadShow", "UnityEngine.CanvasGroup").GetComponent<CanvasGroup>());
                         Host.Build.Child(root, "revive/deadShow/Image", "UnityEngine.UI.Image");
+                        BuildValues.Set(root, "GameOverUIController", "gameOverCanvasGroup", Host.Build.Child(root, "Mid", "UnityEngine.CanvasGroup").GetComponent<CanvasGroup>());
+                        Host.Build.Child(root, "Mid/gameover");
+                        // the reward's label: gems (44) or coins (51)
+                        BuildValues.Set(Host.Build.Child(root, "Mid/coinTexView", "UnityEngine.UI.Text", "TextView"), "TextView", "String2Ids", "44 51");
                         return root;
                     }
                 case "坦克升级系统":
@@ -254,6 +276,8 @@ namespace Host
             muzzle.transform.localPosition = new Vector3(0f, 1f, 1.2f);
             BuildValues.Set(root, "TankCtrl", "TankTurret", turret.transform);
             BuildValues.Set(root, "TankCtrl", "ShellTransform", muzzle.transform);
+            // the shield's view, off until the shield starts (startShield)
+            Host.Build.Child(root, "shieldR").SetActive(false);
             foreach (string ui in new string[] { "nameText", "NameOutline", "Fill", "uiCanvasGroup", "BagCountPanel", "HealthBg", "HealthGeZi", "slider", "rangeImage", "rangeCanvasGroup" })
             {
                 GameObject c = new GameObject(ui, typeof(RectTransform));

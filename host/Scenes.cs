@@ -17,7 +17,6 @@ namespace Host
             Host.Build.Length("AchievementCtrl.AchievementItems", 7);
             Host.Build.Length("AchievementItemCtrl.StarsImages", 5);
             Host.Build.Length("AchievementGameCtrl.StartsImages", 5);
-            Host.Build.Length("AchievementGameCtrl.iconSprits", 7);
             Host.Build.Length("MainMenuUICtrl.TankCanvases", 8);
             Host.Build.Length("MainMenuUICtrl.animatorSprite", 4);
             Host.Build.Length("ChartCtrl.scoreItem", 5);
@@ -28,6 +27,19 @@ namespace Host
             foreach (string f in new string[] { "AchievementCtrl.Prefab", "BattleUICtrl.mineGo", "GemPartical._obj", "MusicCtrl.masterAudio",
                 "MusicCtrl.playListCtrl", "PlayerDiedUICtrl.Prefab", "TankUICtrl.TankNamePrefab", "TankUICtrl.TankUIPrefab" })
                 Host.Build.PrefabField(f);
+            // the controls and texts inside the panels and views that the code shows and hides
+            Host.Build.Inside("AndroidBack", "backGoup", "noBt", "yesBt", "textView");
+            Host.Build.Inside("AchievementCtrl", "achieveCg", "AchievementItems");
+            for (int i = 1; i <= 6; i++)
+            {
+                Host.Build.Inside("BuyTokenUICtrl", "BuyCoinGrp", "CoinTier" + i + "BTN", "CoinTier" + i + "_1BTN");
+                Host.Build.Inside("BuyTokenUICtrl", "BuyGemGrp", "GemTier" + i + "BTN", "GemTier" + i + "_1BTN");
+                if (i <= 3) Host.Build.Inside("BuyTokenUICtrl", "BufferGrp", "BufferTier" + i + "BTN", "BufferTier" + i + "_1BTN");
+            }
+            Host.Build.Inside("BuyTokenUICtrl", "BuyCoinGrp", "coinVideoText");
+            Host.Build.Inside("BuyTokenUICtrl", "BuyGemGrp", "GemVideoText", "watchAdBt", "watchAdTxt");
+            Host.Build.Inside("PropUICtrl", "canvasGroup", "text");
+            Host.Build.Inside("PropUICtrl", "canvas1", "reviveText", "image", "timeCanvas");
         }
 
         /// <summary>Builds the roots of a scene (the loop holds their Awake until the whole scene is built).</summary>
@@ -62,8 +74,11 @@ namespace Host
         {
             // boot and kept objects
             Host.Build.Root("Init", "Init");
-            // AndroidBack keeps its quit prompt (backGoup, noBt, yesBt) across loads, so it is a root with its own canvas
-            Host.Build.UiRoot("AndroidBack", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "AndroidBack");
+            // AndroidBack keeps its quit prompt (backGoup, hidden until the back key, with noBt, yesBt and the question, text 400)
+            // across loads, so it is a root with its own canvas
+            GameObject androidBack = Host.Build.UiRoot("AndroidBack", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "AndroidBack");
+            Host.Build.Hidden(Host.Build.Child(androidBack, "backGoup"));
+            BuildValues.Set(Host.Build.Child(androidBack, "backGoup/textView", "UnityEngine.UI.Text", "TextView"), "TextView", "String2Ids", "400");
             Host.Build.Root("MusicCtrl", "MusicCtrl");
             // the no-network / no-fill dialog: its own canvas and group; the no-fill part polls for a video (NoFill)
             GameObject netWork = Host.Build.UiRoot("NetWork", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UnityEngine.CanvasGroup", "NetWork");
@@ -79,7 +94,8 @@ namespace Host
             Host.Build.Root("FPSCtrl", "FPSCtrl");
             Camera();
             // LoadingUICtrl keeps itself across loads (DontDestroyOnLoad), so it is a root with its own canvas
-            Host.Build.UiRoot("LoadingUI", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "LoadingUICtrl");
+            GameObject loadingUI = Host.Build.UiRoot("LoadingUI", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "LoadingUICtrl");
+            BuildValues.Set(loadingUI, "LoadingUICtrl", "canvasGroup", Host.Build.Hidden(loadingUI));
 
             GameObject canvas = Canvas();
             GameObject menu = Host.Build.Child(canvas, "MainMenu", "UnityEngine.CanvasGroup", "MainMenuUICtrl", "Hexagram", "LogicAccDayCtrl");
@@ -96,52 +112,69 @@ namespace Host
             // the shop's open buttons sit on the main menu, outside the shop's hidden group
             foreach (string open in new string[] { "OpenGemWindowBTN", "OpenCoinWindowBTN", "OpenShopUI" })
                 BuildValues.Set(buyToken, "BuyTokenUICtrl", open, Host.Build.Child(menu, open, "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
+            // the tabs' groups: the gem tab shows first, Start hides the coin tab
+            Host.Build.Hidden(Host.Build.Child(buyToken, "BufferGrp"));
             GameObject tokenNotEnogh = Host.Build.Child(canvas, "TokenNotEnogh", "UnityEngine.CanvasGroup", "TokenNotEnoghUICtrl");
             // the prompt's line: the texts it shows for coins (42) and gems (41)
             BuildValues.Set(Host.Build.Child(tokenNotEnogh, "TokenNotEnoghText", "UnityEngine.UI.Text", "TextView"), "TextView", "String2Ids", "42 41");
             GameObject skillUpgrade = Host.Build.Child(canvas, "SkillUpgrade", "SkillUpgradeUICtrl");
-            // the skill shop's open button sits on the main menu, outside the shop's hidden group
+            // the skill shop is its group, hidden until opened; its open button sits on the main menu
+            Host.Build.Hidden(skillUpgrade);
             BuildValues.Set(skillUpgrade, "SkillUpgradeUICtrl", "OpenSkillUpgradeUIBTN", Host.Build.Child(menu, "OpenSkillUpgradeUIBTN", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
-            // each skill's description group fades by its own CanvasGroup (ShowDescrip)
-            foreach (string grp in new string[] { "JiaSuGRP", "HuDunGRP", "ChongFengGRP", "XvLiGRP" })
-                BuildValues.Set(skillUpgrade, "SkillUpgradeUICtrl", grp, Host.Build.Child(skillUpgrade, grp, "UnityEngine.CanvasGroup"));
-            Host.Build.Child(canvas, "Settings", "SettingsCtrl");
-            Host.Build.Child(canvas, "SelectLanguage", "SelectLanguage");
+            // the four skills' toggles are one group; each skill's description (the texts of its five levels, 411-415, 421-425, ...)
+            // and level fade with its own CanvasGroup (ShowDescrip), shown once chosen
+            UnityEngine.UI.ToggleGroup skills = skillUpgrade.AddComponent<UnityEngine.UI.ToggleGroup>();
+            string[] skill = { "JiaSu", "HuDun", "ChongFeng", "XvLi" };
+            for (int i = 0; i < 4; i++)
+            {
+                Host.Build.Child(skillUpgrade, skill[i] + "BTN", "UnityEngine.UI.Toggle").GetComponent<UnityEngine.UI.Toggle>().group = skills;
+                Host.Build.Hidden(Host.Build.Child(skillUpgrade, skill[i] + "GRP"));
+                BuildValues.Set(Host.Build.Child(skillUpgrade, skill[i] + "GRP/" + skill[i] + "Describe", "UnityEngine.UI.Text", "TextView"), "TextView", "String2Ids", string.Format("{0}1 {0}2 {0}3 {0}4 {0}5", 41 + i));
+                Host.Build.Inside("SkillUpgradeUICtrl", skill[i] + "GRP", skill[i] + "LevelText", skill[i] + "Describe");
+            }
+            // settings and the language list are groups hidden until opened; the settings' open button sits on the main menu
+            GameObject settings = Host.Build.Child(canvas, "Settings", "SettingsCtrl");
+            Host.Build.Hidden(settings);
+            BuildValues.Set(settings, "SettingsCtrl", "OpenBTN", Host.Build.Child(menu, "SettingsOpenBTN", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
+            GameObject selectLanguage = Host.Build.Child(canvas, "SelectLanguage", "SelectLanguage");
+            BuildValues.Set(selectLanguage, "SelectLanguage", "canvasGroup", Host.Build.Hidden(selectLanguage));
+            // the panel is its group (cg), hidden until opened; its rows are in the achievements' tab group
             GameObject achievement = Host.Build.Child(canvas, "Achievement", "AchievementCtrl");
+            BuildValues.Set(achievement, "AchievementCtrl", "cg", Host.Build.Hidden(achievement));
             Host.Build.Child(achievement, "Viewport/Content", "UnityEngine.RectTransform");
             // its open button sits on the main menu; the daily tasks are its second tab
             BuildValues.Set(achievement, "AchievementCtrl", "openBtn", Host.Build.Child(menu, "AchievementOpenBtn", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
             GameObject taskPanel = Host.Build.Child(achievement, "TaskPanel", "TaskPanel");
             BuildValues.Set(achievement, "AchievementCtrl", "taskPanel", taskPanel.GetComponent(Host.Build.FindType("TaskPanel")));
+            BuildValues.Set(taskPanel, "TaskPanel", "cg", Host.Build.Hidden(taskPanel));
             TaskRows(taskPanel);
             GameObject levelReward = Host.Build.Child(canvas, "LevelReward", "UnityEngine.CanvasGroup", "LevelRewardCtrl");
             // the track is its own group; its open button sits on the main menu, outside the track's hidden group
-            BuildValues.Set(levelReward, "LevelRewardCtrl", "canvasGroup", levelReward.GetComponent<CanvasGroup>());
+            BuildValues.Set(levelReward, "LevelRewardCtrl", "canvasGroup", Host.Build.Hidden(levelReward));
             BuildValues.Set(levelReward, "LevelRewardCtrl", "openBt", Host.Build.Child(menu, "LevelRewardOpenBt", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
-            Host.Build.Child(canvas, "TankFree", "TankFreeCtrl");
-            GameObject subscrib = Host.Build.Child(canvas, "Subscrib", "UnityEngine.CanvasGroup", "SubscribCtrl");
+            // the trial offer is its group (freePlayGroup); its open button sits on the main menu
+            GameObject tankFree = Host.Build.Child(canvas, "TankFree", "TankFreeCtrl");
+            BuildValues.Set(tankFree, "TankFreeCtrl", "freePlayGroup", Host.Build.Hidden(tankFree));
+            BuildValues.Set(tankFree, "TankFreeCtrl", "openBt", Host.Build.Child(menu, "TankFreeOpenBt", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
+            GameObject subscrib = Host.Build.Child(canvas, "Subscrib", "SubscribCtrl");
             // the panel is its own group, hidden until shown; its open button sits on the main menu
-            CanvasGroup subscribGroup = subscrib.GetComponent<CanvasGroup>();
-            subscribGroup.alpha = 0f;
-            subscribGroup.interactable = false;
-            subscribGroup.blocksRaycasts = false;
-            BuildValues.Set(subscrib, "SubscribCtrl", "canvasGroup", subscribGroup);
+            BuildValues.Set(subscrib, "SubscribCtrl", "canvasGroup", Host.Build.Hidden(subscrib));
             BuildValues.Set(subscrib, "SubscribCtrl", "showBt", Host.Build.Child(menu, "SubscribShowBt", "UnityEngine.UI.Button").GetComponent<UnityEngine.UI.Button>());
             Host.Build.Child(subscrib, "Text", "UnityEngine.UI.Text");
             Host.Build.Child(subscrib, "discount");
-            GameObject comment = Host.Build.Child(canvas, "Comment", "UnityEngine.CanvasGroup", "CommentCtrl");
+            GameObject comment = Host.Build.Child(canvas, "Comment", "CommentCtrl");
             // the rate prompt is its own group, hidden until CommentCtrl.Show
-            CanvasGroup commentGroup = comment.GetComponent<CanvasGroup>();
-            commentGroup.alpha = 0f;
-            commentGroup.interactable = false;
-            commentGroup.blocksRaycasts = false;
-            BuildValues.Set(comment, "CommentCtrl", "canvasGroup", commentGroup);
+            BuildValues.Set(comment, "CommentCtrl", "canvasGroup", Host.Build.Hidden(comment));
             Host.Build.Child(canvas, "CloseAD", "CloseADCtrl");
-            Host.Build.Child(canvas, "GetNewTank", "GetNewTankUICtrl");
+            // the popup is its group; its share button is never shown
+            GameObject getNewTank = Host.Build.Child(canvas, "GetNewTank", "GetNewTankUICtrl");
+            BuildValues.Set(getNewTank, "GetNewTankUICtrl", "canvasGroup", Host.Build.Hidden(getNewTank));
+            Host.Build.Child(getNewTank, "ShareBtn").SetActive(false);
             Host.Build.Child(canvas, "GiftPackage", "GiftPackageCtrl");
             Host.Build.Child(canvas, "SignAward", "SignAwardCtrl");
             Host.Build.Child(canvas, "TestScroll", "UnityEngine.UI.ScrollRect", "TestScroll");
             GameObject loading = Host.Build.Child(canvas, "LoadingScenes", "LoadingScenesCtrl");
+            BuildValues.Set(loading, "LoadingScenesCtrl", "canvasGroup", Host.Build.Hidden(loading));
             Host.Build.Child(loading, "LoadingTxt", "UnityEngine.UI.Text", "LoadingTxt");
             Host.Build.Child(canvas, "shadowBar", "UnityEngine.UI.Image");
         }
@@ -290,7 +323,11 @@ namespace Host
             critText.SetActive(false);
             BuildValues.Set(critText, "CritText", "text", critText.GetComponent<UnityEngine.UI.Text>());
             BuildValues.Set(critText, "CritText", "Rect", critText.GetComponent<RectTransform>());
-            Host.Build.Child(canvas, "AchievementGame", "AchievementGameCtrl");
+            // the tip icons, which GetAchieveSprit finds by the achievement's name
+            List<Sprite> icons = new List<Sprite>();
+            foreach (string name in new string[] { "一共发射炮弹", "使用不同的皮肤游戏", "击杀坦克总数", "单局杀人数", "游戏局数", "积累金币", "连续登录" })
+                icons.Add(Resources.Load<Sprite>(name));
+            BuildValues.Set(Host.Build.Child(canvas, "AchievementGame", "AchievementGameCtrl"), "AchievementGameCtrl", "iconSprits", icons);
             // ManualLockCtrl and the input systems take the joystick named "Move" (ETCInput.GetControlJoystick)
             Host.Build.Child(canvas, "Move", "ETCJoystick");
             Host.Build.Child(canvas, "SkillButton", "UnityEngine.UI.Image", "UnityEngine.UI.Button", "UnityEngine.EventSystems.EventTrigger");

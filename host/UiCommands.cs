@@ -1,4 +1,4 @@
-// The host's UI commands (click, toggle, slide, type, show, find): the player's finger on the screen.
+// The host's UI commands (click, press, release, toggle, slide, type, show, find): the player's finger on the screen.
 // Paths are names from a root joined by '/'. Success prints nothing beyond what the game logs;
 // a failure prints one line starting with "error:".
 using System;
@@ -19,7 +19,9 @@ namespace Host
             rest = rest == null ? string.Empty : rest.Trim();
             switch (verb)
             {
-                case "click": Click(Unquote(rest), output); return true;
+                case "click":
+                case "press":
+                case "release": Click(Unquote(rest), verb, output); return true;
                 case "toggle": SetToggle(rest, output); return true;
                 case "slide": Slide(rest, output); return true;
                 case "type": Type(rest, output); return true;
@@ -31,23 +33,12 @@ namespace Host
 
         // --- commands ---
 
-        private static void Click(string path, TextWriter output)
+        // `click` presses and releases at once; `press` and `release` do each alone, so that a button can be held over frames.
+        private static void Click(string path, string verb, TextWriter output)
         {
-            GameObject go = Find(path, "click", output);
+            GameObject go = Reach(path, verb, output);
             if (go == null)
                 return;
-            if (!go.activeInHierarchy)
-            {
-                output.WriteLine("error: click " + path + ": object is inactive");
-                return;
-            }
-            // As the graphic raycaster does: a graphic that is no raycast target is not hit.
-            Graphic graphic = go.GetComponent<Graphic>();
-            if (graphic != null && !graphic.raycastTarget)
-            {
-                output.WriteLine("error: click " + path + ": its graphic is no raycast target");
-                return;
-            }
             // As the event system does: the press goes to the nearest object, from the one touched
             // up to the root, that handles pointer events.
             GameObject target = go;
@@ -61,19 +52,17 @@ namespace Host
             }
             if (target == null)
             {
-                output.WriteLine("error: click " + path + ": nothing there takes clicks");
-                return;
-            }
-            if (!UIObjects.ReceivesClicks(go.transform))
-            {
-                output.WriteLine("error: click " + path + ": its canvas or a CanvasGroup above it takes no clicks");
+                output.WriteLine("error: " + verb + " " + path + ": nothing there takes clicks");
                 return;
             }
 
             PointerEventData data = new PointerEventData(null);
             data.pointerPress = target;
-            foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(target))
-                Run(() => h.OnPointerDown(data));
+            if (verb != "release")
+                foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(target))
+                    Run(() => h.OnPointerDown(data));
+            if (verb == "press")
+                return;
             foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(target))
                 Run(() => h.OnPointerUp(data));
             // A handler above may have switched the object off; then there is no click.
@@ -237,15 +226,38 @@ namespace Host
             return null;
         }
 
-        private static T FindComponent<T>(string path, string verb, TextWriter output) where T : Component
+        // The object at PATH if a finger reaches it: active, a raycast target, its canvas shown and no CanvasGroup above blocking it.
+        private static GameObject Reach(string path, string verb, TextWriter output)
         {
             GameObject go = Find(path, verb, output);
+            if (go == null)
+                return null;
+            string why = null;
+            Graphic graphic = go.GetComponent<Graphic>();
+            if (!go.activeInHierarchy)
+                why = "object is inactive";
+            // As the graphic raycaster does: a graphic that is no raycast target is not hit.
+            else if (graphic != null && !graphic.raycastTarget)
+                why = "its graphic is no raycast target";
+            else if (!UIObjects.ReceivesClicks(go.transform))
+                why = "its canvas or a CanvasGroup above it takes no clicks";
+            if (why == null)
+                return go;
+            output.WriteLine("error: " + verb + " " + path + ": " + why);
+            return null;
+        }
+
+        private static T FindComponent<T>(string path, string verb, TextWriter output) where T : Selectable
+        {
+            GameObject go = Reach(path, verb, output);
             if (go == null)
                 return null;
             T c = go.GetComponent<T>();
             if (c == null)
                 output.WriteLine("error: " + verb + " " + path + ": no " + typeof(T).Name + " on it");
-            return c;
+            else if (!c.IsInteractable())
+                output.WriteLine("error: " + verb + " " + path + ": it is not interactable");
+            return c != null && c.IsInteractable() ? c : null;
         }
 
         private static bool HasPointerHandler(GameObject go)

@@ -78,9 +78,10 @@ public class AfterBattleJobTests {
         Die();
     }
 
-    // Skips the chest; the results panel then fills in.
+    // Skips the chest, which closes: no second skip pays the match again; the results panel then fills in.
     static void SkipChest() {
-        Assert.Equal("", Do("click GameOverUI(Clone)/continueBt"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/top/continueBt"));
+        Assert.StartsWith("error:", Do("click GameOverUI(Clone)/top/continueBt"));
         Host.GameHost.Frames(200);
     }
 
@@ -99,18 +100,20 @@ public class AfterBattleJobTests {
         int level = MyTank().level.Level;
         Die();
 
-        Assert.Equal("1", Shown("GameOverUI(Clone)/rankText"));
-        Assert.Equal("2", Shown("GameOverUI(Clone)/killCountText"));
-        Assert.Equal("", Do("click GameOverUI(Clone)/getRewardBt"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/top/getRewardBt"));
         Host.GameHost.Frames(30);
         Assert.Equal("600", Shown("rewardPanel(Clone)/bar/item0/rewardCountTxt"));
         Assert.Equal("15", Shown("rewardPanel(Clone)/bar/item1/rewardCountTxt"));
         Assert.Equal("", Do("click rewardPanel(Clone)/bk"));
         Host.GameHost.Frames(200);
+        // the chest has closed: it pays once
+        Assert.StartsWith("error:", Do("click GameOverUI(Clone)/top/getRewardBt"));
 
+        Assert.Equal("1", Shown("GameOverUI(Clone)/Mid/rankText"));
+        Assert.Equal("2", Shown("GameOverUI(Clone)/Mid/killCountText"));
         // The match pays 2 kills x 50 + the tank's level x 5 coins (kill and level bonus rows).
         int matchCoins = 2 * 50 + level * 5;
-        Assert.Equal("+" + matchCoins, Shown("GameOverUI(Clone)/goldCountText"));
+        Assert.Equal("+" + matchCoins, Shown("GameOverUI(Clone)/Mid/goldCountText"));
         int coins = GlobalPersistanceData.Instance.MyCoin.Value;
         int gems = GlobalPersistanceData.Instance.MyGem.Value;
         Assert.True(coins >= 600 + matchCoins);
@@ -126,9 +129,11 @@ public class AfterBattleJobTests {
     public void J14ReplayRebuildsTheMatchInTheSameSceneAndHomeGivesAWorkingMenu() {
         StartGame(NewSaveDir());
         PlayEndlessToResults();
+        // no kill: no revive is offered
+        Assert.StartsWith("error:", Do("click GameOverUI(Clone)/revive/reviveUIBtn"));
         SkipChest();
 
-        Assert.Equal("", Do("click GameOverUI(Clone)/replayBtn"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/replayBtn"));
         Host.GameHost.Frames(150);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.False(GameOverUIController.instance.inGameOver);
@@ -136,7 +141,7 @@ public class AfterBattleJobTests {
 
         Die();
         SkipChest();
-        Assert.Equal("", Do("click GameOverUI(Clone)/backtoMainUIBtn"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
         Host.GameHost.Frames(200);
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("", Do("click LimitModeBTN"));
@@ -152,7 +157,7 @@ public class AfterBattleJobTests {
         // 20 exp for 0 kills, 20 for rank 6, 10 a match: the 50 of level 1, so level 2.
         PlayEndlessToResults();
         SkipChest();
-        Assert.Equal("", Do("click GameOverUI(Clone)/backtoMainUIBtn"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
         Host.GameHost.Frames(200);
         Assert.Equal("2", Shown("Canvas/MainMenu/levelTxt"));
         int coins = GlobalPersistanceData.Instance.MyCoin.Value;
@@ -190,7 +195,7 @@ public class AfterBattleJobTests {
             Assert.Equal(0, ads);
 
             // The next one, once AdMgr's interval has passed since the last ad.
-            Assert.Equal("", Do("click GameOverUI(Clone)/replayBtn"));
+            Assert.Equal("", Do("click GameOverUI(Clone)/Mid/replayBtn"));
             Host.GameHost.Frames(150);
             AdMgr.Instance.lastShowAdTime -= AdMgr.interInterval;
             Die();
@@ -198,7 +203,7 @@ public class AfterBattleJobTests {
             Assert.Equal(1, ads);
 
             // No ads bought in the menu (the store answers paid in this test only).
-            Assert.Equal("", Do("click GameOverUI(Clone)/backtoMainUIBtn"));
+            Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
             Host.GameHost.Frames(200);
             UnityEngine.Purchasing.StandInStore.AnswerPaid = true;
             Assert.Equal("", Do("click CloseAD/btn"));

@@ -76,7 +76,7 @@ public class BattleJobTests {
     }
 
     [Fact]
-    public void J5TheSkillButtonRaisesTheShieldChosenOnLevelUpAndThenCoolsDown() {
+    public void J5TheSkillButtonRaisesTheShieldChosenOnLevelUpCoolsDownAndHeldFiresAChargedShot() {
         GameContext game = StartBattle();
         GameEntity mine = Mine(game);
         // two levels gained at once, as a big pickup can give: level 3 offers the shield
@@ -84,14 +84,32 @@ public class BattleJobTests {
         Do("frames 1", "click Canvas/UpSkill/panel/skill0", "frames 1");
         Do("click " + Offer("Shield"), "frames 2");
 
+        // no tank shows its shield until the shield starts
+        Assert.DoesNotContain(" active ", Do("find shieldR"));
         Do("click Canvas/SkillButton", "frames 2");
         Assert.True(mine.hasDamDown);
+        Assert.Contains(mine.gameObject.gameObject.name + "/shieldR active", Do("find shieldR"));
         int coolDown = Contexts.sharedInstance.input.skillButtonEntity.coolDown.tick;
         Assert.True(coolDown > 0);
 
         // a second press while cooling down does nothing
         Do("frames 10", "click Canvas/SkillButton", "frames 2");
         Assert.True(Contexts.sharedInstance.input.skillButtonEntity.coolDown.tick < coolDown);
+
+        // the charged shot (offered from level 5 on) takes the button: held, it fires its charged shells on release
+        string charged = null;
+        for (int i = 0; i < 60 && charged == null; i++) {
+            mine.ReplaceLevel(mine.level.Level + 1);
+            Do("frames 1");
+            charged = Offer("xuliFire");
+            Do("click " + (charged ?? "Canvas/UpSkill/panel/skill0"), "frames 1");
+        }
+        Assert.NotNull(charged);
+        List<bool> shells = new List<bool>();
+        game.GetGroup(GameMatcher.Shell).OnEntityAdded += (g, e, i, c) => { if (e.iD.ID == mine.iD.ID) shells.Add(e.hasxuliFireShell); };
+        Do("press Canvas/SkillButton", "frames 70", "release Canvas/SkillButton", "frames 10");
+        Assert.NotEmpty(shells);
+        Assert.DoesNotContain(false, shells);
     }
 
     [Fact]

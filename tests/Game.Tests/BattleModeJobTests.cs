@@ -79,14 +79,16 @@ public class BattleModeJobTests {
     public void J12InThePropBattleADeadPlayerCountsDownAndRevivesWithFullHealthAndTheBuff() {
         GameContext game = StartBattle("hightModleBTN");
         GameEntity mine = Mine(game);
+        Assert.DoesNotContain("reviveText", Do("show"));
 
         ShotDead(game, mine);
         Do("frames 2");
         Assert.True(mine.noHealth.noHealth);
-        // the revive panel counts down 5 steps of a second
+        // the revive panel counts down 5 steps of a second, then closes
         Do("frames 60");
-        Assert.Equal(1f, UnityEngine.Object.FindObjectOfType<PropUICtrl>().canvas1.alpha);
+        Assert.Contains("Canvas/PropUI/canvas1/reviveText: Text 120", Do("show"));
         Do("frames 150");
+        Assert.DoesNotContain("reviveText", Do("show"));
 
         Assert.False(mine.noHealth.noHealth);
         Assert.Equal(mine.health.Health, mine.currentHealth.currentHealth);
@@ -106,10 +108,10 @@ public class BattleModeJobTests {
         string end = Do("show");
 
         // 2:00 less the time gone
-        Assert.Contains("Canvas/PropUI/text: 01:", screen);
-        // time is up: the results come up with the player's rank
-        Assert.Contains("Canvas/PropUI/text: 0", end);
-        Assert.Contains("GameOverUI(Clone)/rankText:", end);
+        Assert.Contains("Canvas/PropUI/canvasGroup/text: 01:", screen);
+        // time is up: the chest, then the results come up with the player's rank
+        Assert.Contains("Canvas/PropUI/canvasGroup/text: 0", end);
+        Assert.Contains("GameOverUI(Clone)/Mid/rankText:", Do("click GameOverUI(Clone)/top/continueBt", "frames 10", "show"));
     }
 
     [Fact]

@@ -117,13 +117,16 @@ public class MenuJobTests {
         string dir = NewSave();
         StartMenu(dir);
 
-        Do("click Settings/OpenBTN", "frames 20", "slide SFXSlider 0.3", "slide VFXSlider 0.4", "slide shadowSlider 0.2", "toggle LeftHandedToggle on", "frames 5");
+        // closed, the settings neither show nor take a change
+        Assert.DoesNotContain("Canvas/Settings/", Do("show"));
+        Assert.StartsWith("error:", Do("slide SFXSlider 0.3"));
+        Do("click SettingsOpenBTN", "frames 20", "slide SFXSlider 0.3", "slide VFXSlider 0.4", "slide shadowSlider 0.2", "toggle LeftHandedToggle on", "frames 5");
         // MusicCtrl gives the one volume to the sounds and the music
         Assert.Equal(0.3f, DarkTonic.MasterAudio.MasterAudio.MasterVolumeLevel, 3);
         Assert.Equal(0.3f, DarkTonic.MasterAudio.MasterAudio.PlaylistMasterVolume, 3);
 
         StartMenu(dir);
-        string screen = Do("show");
+        string screen = Do("click SettingsOpenBTN", "frames 20", "show");
         // the effects slider snaps to its middle stop, the shadow slider to low
         Assert.Contains("Canvas/Settings/SFXSlider: slider 0.3", screen);
         Assert.Contains("Canvas/Settings/VFXSlider: slider 0.5", screen);
@@ -140,7 +143,8 @@ public class MenuJobTests {
         string dir = NewSave();
         StartMenu(dir);
 
-        Do("click Settings/OpenBTN", "frames 20", "click openSelectLanguage", "frames 20", "click Languages/French", "frames 5");
+        Assert.StartsWith("error:", Do("click Languages/French"));
+        Do("click SettingsOpenBTN", "frames 20", "click openSelectLanguage", "frames 20", "click Languages/French", "frames 5");
         Assert.Contains("Canvas/MainMenu/lockTxt: French: Text 247", Do("show"));
         Do("click Languages/English", "frames 5");
         Assert.Contains("Canvas/MainMenu/lockTxt: Text 247", Do("show"));
@@ -172,15 +176,16 @@ public class MenuJobTests {
         string dir = NewSave();
         StartMenu(dir);
         CanvasGroup quit = GameObject.Find("AndroidBack/backGoup").GetComponent<CanvasGroup>();
+        Assert.StartsWith("error:", Do("click AndroidBack/backGoup/yesBt"));
 
         // an open panel closes first, then the quit prompt comes
-        Do("click Settings/OpenBTN", "frames 20", "key Escape", "frames 20");
+        Do("click SettingsOpenBTN", "frames 20", "key Escape", "frames 20");
         Assert.False(SettingsCtrl.Instance.GetComponent<CanvasGroup>().interactable);
         Assert.False(quit.interactable);
         Do("key Escape", "frames 20");
         Assert.True(quit.interactable);
         Assert.Equal(1f, quit.alpha);
-        Do("click AndroidBack/noBt", "frames 20");
+        Do("click AndroidBack/backGoup/noBt", "frames 20");
         Assert.False(quit.interactable);
 
         // in battle the prompt pauses the game; back again goes on

@@ -52,6 +52,8 @@ public class ProgressJobTests {
         shell.isShell = true;
         shell.AddCreatHit(mine.gameObject.gameObject);
         Host.GameHost.Frames(120);
+        // the chest skipped, the results show (their buttons take taps once a level-up has shown)
+        Do("click GameOverUI(Clone)/top/continueBt", "frames 10");
     }
 
     [Fact]
@@ -72,7 +74,7 @@ public class ProgressJobTests {
         // The round ends; the trial's two minutes are over when the player plays again.
         LoseTheRound();
         Singleton<TankFreeManager>.Instance.startFreeTime = DateTime.Now.AddSeconds(-121);
-        Do("click GameOverUI(Clone)/replayBtn", "frames 60");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/replayBtn", "frames 60");
 
         Assert.Equal(1003, GlobalPersistanceData.MyCurrentTankID.Value);
         Assert.Equal(1003, ES2.Load<int>("SelectedTank"));
@@ -130,7 +132,7 @@ public class ProgressJobTests {
         Assert.Equal(level + 1, GlobalPersistanceData.GetSkillLevel(SkillTypeEnum.SpeedUp));
         Assert.Equal(0, GlobalPersistanceData.GetCoinCount());
         Assert.Equal(level + 1, ES2.Load<int>("SpeedUp"));
-        Assert.Contains("Canvas/SkillUpgrade/JiaSuLevelText: LV. " + (level + 1), Do("show"));
+        Assert.Contains("Canvas/SkillUpgrade/JiaSuGRP/JiaSuLevelText: LV. " + (level + 1), Do("show"));
     }
 
     [Fact]
@@ -140,11 +142,11 @@ public class ProgressJobTests {
         MyAchievementData.AddMyGameCount(int.Parse(MyInfoData.getAchievementGameCountConfigure(0).Target) - 1 - MyAchievementData.Instance.MyGameCount.Value);
         Do("click LimitModeBTN", "frames 200");
         LoseTheRound();
-        Do("click GameOverUI(Clone)/backtoMainUIBtn", "frames 200");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200");
         int coins = GlobalPersistanceData.GetCoinCount();
         int gems = GlobalPersistanceData.Instance.MyGem.Value;
 
-        const string row = "Canvas/Achievement/AchievementItems3/";
+        const string row = "Canvas/Achievement/achieveCg/AchievementItems3/";
         Do("click AchievementOpenBtn", "frames 30", "toggle Canvas/Achievement/achieveToggle on", "frames 10");
         Assert.Contains(row + "sliderText: 5/5", Do("show"));
         Do("click " + row + "reciveButton", "frames 60", "click " + row + "reciveButton", "frames 60");
@@ -170,10 +172,9 @@ public class ProgressJobTests {
 
         Do("click LimitModeBTN", "frames 200");
         LoseTheRound();
-        // the chest skipped, the results count the round: the task's first tier pops up
-        Do("click GameOverUI(Clone)/continueBt", "frames 10");
+        // the results count the round: the task's first tier pops up
         Assert.Contains("taskTipPanel/tipTxt: Text 257", Do("show"));
-        Do("frames 200", "click GameOverUI(Clone)/backtoMainUIBtn", "frames 200");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200");
         Assert.Equal(plays, Singleton<TaskMgr>.Instance.playTimes);
         int coins = GlobalPersistanceData.GetCoinCount();
 
@@ -239,11 +240,11 @@ public class ProgressJobTests {
         SubscriptionCtrl subscription = MonoSingleton<SubscriptionCtrl>.Instance;
         subscription.Init();
         typeof(SubscriptionCtrl).GetField("openGameTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subscription, DateTime.Now.AddSeconds(-301));
-        int coins = GlobalPersistanceData.GetCoinCount();
 
         Do("click LimitModeBTN", "frames 200");
         LoseTheRound();
-        Do("click GameOverUI(Clone)/backtoMainUIBtn", "frames 200");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200");
+        int coins = GlobalPersistanceData.GetCoinCount();
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.Contains("rewardPanel(Clone)/bk/rewardTxt: Text 148", Do("show"));
         Do("click rewardPanel(Clone)/bk", "frames 30");

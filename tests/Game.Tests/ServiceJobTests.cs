@@ -78,11 +78,11 @@ public class ServiceJobTests : IDisposable
     {
         StartGame();
         Click("Canvas/MainMenu/OpenShopUI");
-        Click("Canvas/BuyToken/GemTier3BTN");
+        Click("Canvas/BuyToken/BuyGemGrp/GemTier3BTN");
         Assert.Equal(0, GlobalPersistanceData.GetGemCount());
 
         StandInStore.AnswerPaid = true;
-        Click("Canvas/BuyToken/GemTier3BTN");
+        Click("Canvas/BuyToken/BuyGemGrp/GemTier3BTN");
         Click(RewardPanel);
         Assert.Equal(350, GlobalPersistanceData.GetGemCount());
         Assert.NotEqual("", Type("click " + RewardPanel));
@@ -101,7 +101,11 @@ public class ServiceJobTests : IDisposable
         Click("Canvas/TokenNotEnogh/YesBTN");
         Type("frames 30");
         Assert.False(Shown("Canvas/TokenNotEnogh/countTXT", "500"));
-        Assert.True(Shown("Canvas/BuyToken/CoinTier2BTN/Text", "$ 0.99"));
+        Assert.True(Shown("Canvas/BuyToken/BuyGemGrp/GemTier2BTN/Text", "$ 0.99"));
+        // the coin tiers take no tap until their tab is chosen
+        Assert.StartsWith("error:", Type("click Canvas/BuyToken/BuyCoinGrp/CoinTier2BTN"));
+        Type("toggle CoinGrpToggle on", "frames 5");
+        Assert.True(Shown("Canvas/BuyToken/BuyCoinGrp/CoinTier2BTN/Text", "$ 0.99"));
     }
 
     [Fact]
@@ -176,6 +180,7 @@ public class ServiceJobTests : IDisposable
     public void TheRankButtonHandsOnToGameCenterAndADeathSubmitsTheModesScores()
     {
         StartGame();
+        Click("AchievementOpenBtn");
         string log = Log(() => Click("Canvas/Achievement/GCBtn"));
         Assert.Contains("[analytics] GameAnalytics design: MainMenu:Rank:", log);
         Assert.Contains("[gamecenter] leaderboard not shown: not signed in", log);
