@@ -42,6 +42,8 @@ public class ProgressJobTests {
     static void LoseTheRound() {
         ShotDead(Contexts.sharedInstance.game, MyTank());
         Host.GameHost.Frames(120);
+        // the chest skipped, the results show (their buttons take taps once a level-up has shown)
+        Do("click GameOverUI(Clone)/top/continueBt", "frames 10");
     }
 
     [Fact]
@@ -62,7 +64,7 @@ public class ProgressJobTests {
         // The round ends; the trial's two minutes are over when the player plays again.
         LoseTheRound();
         Singleton<TankFreeManager>.Instance.startFreeTime = DateTime.Now.AddSeconds(-121);
-        Do("click GameOverUI(Clone)/replayBtn", "frames 60");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/replayBtn", "frames 60");
 
         Assert.Equal(1003, GlobalPersistanceData.MyCurrentTankID.Value);
         Assert.Equal(1003, ES2.Load<int>("SelectedTank"));
@@ -137,7 +139,7 @@ public class ProgressJobTests {
         Assert.Equal(level + 1, GlobalPersistanceData.GetSkillLevel(SkillTypeEnum.SpeedUp));
         Assert.Equal(0, GlobalPersistanceData.GetCoinCount());
         Assert.Equal(level + 1, ES2.Load<int>("SpeedUp"));
-        Assert.Contains("Canvas/SkillUpgrade/JiaSuLevelText: LV. " + (level + 1), Do("show"));
+        Assert.Contains("Canvas/SkillUpgrade/JiaSuGRP/JiaSuLevelText: LV. " + (level + 1), Do("show"));
     }
 
     [Fact]
@@ -147,11 +149,11 @@ public class ProgressJobTests {
         MyAchievementData.AddMyGameCount(int.Parse(MyInfoData.getAchievementGameCountConfigure(0).Target) - 1 - MyAchievementData.Instance.MyGameCount.Value);
         Do("click LimitModeBTN", "frames 200");
         LoseTheRound();
-        Do("click GameOverUI(Clone)/backtoMainUIBtn", "frames 200");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200");
         int coins = GlobalPersistanceData.GetCoinCount();
         int gems = GlobalPersistanceData.Instance.MyGem.Value;
 
-        const string row = "Canvas/Achievement/AchievementItems3/";
+        const string row = "Canvas/Achievement/achieveCg/AchievementItems3/";
         Do("click AchievementOpenBtn", "frames 30", "toggle Canvas/Achievement/achieveToggle on", "frames 10");
         Assert.Contains(row + "sliderText: 5/5", Do("show"));
         Do("click " + row + "reciveButton", "frames 60", "click " + row + "reciveButton", "frames 60");
@@ -177,10 +179,9 @@ public class ProgressJobTests {
 
         Do("click LimitModeBTN", "frames 200");
         LoseTheRound();
-        // the chest skipped, the results count the round: the task's first tier pops up
-        Do("click GameOverUI(Clone)/continueBt", "frames 10");
+        // the results count the round: the task's first tier pops up
         Assert.Contains("taskTipPanel/tipTxt: Text 257", Do("show"));
-        Do("frames 200", "click GameOverUI(Clone)/backtoMainUIBtn", "frames 200");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200");
         Assert.Equal(plays, Singleton<TaskMgr>.Instance.playTimes);
         int coins = GlobalPersistanceData.GetCoinCount();
 
@@ -249,11 +250,11 @@ public class ProgressJobTests {
         typeof(SubscriptionCtrl).GetField("openGameTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MonoSingleton<SubscriptionCtrl>.Instance, DateTime.Now.AddSeconds(-301));
         // row 2: gems
         SignAwardConfigure day2 = MyInfoData.gameData._SignAwardConfigure[1];
-        int gems = GlobalPersistanceData.Instance.MyGem.Value;
 
         Do("click LimitModeBTN", "frames 200");
         LoseTheRound();
-        Do("click GameOverUI(Clone)/backtoMainUIBtn", "frames 200");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200");
+        int gems = GlobalPersistanceData.Instance.MyGem.Value;
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         string shown = Do("show");
         Assert.Contains("rewardPanel(Clone)/bk/rewardTxt: Text 148", shown);
