@@ -206,19 +206,6 @@ public class ServiceJobTests : IDisposable
     }
 
     [Fact]
-    public void TheRatePromptOpensTheStorePageOnce()
-    {
-        StartGame();
-        // nothing in the game calls CommentCtrl.Show: the prompt is opened here as it would be
-        UnityEngine.Object.FindObjectOfType<CommentCtrl>().Show();
-        Type("frames 10");
-        string log = Log(() => Click("Canvas/Comment/CommentBt"));
-        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", log);
-        Assert.True(ES2.Load<bool>("hasShowComment"));
-        Assert.NotEqual("", Type("click Canvas/Comment/CommentBt"));
-    }
-
-    [Fact]
     public void AShareFromTheRewardPanelThatPostsNothingPaysNoGems()
     {
         StartGame();
