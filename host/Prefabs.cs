@@ -254,6 +254,11 @@ namespace Host
             muzzle.transform.localPosition = new Vector3(0f, 1f, 1.2f);
             BuildValues.Set(root, "TankCtrl", "TankTurret", turret.transform);
             BuildValues.Set(root, "TankCtrl", "ShellTransform", muzzle.transform);
+            // its magnet: a trigger on the Magnet layer that MagnetCtrl grows to the magnet's range
+            GameObject magnet = Host.Build.Child(root, "Magnet", "UnityEngine.SphereCollider", "MagnetCtrl");
+            magnet.layer = LayerMask.NameToLayer("Magnet");
+            magnet.GetComponent<SphereCollider>().isTrigger = true;
+            BuildValues.Set(magnet, "MagnetCtrl", "sphereCollider", magnet.GetComponent<SphereCollider>());
             foreach (string ui in new string[] { "nameText", "NameOutline", "Fill", "uiCanvasGroup", "BagCountPanel", "HealthBg", "HealthGeZi", "slider", "rangeImage", "rangeCanvasGroup" })
             {
                 GameObject c = new GameObject(ui, typeof(RectTransform));

@@ -7,7 +7,8 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Reacts to entities that gain ChargeEffect together with Prefab, and spawns the named prefab from
-/// the "p" pool at the entity's position.
+/// the "p" pool at the entity's position. The dashing tank has both too; only the effect entity gets
+/// a view here.
 /// </summary>
 public class CreatChargingEffectSystem:ReactiveSystem<GameEntity>
 {
@@ -34,7 +35,7 @@ public class CreatChargingEffectSystem:ReactiveSystem<GameEntity>
 
     protected override bool Filter (GameEntity entity)
     {
-        return entity.hasPrefab;
+        return entity.hasPrefab && !entity.isTank;
     }
 
     protected override ICollector<GameEntity> GetTrigger (IContext<GameEntity> context)

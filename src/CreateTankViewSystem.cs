@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// 创建坦克: makes each tank's view from its Prefab (e.g. "tank1") at its position, links it both
-/// ways to the entity and gives its TankCtrl the tank's id before the view's Start runs.
+/// ways to the entity and gives its TankCtrl and its magnet (MagnetCtrl) the tank's id before the
+/// view's Start runs.
 /// </summary>
 public class CreateTankViewSystem : ReactiveSystem<GameEntity>
 {
@@ -20,6 +21,7 @@ public class CreateTankViewSystem : ReactiveSystem<GameEntity>
             tankGameObject.LinkEntity(entity);
             entity.ReplaceGameObject(tankGameObject);
             tankGameObject.GetComponent<TankCtrl>().setId(entity.iD.ID);
+            tankGameObject.GetComponentInChildren<MagnetCtrl>().ID = entity.iD.ID;
         }
     }
 

@@ -1210,13 +1210,11 @@ public class GameOverUIController :MonoBehaviour
         _demoPlayPath = tempPath;
 
 
-        // In modes other than Endless and HighLevel this array stays empty, and indexing it below
-        // throws.
         string[] rewardPer = new string[] { };
         if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.Endless)
         {
             rewardPer = new string[] { "UI/shop/coinCard5", "UI/shop/expCard5", "gameover/gift", demoPlayPath };
-        }else if (GlobalPersistanceData.CurrentGameMode == GlobalPersistanceData.GameMode.HighLevel)
+        }else
         {
             rewardPer = new string[] { "UI/shop/gemCard5", "UI/shop/expCard5", "gameover/gift", demoPlayPath };
         }

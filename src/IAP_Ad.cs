@@ -293,6 +293,7 @@ public static class IAP_Ad
         public override void OnSuccess()
         {
             GlobalPersistanceData.Instance.reviveVideo = ReviveType.normal;
+            GameOverUIController.reviveTimes++;
             Singleton<GameAnalysticCtrl>.Instance.isRevive = true;
             GameEvent.evtGameOver.Invoke(GameOverOperationType.revive);
         }

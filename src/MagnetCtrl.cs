@@ -82,6 +82,8 @@ public class MagnetCtrl : MonoBehaviour
         if (entity.iD.ID == ID)
         {
             range = entity.propValue.value;
+            // PropBaseCtrl finds the tank by the ID of the entity linked to this object.
+            gameObject.LinkEntity(entity);
         }
     }
 

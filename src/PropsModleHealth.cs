@@ -8,6 +8,7 @@ public class PropsModleHealth
 {
 	public string num;
 	public string AddHealth;
+	public string MaxCount;
 	public string refreshTime;
 	public string refreshCount;
 }
