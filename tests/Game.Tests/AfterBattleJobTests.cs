@@ -117,9 +117,26 @@ public class AfterBattleJobTests {
         Assert.True(gems >= 15);
         Assert.Equal(coins.ToString(), Shown("GameOverUI(Clone)/CoinCountText"));
 
+        ES2.Save(true, "MidModleUnLock");
         StartGame(save);
         Assert.Equal(coins.ToString(), Shown("Canvas/MainMenu/CoinCountText"));
         Assert.Equal(gems.ToString(), Shown("Canvas/MainMenu/GemCountText"));
+
+        // A battle royale won (every AI shot dead): its results show past the chest and go home.
+        Assert.Equal("", Do("click midModleBTN"));
+        WaitForMyTank();
+        for (GameEntity ai = AnAi(); ai != null; ai = AnAi()) {
+            Shoot(MyTank(), ai, ai.currentHealth.currentHealth);
+            Host.GameHost.Frames(5);
+        }
+        Host.GameHost.Frames(300);
+        SkipChest();
+        Assert.Equal("1", Shown("GameOverUI(Clone)/rankText"));
+        Assert.NotNull(Shown("GameOverUI(Clone)/rewardTxt"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/backtoMainUIBtn"));
+        Host.GameHost.Frames(200);
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.Empty(UnityEngine.PlayerLoopRunner.Exceptions);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -92,6 +93,20 @@ public class BattleJobTests {
         // a second press while cooling down does nothing
         Do("frames 10", "click Canvas/SkillButton", "frames 2");
         Assert.True(Contexts.sharedInstance.input.skillButtonEntity.coolDown.tick < coolDown);
+
+        // levels gained until one offers the charge; once the shield has cooled down, the dash
+        // leaves one view of the tank and the AI goes on thinking without an error
+        mine.ReplaceLevel(4);
+        for (int level = 5; level < 30 && Offer("Charge") == null; level++) {
+            Do("frames 1", "click Canvas/UpSkill/panel/skill0", "frames 1");
+            mine.ReplaceLevel(level);
+        }
+        Do("frames 1", "click " + Offer("Charge"), "frames 400");
+        Vector3 start = mine.position.position;
+        Do("click Canvas/SkillButton", "frames 60");
+        Assert.True(Vector3.Distance(start, mine.position.position) > 5f);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<TankCtrl>(), t => t.gameObject.GetEntity() == mine);
+        Assert.Empty(PlayerLoopRunner.Exceptions);
     }
 
     [Fact]
@@ -109,6 +124,19 @@ public class BattleJobTests {
         Assert.Equal(2, mine.level.Level);
         Assert.Contains("Canvas/ExpUI/level: 2", Do("show"));
         Assert.True(mine.gameObject.gameObject.transform.localScale.x > scale);
+
+        // magnets driven over until the player has one; then the tank stops with an exp pickup
+        // within the magnet's range (8), and it flies to the tank
+        var magnets = game.GetGroup(GameMatcher.MagnetGo);
+        for (int i = 0; i < 10 && !magnets.GetEntities().Any(m => m.iD.ID == MyInfoData.ID); i++) {
+            GameEntity magnet = game.GetGroup(GameMatcher.PropMagnet).GetEntities().OrderBy(m => Vector3.Distance(m.position.position, mine.position.position)).First();
+            DriveTo(mine, () => magnet.position.position, () => !magnet.isPropMagnet, 1500);
+        }
+        GameEntity pulled = game.GetGroup(GameMatcher.PropExp).GetEntities().Where(e => Vector3.Distance(e.position.position, mine.position.position) > 9f)
+            .OrderBy(e => Vector3.Distance(e.position.position, mine.position.position)).First();
+        DriveTo(mine, () => pulled.position.position, () => !pulled.isEnabled || Vector3.Distance(pulled.position.position, mine.position.position) < 6f, 1500);
+        Do("frames 60");
+        Assert.False(pulled.isEnabled);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -104,6 +105,10 @@ public class BattleModeJobTests {
         string screen = Do("show");
         Do("frames " + (AdMgr.PorpTimeConfig * FPSCtrl.FPS));
         string end = Do("show");
+        // no kind of pickup lies on the map more than its MaxCount (6) at once
+        var kinds = UnityEngine.Object.FindObjectsOfType<PropModleBaseCtrl>().GroupBy(p => p.propsModleType);
+        Assert.Equal(5, kinds.Count());
+        Assert.All(kinds, kind => Assert.InRange(kind.Count(), 1, 6));
 
         // 2:00 less the time gone
         Assert.Contains("Canvas/PropUI/text: 01:", screen);

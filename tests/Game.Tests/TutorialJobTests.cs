@@ -108,5 +108,11 @@ public class TutorialJobTests {
         Assert.True(mine.hasRevive);
         Assert.False(GameCtrl.instance.canRevice);
         Assert.False(panel.inGameOver);
+
+        // AdMgr.reviveCount (1) video revive used: the next death offers none
+        ShotDead(game, mine, ais[3]);
+        Do("frames 90");
+        Assert.True(mine.noHealth.noHealth);
+        Assert.Equal(0f, panel.reviveCanvasGroup.alpha);
     }
 }
