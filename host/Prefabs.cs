@@ -278,6 +278,11 @@ namespace Host
             BuildValues.Set(root, "TankCtrl", "ShellTransform", muzzle.transform);
             // the shield's view, off until the shield starts (startShield)
             Host.Build.Child(root, "shieldR").SetActive(false);
+            // its magnet: a trigger on the Magnet layer that MagnetCtrl grows to the magnet's range
+            GameObject magnet = Host.Build.Child(root, "Magnet", "UnityEngine.SphereCollider", "MagnetCtrl");
+            magnet.layer = LayerMask.NameToLayer("Magnet");
+            magnet.GetComponent<SphereCollider>().isTrigger = true;
+            BuildValues.Set(magnet, "MagnetCtrl", "sphereCollider", magnet.GetComponent<SphereCollider>());
             foreach (string ui in new string[] { "nameText", "NameOutline", "Fill", "uiCanvasGroup", "BagCountPanel", "HealthBg", "HealthGeZi", "slider", "rangeImage", "rangeCanvasGroup" })
             {
                 GameObject c = new GameObject(ui, typeof(RectTransform));

@@ -283,6 +283,7 @@ public static class IAP_Ad
         public override void OnSuccess()
         {
             GlobalPersistanceData.Instance.reviveVideo = ReviveType.normal;
+            GameOverUIController.reviveTimes++;
             Singleton<GameAnalysticCtrl>.Instance.isRevive = true;
             GameEvent.evtGameOver.Invoke(GameOverOperationType.revive);
         }

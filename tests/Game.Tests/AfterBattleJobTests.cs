@@ -106,9 +106,25 @@ public class AfterBattleJobTests {
         Assert.True(gems >= 15);
         Assert.Equal(coins.ToString(), Shown("GameOverUI(Clone)/CoinCountText"));
 
+        ES2.Save(true, "MidModleUnLock");
         StartGame(save);
         Assert.Equal(coins.ToString(), Shown("Canvas/MainMenu/CoinCountText"));
         Assert.Equal(gems.ToString(), Shown("Canvas/MainMenu/GemCountText"));
+
+        // A battle royale won (every AI shot dead): its results show past the chest and go home.
+        Assert.Equal("", Do("click midModleBTN"));
+        WaitForMyTank();
+        for (GameEntity ai = AnAi(); ai != null; ai = AnAi()) {
+            ShotDead(Contexts.sharedInstance.game, ai, MyTank());
+            Host.GameHost.Frames(5);
+        }
+        string log = Log("frames 300", "click GameOverUI(Clone)/top/continueBt", "frames 200");
+        Assert.DoesNotContain("Exception: ", log);
+        Assert.Equal("1", Shown("GameOverUI(Clone)/Mid/rankText"));
+        Assert.NotNull(Shown("GameOverUI(Clone)/Mid/rewardTxt"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
+        Host.GameHost.Frames(200);
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
     }
 
     [Fact]

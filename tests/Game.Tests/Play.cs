@@ -12,6 +12,19 @@ static class Play {
         return output.ToString();
     }
 
+    // What the game logs (Debug.Log goes to standard output) while the lines are typed.
+    public static string Log(params string[] lines) {
+        TextWriter stdout = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try {
+            Do(lines);
+        } finally {
+            Console.SetOut(stdout);
+        }
+        return log.ToString();
+    }
+
     // The player's tank.
     public static GameEntity Mine(GameContext game) {
         foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())

@@ -54,7 +54,13 @@ public class PropModeJobTests {
         IGroup<GameEntity> boosted = game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.MoreAttackPropSkill));
         GameEntity user = null;
         int frames = 0;
-        // the AI tanks take props from the pickups and use them in the fight
+        // the AI tanks take props from the pickups and use them in the fight: the more-attack pickups lie under one
+        Do("frames 300");
+        GameEntity ai = null;
+        foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
+            if (tank.iD.ID != MyInfoData.ID && tank.hasGameObject) ai = tank;
+        foreach (PropModleBaseCtrl p in UnityEngine.Object.FindObjectsOfType<PropModleBaseCtrl>())
+            if (p.propsModleType == PropsModleType.MoreAttack) p.transform.position = ai.position.position;
         for (; frames < 3600 && user == null; frames += 10) {
             Do("frames 10");
             foreach (GameEntity tank in boosted.GetEntities())

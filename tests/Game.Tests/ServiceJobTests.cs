@@ -32,23 +32,6 @@ public class ServiceJobTests : IDisposable
         return saveDir;
     }
 
-    // What the game logs (Debug.Log goes to standard output) while the action runs.
-    static string Log(Action action)
-    {
-        TextWriter stdout = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        return log.ToString();
-    }
-
     // Runs typed commands; returns what they answered (errors included).
     static string Type(params string[] lines)
     {
