@@ -65,10 +65,10 @@ namespace Host
                     }
                 case "GameOverUI":
                     {
-                        // the screen is its group (show, hide); inside it the revive panel (revive), hidden until offered, the results (Mid, its
+                        // the screen is its group (show, hide), saved hidden; inside it the revive panel (revive), hidden until offered, the results (Mid, its
                         // banner's texts under Mid/gameover), the chest (top), the level-up (upgradeObj) and the free-play offer, each with its controls
                         GameObject root = Host.Build.UiRoot("GameOverUI", "UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UnityEngine.CanvasGroup", "GameOverUIController");
-                        BuildValues.Set(root, "GameOverUIController", "canvasGroup", root.GetComponent<CanvasGroup>());
+                        BuildValues.Set(root, "GameOverUIController", "canvasGroup", Host.Build.Hidden(root));
                         BuildValues.Set(root, "GameOverUIController", "reviveCanvasGroup", Host.Build.Hidden(Host.Build.Child(root, "revive")));
                         Host.Build.Child(root, "revive/tip", "UnityEngine.UI.Text");
                         BuildValues.Set(root, "GameOverUIController", "deadShowCanvaGroup", Host.Build.Child(root, "revive/deadShow", "UnityEngine.CanvasGroup").GetComponent<CanvasGroup>());

@@ -107,20 +107,20 @@ public class PropBaseCtrl : MonoBehaviour
 			yield return null;
 		}
 
-		while(!tank.hasPosition)
+		while(tank.isEnabled && !tank.hasPosition)
 		{
 			yield return null;
 		}
 
-        targetPos = tank.position.position;
-        targetPos.y = transform.position.y;
-
-		// Off-screen pickups skip the flight and are destroyed immediately.
-		if(isInScreen(transform.position))
+		// Off-screen pickups skip the flight and are destroyed immediately, as are those whose
+		// tank is gone (a replay or the way home destroys it).
+		if(tank.isEnabled && isInScreen(transform.position))
 		{
+			targetPos = tank.position.position;
+			targetPos.y = transform.position.y;
 			// Stops once within the tank's x scale; the Lerp factor scales with FPSCtrl.lerpValue
 			// to keep speed frame-rate independent.
-			while(Vector3.Distance(transform.position,targetPos)> tank.scale.scale.x)
+			while(tank.isEnabled && Vector3.Distance(transform.position,targetPos)> tank.scale.scale.x)
 			{
 				targetPos.x = tank.position.position.x;
 				targetPos.z = tank.position.position.z;
@@ -130,6 +130,8 @@ public class PropBaseCtrl : MonoBehaviour
 			}
 		}
 
-		transform.GetEntity().isDestroy = true;
+		// On the way home every entity, this pickup's too, is destroyed already.
+		if(gameObject.HasEntity())
+			transform.GetEntity().isDestroy = true;
 	}
 }

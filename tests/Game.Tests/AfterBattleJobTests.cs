@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
@@ -58,6 +59,26 @@ public class AfterBattleJobTests {
         Host.GameHost.Frames(150);
     }
 
+    // An AI tank on the screen takes a magnet laid under it, then an exp pickup laid in its range flies to it.
+    static void PullAPickup() {
+        GameContext game = Contexts.sharedInstance.game;
+        GameEntity ai = game.GetGroup(GameMatcher.Tank).GetEntities().First(t => t.iD.ID != MyInfoData.ID && OnScreen(t.position.position));
+        Lay(game.GetGroup(GameMatcher.PropMagnet).GetEntities()[0], ai.position.position);
+        Host.GameHost.Frames(10);
+        Lay(game.GetGroup(GameMatcher.PropExp).GetEntities()[0], ai.position.position + new UnityEngine.Vector3(0f, 0f, 5f));
+        Host.GameHost.Frames(2);
+    }
+
+    static void Lay(GameEntity pickup, UnityEngine.Vector3 at) {
+        pickup.ReplacePosition(at);
+        pickup.gameObject.gameObject.transform.position = at;
+    }
+
+    static bool OnScreen(UnityEngine.Vector3 at) {
+        UnityEngine.Vector3 p = UnityEngine.Camera.main.WorldToScreenPoint(at);
+        return p.x > 0 && p.x < UnityEngine.Screen.width && p.y > 0 && p.y < UnityEngine.Screen.height;
+    }
+
     static void PlayEndlessToResults() {
         Assert.Equal("", Do("click LimitModeBTN"));
         WaitForMyTank();
@@ -66,8 +87,8 @@ public class AfterBattleJobTests {
 
     // Skips the chest, which closes: no second skip pays the match again; the results panel then fills in.
     static void SkipChest() {
-        Assert.Equal("", Do("click GameOverUI(Clone)/top/continueBt"));
-        Assert.StartsWith("error:", Do("click GameOverUI(Clone)/top/continueBt"));
+        Assert.Equal("", Do("click GameOverUI/top/continueBt"));
+        Assert.StartsWith("error:", Do("click GameOverUI/top/continueBt"));
         Host.GameHost.Frames(200);
     }
 
@@ -85,26 +106,28 @@ public class AfterBattleJobTests {
         }
         int level = MyTank().level.Level;
         Die();
+        // the first death of the battle shows the chest
+        Assert.NotNull(Shown("GameOverUI/top/boxTitleTxt"));
 
-        Assert.Equal("", Do("click GameOverUI(Clone)/top/getRewardBt"));
+        Assert.Equal("", Do("click GameOverUI/top/getRewardBt"));
         Host.GameHost.Frames(30);
         Assert.Equal("600", Shown("rewardPanel(Clone)/bar/item0/rewardCountTxt"));
         Assert.Equal("15", Shown("rewardPanel(Clone)/bar/item1/rewardCountTxt"));
         Assert.Equal("", Do("click rewardPanel(Clone)/bk"));
         Host.GameHost.Frames(200);
         // the chest has closed: it pays once
-        Assert.StartsWith("error:", Do("click GameOverUI(Clone)/top/getRewardBt"));
+        Assert.StartsWith("error:", Do("click GameOverUI/top/getRewardBt"));
 
-        Assert.Equal("1", Shown("GameOverUI(Clone)/Mid/rankText"));
-        Assert.Equal("2", Shown("GameOverUI(Clone)/Mid/killCountText"));
+        Assert.Equal("1", Shown("GameOverUI/Mid/rankText"));
+        Assert.Equal("2", Shown("GameOverUI/Mid/killCountText"));
         // The match pays 2 kills x 50 + the tank's level x 5 coins (kill and level bonus rows).
         int matchCoins = 2 * 50 + level * 5;
-        Assert.Equal("+" + matchCoins, Shown("GameOverUI(Clone)/Mid/goldCountText"));
+        Assert.Equal("+" + matchCoins, Shown("GameOverUI/Mid/goldCountText"));
         int coins = GlobalPersistanceData.Instance.MyCoin.Value;
         int gems = GlobalPersistanceData.Instance.MyGem.Value;
         Assert.True(coins >= 600 + matchCoins);
         Assert.True(gems >= 15);
-        Assert.Equal(coins.ToString(), Shown("GameOverUI(Clone)/CoinCountText"));
+        Assert.Equal(coins.ToString(), Shown("GameOverUI/CoinCountText"));
 
         ES2.Save(true, "MidModleUnLock");
         StartGame(save);
@@ -118,11 +141,11 @@ public class AfterBattleJobTests {
             ShotDead(Contexts.sharedInstance.game, ai, MyTank());
             Host.GameHost.Frames(5);
         }
-        string log = Log("frames 300", "click GameOverUI(Clone)/top/continueBt", "frames 200");
+        string log = Log("frames 300", "click GameOverUI/top/continueBt", "frames 200");
         Assert.DoesNotContain("Exception: ", log);
-        Assert.Equal("1", Shown("GameOverUI(Clone)/Mid/rankText"));
-        Assert.NotNull(Shown("GameOverUI(Clone)/Mid/rewardTxt"));
-        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
+        Assert.Equal("1", Shown("GameOverUI/Mid/rankText"));
+        Assert.NotNull(Shown("GameOverUI/Mid/rewardTxt"));
+        Assert.Equal("", Do("click GameOverUI/Mid/backtoMainUIBtn"));
         Host.GameHost.Frames(200);
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
     }
@@ -132,19 +155,20 @@ public class AfterBattleJobTests {
         StartGame(NewSaveDir());
         PlayEndlessToResults();
         // no kill: no revive is offered
-        Assert.StartsWith("error:", Do("click GameOverUI(Clone)/revive/reviveUIBtn"));
+        Assert.StartsWith("error:", Do("click GameOverUI/revive/reviveUIBtn"));
         SkipChest();
 
-        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/replayBtn"));
-        Host.GameHost.Frames(150);
+        // the replay, and later the way home, destroy the tanks while a pickup flies to one: no exception
+        PullAPickup();
+        Assert.DoesNotContain("Exception: ", Log("click GameOverUI/Mid/replayBtn", "frames 150"));
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.False(GameOverUIController.instance.inGameOver);
         Assert.NotNull(MyTank());
 
         Die();
         SkipChest();
-        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
-        Host.GameHost.Frames(200);
+        PullAPickup();
+        Assert.DoesNotContain("Exception: ", Log("click GameOverUI/Mid/backtoMainUIBtn", "frames 200"));
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("", Do("click LimitModeBTN"));
         WaitForMyTank();
@@ -159,7 +183,7 @@ public class AfterBattleJobTests {
         // 20 exp for 0 kills, 20 for rank 6, 10 a match: the 50 of level 1, so level 2.
         PlayEndlessToResults();
         SkipChest();
-        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
+        Assert.Equal("", Do("click GameOverUI/Mid/backtoMainUIBtn"));
         Host.GameHost.Frames(200);
         Assert.Equal("2", Shown("Canvas/MainMenu/levelTxt"));
         int coins = GlobalPersistanceData.Instance.MyCoin.Value;
@@ -197,7 +221,7 @@ public class AfterBattleJobTests {
             Assert.Equal(0, ads);
 
             // The next one, once AdMgr's interval has passed since the last ad.
-            Assert.Equal("", Do("click GameOverUI(Clone)/Mid/replayBtn"));
+            Assert.Equal("", Do("click GameOverUI/Mid/replayBtn"));
             Host.GameHost.Frames(150);
             AdMgr.Instance.lastShowAdTime -= AdMgr.interInterval;
             Die();
@@ -205,7 +229,7 @@ public class AfterBattleJobTests {
             Assert.Equal(1, ads);
 
             // No ads bought in the menu (the store answers paid in this test only).
-            Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
+            Assert.Equal("", Do("click GameOverUI/Mid/backtoMainUIBtn"));
             Host.GameHost.Frames(200);
             UnityEngine.Purchasing.StandInStore.AnswerPaid = true;
             Assert.Equal("", Do("click CloseAD/btn"));
