@@ -33,7 +33,7 @@ namespace Host
                 "coinCountTxt", "gemCountTxt", "tankImg");
         }
 
-        static GameObject Make(string path)
+        internal static GameObject Make(string path)
         {
             switch (path)
             {

@@ -301,7 +301,7 @@ namespace Host
             if (index == 4) Host.Build.Root("AstarPath", "AstarPath");
 
             // the results screen is in the scene from its start, so that the fade out of its Awake (hide) is over before a round ends
-            Prefabs.Build("GameOverUI");
+            Prefabs.Make("GameOverUI");
             GameObject canvas = Canvas();
             GameObject hud = Host.Build.Child(canvas, "GameCanvasGroup", "GameCanvasGroupCtrl");
             // the tutorial's tip text is inside its panel, which CreatDestination shows and OnKillAi hides
