@@ -321,7 +321,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Keeps and prints an exception thrown by a script.</summary>
+        /// <summary>Prints an exception thrown by a script.</summary>
         public static void Report(Exception e)
         {
             Debug.LogException(e);
