@@ -224,6 +224,7 @@ public class AndroidBack : MonoBehaviour
             TestCtrl.instance.ai攻击 = true;
             TestCtrl.instance.ai移动 = true;
             JoystickInputSystem.noMove = false;
+            isStoping = false;
             Time.timeScale=1;
         }
     }
