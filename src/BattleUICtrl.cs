@@ -195,10 +195,10 @@ public class BattleUICtrl : MonoBehaviour {
 
     private void battleHoldOnTimeUpdate(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent,
         IComponent newComponent) {
-        // holdOnTime is counted in frames; minutes divide by 60 * FPS. The seconds line divides by
-        // a fixed 30, so at FPS 30 a holdOnTime of 2745 shows 01:31.
+        // holdOnTime is counted in frames; minutes divide by 60 * FPS and seconds by FPS, so at
+        // FPS 30 a holdOnTime of 2745 shows 01:31.
         Minute = (int)entity.battleComfigure.holdOnTime / (60 * FPSCtrl.FPS);
-        Second = (int)entity.battleComfigure.holdOnTime % (60 * FPSCtrl.FPS) / 30;
+        Second = (int)entity.battleComfigure.holdOnTime % (60 * FPSCtrl.FPS) / FPSCtrl.FPS;
         // The text and the reset flag change only when the shown minute or second changes, not on
         // every frame update.
         if (_minute != Minute || _second != Second) {
@@ -312,12 +312,14 @@ public class BattleUICtrl : MonoBehaviour {
         if (entity.hasID && !entity.noHealth.noHealth && !tankPositonDic.ContainsKey(entity.iD.ID)) {
             remainder++;
             setRemainderText(remainderContent, remainder.ToString());
+            BattlePositionItemUICtrl uictrl = null;
             if (entity.iD.ID == MyInfoData.ID) {
                 GameObject go = Instantiate(mineGo);
                 go.transform.parent = rightMineTrans;
-                var uictrl = go.GetComponent<BattlePositionItemUICtrl>();
+                uictrl = go.GetComponent<BattlePositionItemUICtrl>();
                 uictrl.init(entity.iD.ID, rightBgPositionTrans);
             }
+            tankPositonDic[entity.iD.ID] = uictrl;
         }
     }
 
@@ -368,7 +370,10 @@ public class BattleUICtrl : MonoBehaviour {
         {
             foreach (var kv in tankPositonDic)
             {
-                Destroy(kv.Value.gameObject);
+                if (kv.Value != null)
+                {
+                    Destroy(kv.Value.gameObject);
+                }
             }
             tankPositonDic.Clear();
             remainder = 0;
