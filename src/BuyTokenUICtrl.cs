@@ -175,6 +175,8 @@ public class BuyTokenUICtrl : MonoBehaviour {
             {
 
                 Instance.canCoinShow = x;
+
+                Instance.checkTime();
             }
         });
 
