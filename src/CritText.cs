@@ -65,9 +65,12 @@ public class CritText : MonoBehaviour
     public void TextMove(Vector3 targetPos)
     {
         random_X = Random.Range(-10, 10);
-        // Viewport coordinates are 0-1, then used directly as anchoredPosition pixels, so the
-        // start sits close to the anchor.
+        // Viewport coordinates are 0-1, so they are scaled by the parent rect size and taken
+        // relative to the anchor reference point to give the anchoredPosition.
         Vector3 spotPos = Camera.main.WorldToViewportPoint(targetPos);
+        Vector2 anchorRef = Rect.anchorMin + Vector2.Scale(Rect.anchorMax - Rect.anchorMin, Rect.pivot);
+        Vector2 parentSize = ((RectTransform)Rect.parent).rect.size;
+        spotPos = Vector2.Scale((Vector2)spotPos - anchorRef, parentSize);
         StartCoroutine(TextMove_Y(spotPos));
     }
 
