@@ -138,8 +138,9 @@ public class GameCtrl : MonoBehaviour {
                 instance.ctx.game.GetGroup(GameMatcher.Tank);
         }
 
-        // Added on every init call, so repeated calls stack listeners and Timming can run once per
-        // added listener.
+        // Removed before it is added, so repeated init calls keep a single listener and Timming
+        // runs once per event.
+        GameEvent.eventTimming.RemoveListener(Timming);
         GameEvent.eventTimming.AddListener(Timming);
 
         // In guidance the timer is not started here.
