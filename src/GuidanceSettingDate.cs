@@ -6,10 +6,9 @@ public class GuidanceSettingDate  {
     {
         get
         {
-            // Integer division: any width greater than height gives at least 1 but never passes
-            // the > 1 test unless width is at least twice the height; e.g. 1920x1080 gives 1 and
-            // falls to the last case.
-            if (Screen.width / Screen.height > 1)
+            // Float division: any width greater than height passes the > 1 test; e.g. 1920x1080
+            // gives about 1.78 and takes the first case.
+            if ((float)Screen.width / Screen.height > 1f)
             {
                 return new Vector3(0f, 14f, -19f);
             }
