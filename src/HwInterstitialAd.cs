@@ -74,6 +74,7 @@ public class HwInterstitialAd : MonoBehaviour
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 Debug.Log("Network is not available, waiting 5 second before reloading rewarded ad...");
+                IsLoaded = false;
                 WhetherNetworkIsConnect();
             }
             else
@@ -181,8 +182,8 @@ public class HwInterstitialAd : MonoBehaviour
     private void OnMoPubFailedEvent(string adUnitid, string errorMsg)
     {
         Singleton<GameAnalysticCtrl>.Instance.GA_IntertRequestFailed();
-        // This handler matches its unit by searching the error text, not by comparing unit ids.
-        if (errorMsg.Contains(adUnitid))
+        // This handler matches its unit by comparing the reported unit id with this unit's id.
+        if (adUnitid == this.adUnitid)
         {
             Debug.Log(TAG + "ad failed to load" + errorMsg);
             if (HwAdsCtrl.AutoLoadAd)
