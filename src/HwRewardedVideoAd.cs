@@ -15,6 +15,7 @@ public class HwRewardedVideoAd : MonoBehaviour
     private string[] _rewardedVideoAdUnits = new string[1];
     public string adUnitid;
     protected bool isLoaded;
+    private bool rewardReceived;
     #region ads listeners
     static Action<string> olr;
     static Action<string> onr;
@@ -59,6 +60,7 @@ public class HwRewardedVideoAd : MonoBehaviour
     {
         AdMgr.Instance.setLastShowAdTime();
         Debug.Log("display rewarded video");
+        rewardReceived = false;
         MoPubAndroid.ShowRewardedVideo(adUnitid, null);
         // Cleared right after showing, so the local flag never reports the shown video as still
         // available.
@@ -86,7 +88,7 @@ public class HwRewardedVideoAd : MonoBehaviour
 
     /// <summary>
     /// Called with true when a reward arrives, and with false when the video fails to play or is
-    /// closed. OnComplete gets the flag and is then cleared, so later calls for the same show do
+    /// closed without a reward. OnComplete gets the flag and is then cleared, so later calls for the same show do
     /// not reach it. AdMgr is notified on every call.
     /// </summary>
     private void Complete(bool complete)
@@ -287,6 +289,7 @@ public class HwRewardedVideoAd : MonoBehaviour
         if (adUnit == adUnitid)
         {
             Debug.Log("Rewarded OnRewardedVideoReceivedRewardEvent for ad unit id " + adUnit + " currency:" + label + " amount:" + amount);
+            rewardReceived = true;
             Complete(true);
         }
     }
@@ -298,7 +301,10 @@ public class HwRewardedVideoAd : MonoBehaviour
             Debug.Log("Rewarded OnRewardedVideoClosedEvent: " + adUnit);
             // Refreshes the last-show time that Show already set, this time at close.
             AdMgr.Instance.setLastShowAdTime();
-            Complete(false);
+            if (rewardReceived)
+                rewardReceived = false;
+            else
+                Complete(false);
         }
     }
 
