@@ -26,11 +26,16 @@ public class ManualLockCtrl : MonoBehaviour
         isMove = false;
         inputctx = Contexts.sharedInstance.input;
         group = inputctx.GetGroup(InputMatcher.AllOf(InputMatcher.ManualLock, InputMatcher.PutDownOn));
-        // The handler is never removed from this static event in the code shown.
+        // The handler is removed from this static event in OnDestroy.
         EasyTouch.On_TouchUp += OnClick;
         joyStick = ETCInput.GetControlJoystick("Move");
         joyStick.onMoveEnd.AddListener(OnMoveEnd);
         joyStick.onMoveStart.AddListener(OnMoveStart);
+    }
+
+    void OnDestroy()
+    {
+        EasyTouch.On_TouchUp -= OnClick;
     }
 
     private void OnMoveEnd()
@@ -59,6 +64,7 @@ public class ManualLockCtrl : MonoBehaviour
     {
         if (isShotOnMove)
         {
+            isShotOnMove = false;
             return;
         }
         // Touches on UI elements do not lock; only touches on the game view do.
