@@ -47,7 +47,10 @@ public class NetWork : MonoBehaviour
         laterBt.onClick.AddListener(Hide);
         goSetBt.onClick.AddListener(() =>
         {
-            ToIosSetting();
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                ToIosSetting();
+            }
             Hide();
         });
         if (Application.internetReachability == NetworkReachability.NotReachable)
