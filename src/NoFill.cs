@@ -8,6 +8,7 @@ public class NoFill : MonoBehaviour
     public static Action callBack;
     bool isOnEnable;
     IDisposable disposable;
+    IDisposable timerDisposable;
     GameObject ani;
     public GameObject tip;
     void Awake()
@@ -43,7 +44,7 @@ public class NoFill : MonoBehaviour
 
         // After 5 s, being offline switches to the no-network panel; otherwise the tip shows and
         // the panel closes 1 s later.
-        Observable.Timer(TimeSpan.FromSeconds(5)).Subscribe(_ =>
+        timerDisposable = Observable.Timer(TimeSpan.FromSeconds(5)).Subscribe(_ =>
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
@@ -53,7 +54,7 @@ public class NoFill : MonoBehaviour
             {
                 tip.SetActive(true);
                 ani.SetActive(false);
-                Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(x=>{
+                timerDisposable = Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(x=>{
                     NetWork.Instance.Hide();
                 });
             }
@@ -64,6 +65,7 @@ public class NoFill : MonoBehaviour
     {
         // Stops the 0.4 s poll when the panel is hidden.
         disposable.Dispose();
+        timerDisposable.Dispose();
     }
 
 }
