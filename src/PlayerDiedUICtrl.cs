@@ -233,6 +233,7 @@ public class PlayerDiedUICtrl : MonoBehaviour {
                 ReviveBTN_Circle.interactable = true;
                 Debug.Log("show in fuhuo ye mian");
                 HeartAnimPlay(true);
+                StartCoroutine(updateRevive());
             }
             else
             {
