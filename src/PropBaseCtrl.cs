@@ -124,7 +124,7 @@ public class PropBaseCtrl : MonoBehaviour
 			{
 				targetPos.x = tank.position.position.x;
 				targetPos.z = tank.position.position.z;
-                transform.position = Vector3.Lerp(transform.position, tank.position.position, 0.15f*FPSCtrl.lerpValue);
+                transform.position = Vector3.Lerp(transform.position, targetPos, 0.15f*FPSCtrl.lerpValue);
 
 				yield return null;
 			}
