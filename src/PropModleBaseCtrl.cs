@@ -85,7 +85,7 @@ public class PropModleBaseCtrl : MonoBehaviour
 			{
 				targetPos.x = tank.position.position.x;
 				targetPos.z = tank.position.position.z;
-				transform.position = Vector3.Lerp(transform.position,tank.position.position,0.15f*FPSCtrl.lerpValue);
+				transform.position = Vector3.Lerp(transform.position,targetPos,0.15f*FPSCtrl.lerpValue);
 				yield return null;
 			}
 		}
