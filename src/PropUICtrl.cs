@@ -82,11 +82,11 @@ public class PropUICtrl : MonoBehaviour
             StartCoroutine("waitReset");
 		}
 		
-		// cd is in frames. Minutes divide by 60*FPS; seconds divide the remainder by a fixed 30,
-		// which matches real seconds only when FPS is 30. Example at FPS 30: cd 2250 gives 1
+		// cd is in frames. Minutes divide by 60*FPS; seconds divide the remainder by FPS.
+		// Example at FPS 30: cd 2250 gives 1
 		// minute and 750/30 = 25 seconds.
 		Minute = entity.propCtrlCurrentTime.cd/(60*FPSCtrl.FPS);
-		Second = entity.propCtrlCurrentTime.cd%(60*FPSCtrl.FPS)/30;
+		Second = entity.propCtrlCurrentTime.cd%(60*FPSCtrl.FPS)/FPSCtrl.FPS;
 		// The text is rebuilt only when the displayed value changes, not every update.
 		if(_minute != Minute || _second != Second)
 		{
