@@ -52,6 +52,7 @@ public class SelectLanguage : MonoBehaviour {
     public static void Hide()
     {
         // Hide snaps alpha to 0 while Show fades in over 0.5 s.
+        Instance.canvasGroup.DOKill();
         Instance.canvasGroup.alpha = 0;
         Instance.canvasGroup.interactable = false;
         Instance.canvasGroup.blocksRaycasts = false;
