@@ -17,8 +17,8 @@ public class ShellElasticSystem : ReactiveSystem<GameEntity> {
 	protected override void Execute (List<GameEntity> entities) {
 		foreach (var entity in entities) {
 			ray = new Ray (entity.position.position, entity.gameObject.gameObject.transform.forward);
-			// The layer value is passed as Raycast's max distance argument, not as a layer mask.
-			if (Physics.Raycast (ray, out hit, LayerCtrl.instance.SceneLayer)) {
+			// Only the scene layers are hit; the ray length is unlimited.
+			if (Physics.Raycast (ray, out hit, Mathf.Infinity, LayerCtrl.instance.SceneMask)) {
 				//入射向量
 				incomingVec = hit.point - entity.position.position;
 				//反射向量
