@@ -40,8 +40,8 @@ public class TankCommodityBTN : MonoBehaviour
 
         // Each subscription updates the lock image and sprite whenever the persisted owned or free
         // state changes.
-        GlobalPersistanceData.GetTankCommodity(TankID).Owned.Subscribe(x => { SetLocker(x); });
-        GlobalPersistanceData.getTankFree(TankID).free.Subscribe(x => { setImage(x); });
+        GlobalPersistanceData.GetTankCommodity(TankID).Owned.Subscribe(x => { SetLocker(x); }).AddTo(this);
+        GlobalPersistanceData.getTankFree(TankID).free.Subscribe(x => { setImage(x); }).AddTo(this);
 
         ThisToggle.onValueChanged.AddListener(value =>
         {
@@ -60,7 +60,7 @@ public class TankCommodityBTN : MonoBehaviour
             {
                 ThisToggle.isOn = true;
             }
-        });
+        }).AddTo(this);
 
 
     }
