@@ -38,6 +38,10 @@ public class TankNameCtrl : MonoBehaviour
         var levelGroup = gamectx.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.Level));
         levelGroup.OnEntityAdded += LevelAdd;
         levelGroup.OnEntityUpdated += LevelUpdate;
+        if (tank != null && tank.hasLevel)
+        {
+            LvText.text = "Lv." + tank.level.Level;
+        }
         if (nameText != null)
         {
             // Returning here also skips the flag and outline colour, so a tank without a name
