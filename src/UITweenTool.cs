@@ -204,6 +204,8 @@ public class UITweenTool : MonoSingleton<UITweenTool>
             }
 
 
+            group.DOKill();
+            shadowImg.enabled = true;
             group.interactable = true;
             group.blocksRaycasts = true;
             uiTween = group.DOFade(1, 0.5f);
