@@ -220,8 +220,8 @@ public class HwRewardedVideoAd : MonoBehaviour
     void OnRewardedVideoFailedEvent(string adUnit, string errorMsg)
     {
         Singleton<GameAnalysticCtrl>.Instance.GA_RewardRequestFailed();
-        // The unit is matched by searching the error text for this unit's id.
-        if (errorMsg.Contains(adUnitid))
+        // The unit is matched by comparing the reported unit id with this unit's id.
+        if (adUnit == adUnitid)
         {
             Debug.Log("rewarded video ad for ad unit " + adUnitid + " failed to load");
 

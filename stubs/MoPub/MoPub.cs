@@ -143,7 +143,6 @@ public class MoPubManager
         ready.Remove(adUnitId);
         if (StandInAds.NoAds)
         {
-            // The SDK's error text names the ad unit; the game's handlers look for it there.
             string error = "No ad available for ad unit " + adUnitId;
             At(FailAfterFrames, () =>
             {
