@@ -131,7 +131,7 @@ public class SkillUpgradeUICtrl : MonoBehaviour
         {
             CurrentTankImage.sprite = SimpleLoader.LoadTankIcon(x.ToString());
             Singleton<TjTools>.Instance.SetTextureFit(CurrentTankImage, Vector2.one*512);
-        });
+        }).AddTo(this);
 
         OpenSkillUpgradeUIBTN.onClick.AddListener(() =>
         {
