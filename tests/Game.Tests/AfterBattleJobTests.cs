@@ -174,6 +174,8 @@ public class AfterBattleJobTests {
         WaitForMyTank();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.NotNull(AnAi());
+        // the next battle counts down once
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<Timing>());
     }
 
     [Fact]

@@ -68,6 +68,8 @@ public class BattleJobTests {
             DriveTo(mine, () => near.position.position, () => mine.hasLockTarget && Vector3.Distance(mine.position.position, near.position.position) < 7f, 600);
             if (!mine.hasLockTarget) continue;
             target = mine.lockTarget.now;
+            // a touch that hardly moves the stick ends with its own touch-up, not the next tap's
+            Do("joystick Move 0.001 0", "frames 1", "joystick Move 0 0", "frames 1");
             Do("click scenes1", "frames 30");
         }
 

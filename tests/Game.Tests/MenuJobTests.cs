@@ -51,7 +51,6 @@ public class MenuJobTests {
         Assert.Equal(mode, GlobalPersistanceData.CurrentGameMode);
         Assert.Equal(scene == 4, MainMenuUICtrl.isChristmasModle);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<TankInitCtrl>());
-        // GameCtrl adds its Timming listener again on each battle of the process, so a later battle counts down more than once
         Assert.Equal(TimingState.Start, countdown[0]);
         Assert.Contains(TimingState.End, countdown);
         Assert.True(TestCtrl.instance.ai攻击 && TestCtrl.instance.ai移动);
@@ -196,6 +195,10 @@ public class MenuJobTests {
         Do("key Escape", "frames 20");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(JoystickInputSystem.noMove);
+        // closed before its fade-in ends, the prompt still comes at the next back press
+        Do("key Escape", "frames 5", "click AndroidBack/backGoup/noBt", "frames 30", "key Escape", "frames 20");
+        Assert.True(quit.interactable);
+        Do("key Escape", "frames 20");
 
         // the offline reward scene goes back to the menu
         StartMenu(dir);
