@@ -93,7 +93,7 @@ public class AfterBattleJobTests {
     }
 
     [Fact]
-    public void J13TheResultsShowRankKillsAndCoinsAndTheChestPaysByVideoAndAllIsKept() {
+    public void TheResultsShowRankKillsAndCoinsAndTheChestPaysByVideoAndAllIsKept() {
         string save = NewSaveDir();
         StartGame(save);
         Assert.Equal("", Do("click LimitModeBTN"));
@@ -151,7 +151,7 @@ public class AfterBattleJobTests {
     }
 
     [Fact]
-    public void J14ReplayRebuildsTheMatchInTheSameSceneAndHomeGivesAWorkingMenu() {
+    public void ReplayRebuildsTheMatchInTheSameSceneAndHomeGivesAWorkingMenu() {
         StartGame(NewSaveDir());
         PlayEndlessToResults();
         // no kill: no revive is offered
@@ -179,7 +179,7 @@ public class AfterBattleJobTests {
     }
 
     [Fact]
-    public void J15AReachedLevelsRewardIsClaimedOnceOnTheTrack() {
+    public void AReachedLevelsRewardIsClaimedOnceOnTheTrack() {
         string save = NewSaveDir();
         StartGame(save);
         // 20 exp for 0 kills, 20 for rank 6, 10 a match: the 50 of level 1, so level 2.
@@ -209,7 +209,7 @@ public class AfterBattleJobTests {
     }
 
     [Fact]
-    public void J33AnInterstitialFollowsALaterMatchButNotOnceNoAdsIsBought() {
+    public void AnInterstitialFollowsALaterMatchButNotOnceNoAdsIsBought() {
         int ads = 0;
         Action<string> counted = unit => ads++;
         StartGame(NewSaveDir());

@@ -39,7 +39,7 @@ public class BattleJobTests {
     }
 
     [Fact]
-    public void J3TheJoystickDrivesTheTankTheWayItIsPushedAndTheCameraFollows() {
+    public void TheJoystickDrivesTheTankTheWayItIsPushedAndTheCameraFollows() {
         GameContext game = StartBattle();
         GameEntity mine = Mine(game);
         Vector3 start = mine.gameObject.gameObject.transform.position;
@@ -55,7 +55,7 @@ public class BattleJobTests {
     }
 
     [Fact]
-    public void J4ATapOnTheGameViewFiresAtTheLockedTankAndItsHealthBarDrops() {
+    public void ATapOnTheGameViewFiresAtTheLockedTankAndItsHealthBarDrops() {
         GameContext game = StartBattle();
         GameEntity mine = Mine(game);
         GameEntity target = null;
@@ -79,7 +79,7 @@ public class BattleJobTests {
     }
 
     [Fact]
-    public void J5TheSkillButtonRaisesTheShieldChosenOnLevelUpCoolsDownAndHeldFiresAChargedShot() {
+    public void TheSkillButtonRaisesTheShieldChosenOnLevelUpCoolsDownAndHeldFiresAChargedShot() {
         GameContext game = StartBattle();
         GameEntity mine = Mine(game);
         // two levels gained at once, as a big pickup can give: level 3 offers the shield
@@ -130,7 +130,7 @@ public class BattleJobTests {
     }
 
     [Fact]
-    public void J6DrivingOverExpPickupsFillsTheBarAndLevelsTheTankUp() {
+    public void DrivingOverExpPickupsFillsTheBarAndLevelsTheTankUp() {
         GameContext game = StartBattle();
         GameEntity mine = Mine(game);
         float scale = mine.gameObject.gameObject.transform.localScale.x;
@@ -160,7 +160,7 @@ public class BattleJobTests {
     }
 
     [Fact]
-    public void J7OnLevelUpTheChosenSkillUpgradesTheTank() {
+    public void OnLevelUpTheChosenSkillUpgradesTheTank() {
         GameContext game = StartBattle();
         GameEntity mine = Mine(game);
         float health = mine.health.Health;
@@ -176,7 +176,7 @@ public class BattleJobTests {
     }
 
     [Fact]
-    public void J8TheAITanksMoveFireAtTanksAndGainExp() {
+    public void TheAITanksMoveFireAtTanksAndGainExp() {
         GameContext game = StartBattle();
         Dictionary<GameEntity, Vector3> start = new Dictionary<GameEntity, Vector3>();
         foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())

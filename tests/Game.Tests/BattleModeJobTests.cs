@@ -26,7 +26,7 @@ public class BattleModeJobTests {
     }
 
     [Fact]
-    public void J9TheShrinkingZoneHurtsTanksOutsideItAndADropDrivenOverGivesItsProp() {
+    public void TheShrinkingZoneHurtsTanksOutsideItAndADropDrivenOverGivesItsProp() {
         GameContext game = StartBattle("midModleBTN");
         GameEntity zone = game.GetGroup(GameMatcher.Battle).GetSingleEntity();
         // each gas hit, with whether the tank was outside the zone then
@@ -61,7 +61,7 @@ public class BattleModeJobTests {
     }
 
     [Fact]
-    public void J12InThePropBattleADeadPlayerCountsDownAndRevivesWithFullHealthAndTheBuff() {
+    public void InThePropBattleADeadPlayerCountsDownAndRevivesWithFullHealthAndTheBuff() {
         GameContext game = StartBattle("hightModleBTN");
         GameEntity mine = Mine(game);
         Assert.DoesNotContain("reviveText", Do("show"));
@@ -82,7 +82,7 @@ public class BattleModeJobTests {
     }
 
     [Fact]
-    public void J10ThePropBattlesTimerCountsDownOnScreenAndEndsTheMatch() {
+    public void ThePropBattlesTimerCountsDownOnScreenAndEndsTheMatch() {
         GameContext game = StartBattle("hightModleBTN");
         GameEntity mine = Mine(game);
         mine.isInvincible = true;
@@ -104,7 +104,7 @@ public class BattleModeJobTests {
     }
 
     [Fact]
-    public void J11TwoKillsInARowAreAnnouncedAndLiftThePlayerOnTheRanking() {
+    public void TwoKillsInARowAreAnnouncedAndLiftThePlayerOnTheRanking() {
         GameContext game = StartBattle("LimitModeBTN");
         GameEntity mine = Mine(game);
         List<GameEntity> ais = new List<GameEntity>();
@@ -125,7 +125,7 @@ public class BattleModeJobTests {
     }
 
     [Fact]
-    public void J11APlayersShellThatCritsDealsDoubleDamageAndShowsTheCritOnScreen() {
+    public void APlayersShellThatCritsDealsDoubleDamageAndShowsTheCritOnScreen() {
         GameContext game = StartBattle("LimitModeBTN");
         GameEntity mine = Mine(game);
         // the tank's own crit chance, raised to sure

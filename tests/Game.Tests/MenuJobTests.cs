@@ -30,7 +30,7 @@ public class MenuJobTests {
     [InlineData("midModleBTN", 2, GlobalPersistanceData.GameMode.MidLevel)]
     [InlineData("hightModleBTN", 3, GlobalPersistanceData.GameMode.HighLevel)]
     [InlineData("christmasModleBTN", 4, GlobalPersistanceData.GameMode.Endless)]
-    public void J1AModeButtonLoadsItsBattleWithTanksAfterTheCountdown(string button, int scene, GlobalPersistanceData.GameMode mode) {
+    public void AModeButtonLoadsItsBattleWithTanksAfterTheCountdown(string button, int scene, GlobalPersistanceData.GameMode mode) {
         string dir = NewSave();
         // battle royale is open after 100 kills; Christmas from the lock level (5): 2000 exp is level 9
         ES2.Save(true, "MidModleUnLock");
@@ -65,7 +65,7 @@ public class MenuJobTests {
     }
 
     [Fact]
-    public void J16TheTankPagesPreviewATankAndAnOwnedOneStaysSelectedAcrossANewStart() {
+    public void TheTankPagesPreviewATankAndAnOwnedOneStaysSelectedAcrossANewStart() {
         string dir = NewSave();
         ES2.Save(new Dictionary<int, bool> { { 1003, true }, { 2001, true } }, "AllTanks");
         StartMenu(dir);
@@ -87,7 +87,7 @@ public class MenuJobTests {
     }
 
     [Fact]
-    public void J17ATankIsBoughtWithCoinsAndWithTooFewGemsTheNotEnoughPromptOpens() {
+    public void ATankIsBoughtWithCoinsAndWithTooFewGemsTheNotEnoughPromptOpens() {
         string dir = NewSave();
         ES2.Save(600, "MyCoin");
         StartMenu(dir);
@@ -112,7 +112,7 @@ public class MenuJobTests {
     }
 
     [Fact]
-    public void J35TheSettingsSetTheVolumeEffectsShadowsAndHandAndAreKeptAcrossANewStart() {
+    public void TheSettingsSetTheVolumeEffectsShadowsAndHandAndAreKeptAcrossANewStart() {
         string dir = NewSave();
         StartMenu(dir);
 
@@ -138,7 +138,7 @@ public class MenuJobTests {
     }
 
     [Fact]
-    public void J36AChosenLanguageChangesTheTextsAndIsKept() {
+    public void AChosenLanguageChangesTheTextsAndIsKept() {
         string dir = NewSave();
         StartMenu(dir);
 
@@ -156,7 +156,7 @@ public class MenuJobTests {
     }
 
     [Fact]
-    public void J40TheNameTypedInTheMenuIsKeptAndShownOverThePlayersTank() {
+    public void TheNameTypedInTheMenuIsKeptAndShownOverThePlayersTank() {
         string dir = NewSave();
         StartMenu(dir);
 
@@ -171,7 +171,7 @@ public class MenuJobTests {
     }
 
     [Fact]
-    public void J41TheBackKeyClosesAPanelAsksToQuitInTheMenuPausesABattleAndLeavesTheOfflineScene() {
+    public void TheBackKeyClosesAPanelAsksToQuitInTheMenuPausesABattleAndLeavesTheOfflineScene() {
         string dir = NewSave();
         StartMenu(dir);
         CanvasGroup quit = GameObject.Find("AndroidBack/backGoup").GetComponent<CanvasGroup>();

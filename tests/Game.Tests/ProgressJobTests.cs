@@ -47,7 +47,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J18AFreeVideoPlaysAnUnownedTankUntilItsTrialTimeEnds() {
+    public void AFreeVideoPlaysAnUnownedTankUntilItsTrialTimeEnds() {
         StartMenu();
         // Tank 8001 is on the last page, one page left of the first; it is not owned and has its free play.
         Do("click LeftTankBTN", "frames 10", "click Canvas/MainMenu/TankCanvases7/tanks/tank8001", "frames 10");
@@ -71,7 +71,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J20ATankUpgradePaidWithCoinsIsSpeededByVideoFinishesAfterItsTimeAndReachesTheBattle() {
+    public void ATankUpgradePaidWithCoinsIsSpeededByVideoFinishesAfterItsTimeAndReachesTheBattle() {
         StartMenu();
         TankUpgradeManager upgrades = Singleton<TankUpgradeManager>.Instance;
         int level = upgrades.dicTankLevel[1];
@@ -119,7 +119,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J21ASkillLevelIsBoughtAtItsConfigCostAndRefusedWhenCoinsAreShort() {
+    public void ASkillLevelIsBoughtAtItsConfigCostAndRefusedWhenCoinsAreShort() {
         StartMenu();
         Do("click OpenSkillUpgradeUIBTN", "frames 30");
         // The shop opens on the speed-up skill (JiaSu).
@@ -143,7 +143,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J22ARoundCountsAGameAndTheReachedStepIsClaimedOnce() {
+    public void ARoundCountsAGameAndTheReachedStepIsClaimedOnce() {
         StartMenu();
         // one round short of the first step of the games achievement
         MyAchievementData.AddMyGameCount(int.Parse(MyInfoData.getAchievementGameCountConfigure(0).Target) - 1 - MyAchievementData.Instance.MyGameCount.Value);
@@ -165,7 +165,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J23ARoundCountsTowardADailyTaskClaimedOnceAndANewDayDealsFreshTasks() {
+    public void ARoundCountsTowardADailyTaskClaimedOnceAndANewDayDealsFreshTasks() {
         string dir = StartMenu();
         // the day's tasks as saved at the close: the plays task (3) first, one round short of its first tier
         Host.GameHost.Stop();
@@ -207,7 +207,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J24ALoginADayLaterCountsTheStreakAndReArmsTheDailyBonuses() {
+    public void ALoginADayLaterCountsTheStreakAndReArmsTheDailyBonuses() {
         string dir = StartMenu();
         // The day's share bonus and gift pack were used; the last login was an hour ago.
         MyAchievementData.SetShareAward(false);
@@ -241,7 +241,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J25TheSignInAwardIsOfferedOnceOnAReturnToTheMenuFiveMinutesIntoTheGame() {
+    public void TheSignInAwardIsOfferedOnceOnAReturnToTheMenuFiveMinutesIntoTheGame() {
         string dir = StartMenu();
         // a launch a day after the last login (the streak at day 2), nothing signed yet; the game was opened five minutes ago
         MyAchievementData.SetMyLoginTime(DateTime.Now.AddHours(-25));
@@ -270,7 +270,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J26TheOfflineSceneOpensFromTheMenuKeepsTheOfflineTimeAndBackReturnsToTheMenu() {
+    public void TheOfflineSceneOpensFromTheMenuKeepsTheOfflineTimeAndBackReturnsToTheMenu() {
         StartMenu();
         // a launch an hour after the game was last closed
         ES2.Save<DateTime>(DateTime.Now.AddHours(-1), "offlineCloseTime");
@@ -287,7 +287,7 @@ public class ProgressJobTests {
     }
 
     [Fact]
-    public void J27TheGiftPackOfferedWhenTheShopClosesIsNotGrantedByAnUnpaidPurchase() {
+    public void TheGiftPackOfferedWhenTheShopClosesIsNotGrantedByAnUnpaidPurchase() {
         string dir = StartMenu();
         // a launch on the third day since the first start, no pack shown today: the unpaid row's day-3 package, 2
         ES2.Save<DateTime>(DateTime.Now.AddDays(-2), "fistOpenGameTimeKey");

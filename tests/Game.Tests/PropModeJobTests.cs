@@ -25,7 +25,7 @@ public class PropModeJobTests {
     }
 
     [Fact]
-    public void J10APropPickupDrivenOverGivesThePlayerItsProp() {
+    public void APropPickupDrivenOverGivesThePlayerItsProp() {
         GameContext game = StartPropBattle();
         GameEntity mine = Mine(game);
         mine.isInvincible = true;
@@ -47,7 +47,7 @@ public class PropModeJobTests {
     }
 
     [Fact]
-    public void J10ATankThatUsesAMoreAttackPropFiresFreeForItsTimeThenLosesIt() {
+    public void ATankThatUsesAMoreAttackPropFiresFreeForItsTimeThenLosesIt() {
         GameContext game = StartPropBattle();
         foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
             if (tank.iD.ID == MyInfoData.ID) tank.isInvincible = true;
@@ -78,7 +78,7 @@ public class PropModeJobTests {
     }
 
     [Fact]
-    public void J10AMineLaidByATankBlowsUpUnderAnotherAndHurtsIt() {
+    public void AMineLaidByATankBlowsUpUnderAnotherAndHurtsIt() {
         GameContext game = StartPropBattle();
         GameEntity mine = Mine(game), ai = null;
         foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
@@ -111,7 +111,7 @@ public class PropModeJobTests {
     }
 
     [Fact]
-    public void J10ATankDrivenIntoSpikeweedLosesItsHurtWhenTheSpikesRise() {
+    public void ATankDrivenIntoSpikeweedLosesItsHurtWhenTheSpikesRise() {
         GameContext game = StartPropBattle();
         GameEntity mine = Mine(game);
         List<float> hits = new List<float>();

@@ -13,11 +13,14 @@ using static Play;
 public class TutorialJobTests {
 
     // A fresh save (the tutorial not done unless told) starts the endless battle from the menu.
-    static GameContext StartBattle(bool tutorialDone) {
+    // A start after the first one in the process puts the game's events back as new, so the
+    // listener is added after it.
+    static GameContext StartBattle(bool tutorialDone, UnityAction<GuidanceState> record = null) {
         string dir = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
         if (tutorialDone) ES2.Save(true, "isGuidance");
         Host.GameHost.Start(dir);
+        if (record != null) GameEvent.evtGameGuidance.AddListener(record);
         Do("frames 60", "click LimitModeBTN", "frames 300");
         return Contexts.sharedInstance.game;
     }
@@ -29,12 +32,11 @@ public class TutorialJobTests {
     }
 
     [Fact]
-    public void J2TheFirstBattleRunsTheTutorialToItsEndAndSavesItDone() {
+    public void TheFirstBattleRunsTheTutorialToItsEndAndSavesItDone() {
         List<GuidanceState> steps = new List<GuidanceState>();
         UnityAction<GuidanceState> record = steps.Add;
-        GameEvent.evtGameGuidance.AddListener(record);
         try {
-            GameContext game = StartBattle(false);
+            GameContext game = StartBattle(false, record);
             // the tip and the arrow on the joystick
             string start = Do("show");
             Assert.Contains("guidTip/guidTipTxt: Text 139", start);
@@ -67,7 +69,7 @@ public class TutorialJobTests {
     }
 
     [Fact]
-    public void J12AfterAGoodEndlessRunTheDeadPlayerWatchesAVideoAndRevivesWithTheBuff() {
+    public void AfterAGoodEndlessRunTheDeadPlayerWatchesAVideoAndRevivesWithTheBuff() {
         GameContext game = StartBattle(true);
         GameEntity mine = Tank(game, MyInfoData.ID);
         List<GameEntity> ais = new List<GameEntity>();
