@@ -88,8 +88,8 @@ public class HwRewardedVideoAd : MonoBehaviour
 
     /// <summary>
     /// Called with true when a reward arrives, and with false when the video fails to play or is
-    /// closed without a reward. OnComplete gets the flag and is then cleared, so later calls for the same show do
-    /// not reach it. AdMgr is notified on every call.
+    /// closed without a reward. OnComplete gets the flag and is then cleared, so later calls for
+    /// the same show do not reach it. AdMgr is notified on every call.
     /// </summary>
     private void Complete(bool complete)
     {
