@@ -374,8 +374,8 @@ public class AIUpdateSystem : IInitializeSystem, IExecuteSystem
                     // would land before the next decision anyway.
                     if(((float)item1.Key.currentSpeed.currentSpeed) / FPSCtrl.FPS * ai.aIConfigure.tick < item1.Value)
                     {
-                        Vector3 eulerAngles = item1.Key.rotation.rotation.eulerAngles;
-                        if(Vector3.Angle(eulerAngles, (ai.position.position - item1.Key.position.position).normalized) < 10)
+                        Vector3 heading = item1.Key.rotation.rotation * Vector3.forward;
+                        if(Vector3.Angle(heading, (ai.position.position - item1.Key.position.position).normalized) < 10)
                         {
                             ai.ReplaceSkillPutDown(SkillPutDownType.Up);
                         }

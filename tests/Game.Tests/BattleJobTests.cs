@@ -176,11 +176,18 @@ public class BattleJobTests {
     }
 
     [Fact]
-    public void TheAITanksMoveFireAtTanksAndGainExp() {
+    public void TheAITanksMoveFireAtTanksGainExpAndRaiseTheShieldAgainstAShellComingAtThem() {
         GameContext game = StartBattle();
         Dictionary<GameEntity, Vector3> start = new Dictionary<GameEntity, Vector3>();
+        // each AI has the shield, as a level up gives it to an AI of a profile that uses skills
         foreach (GameEntity tank in game.GetGroup(GameMatcher.Tank).GetEntities())
-            if (tank.isAI) start[tank] = tank.position.position;
+            if (tank.isAI) {
+                start[tank] = tank.position.position;
+                tank.aIConfigure.useSkill = true;
+                tank.ReplaceSkillType(SkillTypeEnum.Shield);
+            }
+        bool shielded = false;
+        game.GetGroup(GameMatcher.AllOf(GameMatcher.Tank, GameMatcher.DamDown)).OnEntityAdded += (group, entity, index, component) => shielded |= entity.isAI;
         // the AI's shells hurting any tank (a shell's hurt carries its shooter's id)
         bool hitByAI = false;
         Action<GameEntity> watch = tank => {
@@ -200,5 +207,6 @@ public class BattleJobTests {
         Assert.True(moved >= 2);
         Assert.True(grown >= 2);
         Assert.True(hitByAI);
+        Assert.True(shielded);
     }
 }
