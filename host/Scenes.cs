@@ -300,8 +300,6 @@ namespace Host
             Host.Build.Root("BattleMonoCtrl", "BattleMonoCtrl");
             if (index == 4) Host.Build.Root("AstarPath", "AstarPath");
 
-            // the results screen is in the scene from its start, so that the fade out of its Awake (hide) is over before a round ends
-            Prefabs.Make("GameOverUI");
             GameObject canvas = Canvas();
             GameObject hud = Host.Build.Child(canvas, "GameCanvasGroup", "GameCanvasGroupCtrl");
             // the tutorial's tip text is inside its panel, which CreatDestination shows and OnKillAi hides

@@ -87,8 +87,8 @@ public class AfterBattleJobTests {
 
     // Skips the chest, which closes: no second skip pays the match again; the results panel then fills in.
     static void SkipChest() {
-        Assert.Equal("", Do("click GameOverUI/top/continueBt"));
-        Assert.StartsWith("error:", Do("click GameOverUI/top/continueBt"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/top/continueBt"));
+        Assert.StartsWith("error:", Do("click GameOverUI(Clone)/top/continueBt"));
         Host.GameHost.Frames(200);
     }
 
@@ -107,27 +107,27 @@ public class AfterBattleJobTests {
         int level = MyTank().level.Level;
         Die();
         // the first death of the battle shows the chest
-        Assert.NotNull(Shown("GameOverUI/top/boxTitleTxt"));
+        Assert.NotNull(Shown("GameOverUI(Clone)/top/boxTitleTxt"));
 
-        Assert.Equal("", Do("click GameOverUI/top/getRewardBt"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/top/getRewardBt"));
         Host.GameHost.Frames(30);
         Assert.Equal("600", Shown("rewardPanel(Clone)/bar/item0/rewardCountTxt"));
         Assert.Equal("15", Shown("rewardPanel(Clone)/bar/item1/rewardCountTxt"));
         Assert.Equal("", Do("click rewardPanel(Clone)/bk"));
         Host.GameHost.Frames(200);
         // the chest has closed: it pays once
-        Assert.StartsWith("error:", Do("click GameOverUI/top/getRewardBt"));
+        Assert.StartsWith("error:", Do("click GameOverUI(Clone)/top/getRewardBt"));
 
-        Assert.Equal("1", Shown("GameOverUI/Mid/rankText"));
-        Assert.Equal("2", Shown("GameOverUI/Mid/killCountText"));
+        Assert.Equal("1", Shown("GameOverUI(Clone)/Mid/rankText"));
+        Assert.Equal("2", Shown("GameOverUI(Clone)/Mid/killCountText"));
         // The match pays 2 kills x 50 + the tank's level x 5 coins (kill and level bonus rows).
         int matchCoins = 2 * 50 + level * 5;
-        Assert.Equal("+" + matchCoins, Shown("GameOverUI/Mid/goldCountText"));
+        Assert.Equal("+" + matchCoins, Shown("GameOverUI(Clone)/Mid/goldCountText"));
         int coins = GlobalPersistanceData.Instance.MyCoin.Value;
         int gems = GlobalPersistanceData.Instance.MyGem.Value;
         Assert.True(coins >= 600 + matchCoins);
         Assert.True(gems >= 15);
-        Assert.Equal(coins.ToString(), Shown("GameOverUI/CoinCountText"));
+        Assert.Equal(coins.ToString(), Shown("GameOverUI(Clone)/CoinCountText"));
 
         ES2.Save(true, "MidModleUnLock");
         StartGame(save);
@@ -141,11 +141,11 @@ public class AfterBattleJobTests {
             ShotDead(Contexts.sharedInstance.game, ai, MyTank());
             Host.GameHost.Frames(5);
         }
-        string log = Log("frames 300", "click GameOverUI/top/continueBt", "frames 200");
+        string log = Log("frames 300", "click GameOverUI(Clone)/top/continueBt", "frames 200");
         Assert.DoesNotContain("Exception: ", log);
-        Assert.Equal("1", Shown("GameOverUI/Mid/rankText"));
-        Assert.NotNull(Shown("GameOverUI/Mid/rewardTxt"));
-        Assert.Equal("", Do("click GameOverUI/Mid/backtoMainUIBtn"));
+        Assert.Equal("1", Shown("GameOverUI(Clone)/Mid/rankText"));
+        Assert.NotNull(Shown("GameOverUI(Clone)/Mid/rewardTxt"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
         Host.GameHost.Frames(200);
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
     }
@@ -155,12 +155,12 @@ public class AfterBattleJobTests {
         StartGame(NewSaveDir());
         PlayEndlessToResults();
         // no kill: no revive is offered
-        Assert.StartsWith("error:", Do("click GameOverUI/revive/reviveUIBtn"));
+        Assert.StartsWith("error:", Do("click GameOverUI(Clone)/revive/reviveUIBtn"));
         SkipChest();
 
         // the replay, and later the way home, destroy the tanks while a pickup flies to one: no exception
         PullAPickup();
-        Assert.DoesNotContain("Exception: ", Log("click GameOverUI/Mid/replayBtn", "frames 150"));
+        Assert.DoesNotContain("Exception: ", Log("click GameOverUI(Clone)/Mid/replayBtn", "frames 150"));
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.False(GameOverUIController.instance.inGameOver);
         Assert.NotNull(MyTank());
@@ -168,7 +168,7 @@ public class AfterBattleJobTests {
         Die();
         SkipChest();
         PullAPickup();
-        Assert.DoesNotContain("Exception: ", Log("click GameOverUI/Mid/backtoMainUIBtn", "frames 200"));
+        Assert.DoesNotContain("Exception: ", Log("click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200"));
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("", Do("click LimitModeBTN"));
         WaitForMyTank();
@@ -185,7 +185,7 @@ public class AfterBattleJobTests {
         // 20 exp for 0 kills, 20 for rank 6, 10 a match: the 50 of level 1, so level 2.
         PlayEndlessToResults();
         SkipChest();
-        Assert.Equal("", Do("click GameOverUI/Mid/backtoMainUIBtn"));
+        Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
         Host.GameHost.Frames(200);
         Assert.Equal("2", Shown("Canvas/MainMenu/levelTxt"));
         int coins = GlobalPersistanceData.Instance.MyCoin.Value;
@@ -223,7 +223,7 @@ public class AfterBattleJobTests {
             Assert.Equal(0, ads);
 
             // The next one, once AdMgr's interval has passed since the last ad.
-            Assert.Equal("", Do("click GameOverUI/Mid/replayBtn"));
+            Assert.Equal("", Do("click GameOverUI(Clone)/Mid/replayBtn"));
             Host.GameHost.Frames(150);
             AdMgr.Instance.lastShowAdTime -= AdMgr.interInterval;
             Die();
@@ -231,7 +231,7 @@ public class AfterBattleJobTests {
             Assert.Equal(1, ads);
 
             // No ads bought in the menu (the store answers paid in this test only).
-            Assert.Equal("", Do("click GameOverUI/Mid/backtoMainUIBtn"));
+            Assert.Equal("", Do("click GameOverUI(Clone)/Mid/backtoMainUIBtn"));
             Host.GameHost.Frames(200);
             UnityEngine.Purchasing.StandInStore.AnswerPaid = true;
             Assert.Equal("", Do("click CloseAD/btn"));

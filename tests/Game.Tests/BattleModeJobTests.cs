@@ -100,7 +100,7 @@ public class BattleModeJobTests {
         Assert.Contains("Canvas/PropUI/canvasGroup/text: 01:", screen);
         // time is up: the chest, then the results come up with the player's rank
         Assert.Contains("Canvas/PropUI/canvasGroup/text: 0", end);
-        Assert.Contains("GameOverUI/Mid/rankText:", Do("click GameOverUI/top/continueBt", "frames 10", "show"));
+        Assert.Contains("GameOverUI(Clone)/Mid/rankText:", Do("click GameOverUI(Clone)/top/continueBt", "frames 10", "show"));
     }
 
     [Fact]

@@ -43,7 +43,7 @@ public class ProgressJobTests {
         ShotDead(Contexts.sharedInstance.game, MyTank());
         Host.GameHost.Frames(120);
         // the chest skipped, the results show (their buttons take taps once a level-up has shown)
-        Do("click GameOverUI/top/continueBt", "frames 10");
+        Do("click GameOverUI(Clone)/top/continueBt", "frames 10");
     }
 
     [Fact]
@@ -64,7 +64,7 @@ public class ProgressJobTests {
         // The round ends; the trial's two minutes are over when the player plays again.
         LoseTheRound();
         Singleton<TankFreeManager>.Instance.startFreeTime = DateTime.Now.AddSeconds(-121);
-        Do("frames 200", "click GameOverUI/Mid/replayBtn", "frames 60");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/replayBtn", "frames 60");
 
         Assert.Equal(1003, GlobalPersistanceData.MyCurrentTankID.Value);
         Assert.Equal(1003, ES2.Load<int>("SelectedTank"));
@@ -149,7 +149,7 @@ public class ProgressJobTests {
         MyAchievementData.AddMyGameCount(int.Parse(MyInfoData.getAchievementGameCountConfigure(0).Target) - 1 - MyAchievementData.Instance.MyGameCount.Value);
         Do("click LimitModeBTN", "frames 200");
         LoseTheRound();
-        Do("frames 200", "click GameOverUI/Mid/backtoMainUIBtn", "frames 200");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200");
         int coins = GlobalPersistanceData.GetCoinCount();
         int gems = GlobalPersistanceData.Instance.MyGem.Value;
 
@@ -181,7 +181,7 @@ public class ProgressJobTests {
         LoseTheRound();
         // the results count the round: the task's first tier pops up
         Assert.Contains("taskTipPanel/tipTxt: Text 257", Do("show"));
-        Do("frames 200", "click GameOverUI/Mid/backtoMainUIBtn", "frames 200");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200");
         Assert.Equal(plays, Singleton<TaskMgr>.Instance.playTimes);
         int coins = GlobalPersistanceData.GetCoinCount();
 
@@ -253,7 +253,7 @@ public class ProgressJobTests {
 
         Do("click LimitModeBTN", "frames 200");
         LoseTheRound();
-        Do("frames 200", "click GameOverUI/Mid/backtoMainUIBtn", "frames 200");
+        Do("frames 200", "click GameOverUI(Clone)/Mid/backtoMainUIBtn", "frames 200");
         int gems = GlobalPersistanceData.Instance.MyGem.Value;
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         string shown = Do("show");

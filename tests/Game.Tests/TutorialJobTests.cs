@@ -88,7 +88,7 @@ public class TutorialJobTests {
         Assert.Equal(1f, panel.reviveCanvasGroup.alpha);
 
         // the revive button plays the video, which the ad stand-in completes at once
-        Do("click GameOverUI/revive/reviveUIBtn", "frames 5");
+        Do("click GameOverUI(Clone)/revive/reviveUIBtn", "frames 5");
 
         Assert.False(mine.noHealth.noHealth);
         Assert.Equal(mine.health.Health, mine.currentHealth.currentHealth);
