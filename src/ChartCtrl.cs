@@ -117,6 +117,7 @@ public class ChartCtrl : MonoBehaviour {
         tanks = gamectx.GetGroup(GameMatcher.AllOf(GameMatcher.Score, GameMatcher.Name, GameMatcher.Tank));
         tanks.OnEntityAdded += AddScore;
         tanks.OnEntityUpdated += UpdateScore;
+        GameEvent.evtGameOver.AddListener(OnReplayGame);
         colorOther = new Color(1, 1, 1);
         colorMyself = new Color(0, 1, 1);
     }
@@ -156,6 +157,7 @@ public class ChartCtrl : MonoBehaviour {
     {
         tanks.OnEntityAdded -= AddScore;
         tanks.OnEntityUpdated -= UpdateScore;
+        GameEvent.evtGameOver.RemoveListener(OnReplayGame);
     }
 
     void Destroy()

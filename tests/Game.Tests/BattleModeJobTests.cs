@@ -82,7 +82,7 @@ public class BattleModeJobTests {
     }
 
     [Fact]
-    public void ThePropBattlesTimerCountsDownOnScreenAndEndsTheMatch() {
+    public void ThePropBattlesTimerCountsDownOnScreenEndsTheMatchAndAReplayStartsTheRankingAfresh() {
         GameContext game = StartBattle("hightModleBTN");
         GameEntity mine = Mine(game);
         mine.isInvincible = true;
@@ -101,6 +101,12 @@ public class BattleModeJobTests {
         // time is up: the chest, then the results come up with the player's rank
         Assert.Contains("Canvas/PropUI/canvasGroup/text: 0", end);
         Assert.Contains("GameOverUI(Clone)/Mid/rankText:", Do("click GameOverUI(Clone)/top/continueBt", "frames 10", "show"));
+
+        // the replay keeps the scene: the ranking drops the round's entries, and the player's comes back with the new tank
+        Assert.Equal("", Do("frames 200", "click GameOverUI(Clone)/Mid/replayBtn", "frames 1"));
+        Assert.False(ChartCtrl.TankScore.ContainsKey(MyInfoData.ID));
+        Do("frames 10");
+        Assert.Equal(0f, ChartCtrl.TankScore[MyInfoData.ID]);
     }
 
     [Fact]
