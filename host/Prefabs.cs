@@ -33,7 +33,7 @@ namespace Host
                 "coinCountTxt", "gemCountTxt", "tankImg");
         }
 
-        internal static GameObject Make(string path)
+        static GameObject Make(string path)
         {
             switch (path)
             {
